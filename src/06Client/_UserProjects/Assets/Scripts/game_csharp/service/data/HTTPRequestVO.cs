@@ -1,0 +1,8 @@
+namespace game.common.service.data
+{
+	public class HTTPRequestVO
+	{
+		public string command;
+		public object data;
+	}
+}

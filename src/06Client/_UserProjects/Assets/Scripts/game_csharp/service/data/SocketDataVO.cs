@@ -1,0 +1,7 @@
+namespace game.service.data
+{
+    public class SocketDataVO
+    {
+        public byte[] buffer;
+	}
+}

@@ -1,0 +1,12 @@
+namespace game.modules.platform.model.vo
+{
+    public class UCCallBackVO
+    {
+        public int code;
+        public JsonData data;
+
+        public UCCallBackVO()
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace game.common.consts
+{
+	public class LoadingType
+	{
+        public const string WAITING = "waiting";
+        public const string COVER = "cover";
+	}
+}
