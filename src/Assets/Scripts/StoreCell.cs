@@ -4,7 +4,6 @@ using game.modules.store.model;
 using teltabex.display;
 using game.modules.bag.model;
 using game.modules.store.model.vo;
-using game.modules.store.commonds;
 using teltabex.vo;
 
 public class StoreCell : WListItem

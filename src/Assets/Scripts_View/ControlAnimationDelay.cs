@@ -1,7 +1,6 @@
 using UnityEngine;
 using teltabex.display;
 using teltabex.assistant.manager;
-using teltabex.common;
 
 public class ControlAnimationDelay : MonoBehaviour{
 	

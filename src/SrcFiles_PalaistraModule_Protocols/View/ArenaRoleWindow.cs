@@ -1,23 +1,19 @@
+using teltabex.display;
 using UnityEngine;
 using teltabex.mvc;
 using teltabex.assistants;
-using teltabex.states;
 using teltabex.assistants.ui;
-using game.modules.Loading.Controller;
 using game.modules.mainModule.model;
 using teltabex.commands;
 using teltabex.vo;
 using teltabex.assistants.ui.comps;
-using game.modules.loginModule.model.vo;
 using game.modules.palaistra.model;
 using game.modules.roleModule.model.vo;
 using game.modules.roleModule.commands;
 using game.modules.roleModule.model;
 using game.common.vo;
-using game.modules.door.events;
 using game.common.utils;
 using game.common.enums;
-using game.modules.door.commands;
 using game.modules.godMonster.model;
 using game.modules.palaistra.views.comp;
 

@@ -8,19 +8,12 @@ using teltabex;
 using teltabex.commands;
 using game.modules.palaistra.views.comp;
 using game.modules.palaistra.model;
-using game.service.networking;
 using game.modules.config.models;
-using game.modules.toolTip.commands;
 using game.modules.config.models.dbvo;
-using game.modules.toolTip.commands;
 using game.modules.loginModule.commands;
 using game.common.vo;
 using game.modules.mainModule.model;
-using game.modules.bag.commands;
 using teltabex.assistants.ui;
-using game.modules.config.type;
-using game.modules.loginModule.model.vo;
-using game.modules.Loading.Controller;
 using game.modules.bag.model;
 using game.modules.config.models;
 using System.Collections.Generic;
@@ -30,7 +23,6 @@ using game.modules.bag.model;
 using game.modules.roleModule.commands;
 using game.common.enums;
 using game.modules.bag.model.vo;
-using game.modules.worldBoss.model;
 
 
 namespace game.modules.palaistra.views

@@ -1,5 +1,3 @@
-using system.async.await;
-using game.common.audio;
 using game.common.components;
 using game.common.utils;
 using game.@enum;
@@ -8,11 +6,7 @@ using game.modules.config.models;
 using game.modules.config.models.dbvo;
 using game.modules.equip.model;
 using game.modules.mainModule.model;
-using game.modules.mainModule.view;
 using game.service.data;
-using GameProtocols;
-using GameProtocols.data;
-using GameProtocols.MessageHandler;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

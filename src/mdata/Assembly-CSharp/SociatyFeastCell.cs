@@ -1,7 +1,6 @@
 using UnityEngine;
 using teltabex.assistants.ui;
 using teltabex.assistants.ui.comps;
-using game.modules.item.vo;
 using game.modules.sociaty.model;
 using game.modules.mainModule.model;
 

@@ -14,8 +14,6 @@ using game.modules.mainModule.model ;
 using game.service.data ;
 using teltabex.assistants.ui;
 using teltabex.assistants.ui.comps ;
-using teltabex.common ;
-using teltabex.common.interfaces ;
 using teltabex.display;
 using teltabex.mvc ;
 
@@ -77,7 +75,7 @@ namespace game.modules.equip.view
             }
             else
             {
-                sendCommand <RefreshEquipsInfoOnwareCommand>();
+                sendCommand <RefreshEquipsInfoOnwareCommand>(null);
             }
 			preList = null;
 			laterList = null;

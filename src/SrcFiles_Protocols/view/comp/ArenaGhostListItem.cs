@@ -3,7 +3,6 @@ using teltabex.assistants.ui.comps;
 using teltabex.mvc;
 using game.service.data;
 using game.common.utils;
-using game.modules.textLib.model.vo;
 using game.modules.roleModule.model.vo;
 using UnityEngine;
 using game.modules.roleModule.model;

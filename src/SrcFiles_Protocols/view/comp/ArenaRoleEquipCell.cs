@@ -4,7 +4,6 @@ using teltabex.mvc;
 using game.modules.bag.model.vo;
 using UnityEngine;
 using game.modules.config.models.dbvo;
-using game.modules.bag.commands;
 using teltabex;
 using teltabex.vo;
 using teltabex.commands;

@@ -6,7 +6,6 @@ using UnityEngine;
 
 using game.service.data;
 using teltabex.assistants.manager;
-using teltabex.assistants.datastruct;
 
 namespace game.service.socket
 {

@@ -12,7 +12,6 @@ using teltabex.assistants.manager;
 using teltabex.assistants.ui.layers;
 using teltabex.assistants.ui;
 using teltabex.assistants.ui.comps;
-using teltabex.assistants.datastruct;
 
 namespace game.service.socket
 {

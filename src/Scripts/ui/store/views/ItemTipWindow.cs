@@ -12,7 +12,6 @@ using teltabex.assistants.ui;
 using teltabex.display;
 using teltabex.mvc;
 using game.common.utils;
-using UnityEngine.UI;
 
 namespace game.modules.store.views
 {

@@ -19,9 +19,6 @@ using teltabex.assistants.ui.comps;
 using teltabex.display;
 using teltabex.mvc;
 using Assets.Games.Scripts.teltabex.components;
-using utils;
-using teltabex.mvc.module;
-using game.modules.vip.models;
 using teltabex.commands;
 using teltabex.vo;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using GameProtocols;
 using UnityEngine;
 
 using teltabex.mvc;
@@ -13,13 +12,9 @@ using game.service.data;
 using game.modules.config.models;
 
 using game.modules.config.models.dbvo;
-using game.modules.config.mediators;
-using system.async.await;
 
-using game.modules.bag.commands;
 using game.modules.bag.model.vo;
 
-using GameProtocols.data;
 using teltabex.assistants.ui.comps;
 using teltabex.assistants.ui;
 

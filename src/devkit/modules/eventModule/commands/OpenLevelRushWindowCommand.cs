@@ -1,10 +1,7 @@
-using system.async.await;
-using game.commands;
 using game.common.utils;
 using game.modules.config.models;
 using game.modules.config.models.dbvo;
 using teltabex.assistants.ui;
-using teltabex.common.utils;
 using teltabex.commands;
 using teltabex.mvc;
 using teltabex.vo;

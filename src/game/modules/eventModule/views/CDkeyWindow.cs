@@ -1,25 +1,16 @@
-using Engine.Utility;
 using UnityEngine;
 using teltabex.assistants.ui;
 using teltabex.assistants.ui.comps;
-using teltabex.assistants.ui.managers;
 using teltabex.commands;
 using teltabex.display;
 using teltabex.mvc;
 using teltabex.vo;
 using game.common.components;
 using game.modules.config.models;
-using game.modules.heroModule.models;
 using game.modules.mainModule.model;
-using teltabex.forms;
-using teltabex.events;
 using game.modules.config.models.dbvo;
-using game.modules.character.models;
 using game.common.utils;
-using game.modules.combat.models;
-using game.service.callBackType;
 using game.service.data;
-using game.modules.heroModule.commands;
 using game.modules.mainModule.commands;
 
 namespace game.modules.eventModule.views

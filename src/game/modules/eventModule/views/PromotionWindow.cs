@@ -14,7 +14,6 @@ using game.modules.task.models;
 using game.service.data;
 using teltabex.vo;
 using teltabex.assistant.manager;
-using teltabex.assistant.utils;
 using teltabex.assistants.ui.layers;
 
 namespace game.modules.eventModule.views

@@ -1,6 +1,4 @@
-using teltabex.forms;
 using teltabex.display;
-using teltabex.events;
 using teltabex.assistants.ui.comps;
 using teltabex.mvc;
 using UnityEngine;

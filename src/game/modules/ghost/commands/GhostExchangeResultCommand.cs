@@ -8,16 +8,11 @@ using teltabex.commands;
 using game.modules.config.models;
 using game.modules.config.models.dbvo;
 using game.common.components;
-using game.modules.character.models.vo;
 using game.common;
 using game.service.data;
-using game.modules.character.models;
-using game.modules.combat.models;
 using game.common.utils;
-using teltabex.utils;
 using game.modules.mainModule.model;
 using game.service.socket;
-using game.modules.character.commands;
 
 using game.modules.ghost.model.vo;
 using game.modules.ghost.views;

@@ -2,9 +2,7 @@ using UnityEngine;
 using teltabex.mvc;
 using game.modules.ghost.views;
 using game.modules.config.models.dbvo;
-using game.modules.character.models.vo;
 using game.service.data;
-using game.modules.character.models;
 using game.modules.config.models;
 using game.modules.mainModule.model;
 using game.modules.mainModule.commands;
@@ -12,7 +10,6 @@ using teltabex.commands;
 using teltabex.vo;
 using game.modules.battle.model.vo;
 using game.modules.battle.model;
-using teltabex.utils;
 using game.modules.task.models.vo;
 
 namespace game.modules.ghost.commands

@@ -6,24 +6,15 @@ using game.common;
 using game.common.vo;
 using game.common.model;
 using game.common.utils;
-using game.common.data;
 
 using game.modules.mainModule.model;
 using game.modules.palaistra.commands;
 using game.modules.config.models;
 using game.modules.config.models.dbvo;
-using game.modules.roleInit.model.vo;
 using game.modules.roleModule.model;
-using game.modules.role.commands;
-using game.modules.equipment.commands;
 using game.modules.bag.model.vo;
-using game.modules.role.commands;
-using game.modules.role.model;
 using game.modules.config.models;
-using game.modules.role.model;
-using game.modules.role.models;
 using game.modules.roleModule.model.vo;
-using game.modules.equipment.models.valueObjects;
 using game.modules.config.models.dbvo;
 
 
@@ -32,7 +23,6 @@ using teltabex.assistants.ui;
 using teltabex.commands;
 using teltabex.display;
 using teltabex.mvc;
-using teltabex.timer;
 
 using game.service.socket;
 using game.service.protocols;

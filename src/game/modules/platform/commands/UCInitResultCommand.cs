@@ -12,7 +12,7 @@ namespace game.modules.platform.commands
 
         public override void execute(object param)
         {
-            var res = (vo.UCCallBackVO) param;
+            var res = (model.vo.UCCallBackVO) param;
 
             var code = res.code;
             var msg = (string) res.data;

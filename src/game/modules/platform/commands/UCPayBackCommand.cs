@@ -1,5 +1,6 @@
 using game.modules.loginModule.models;
 using game.modules.platform.model;
+using LitJson;
 using teltabex.mvc;
 
 namespace game.modules.platform.commands
@@ -12,7 +13,7 @@ namespace game.modules.platform.commands
 
         public override void execute(object param)
         {
-            var res = (vo.UCCallBackVO) param;
+            var res = (model.vo.UCCallBackVO) param;
             var code = res.code;
             var datas = res.data;
             if (code == 0)

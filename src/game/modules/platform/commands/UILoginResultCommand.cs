@@ -13,7 +13,7 @@ namespace game.modules.platform.commands
 
         public override void execute(object param)
         {
-            var res = (vo.UCCallBackVO) param;
+            var res = (model.vo.UCCallBackVO) param;
             var code = res.code;
             var cust = (string) res.data;
             if (code == 0)

@@ -7,6 +7,7 @@ using game.modules.mainModule.model;
 using game.service.data;
 using game.service.socket;
 using UnityEngine;
+using LitJson;
 using teltabex.assistant.manager;
 using teltabex.assistants.manager;
 using teltabex.assistants.ui;
@@ -62,6 +63,7 @@ namespace game.modules.platform.model
 
         public bool initPlatform()
         {
+            new GameObject(UCGameSdk.receiverName).AddComponent<UCCallbackMessage>();
             UCGameSdk.initSDK
             (
                 UCConfig.debugMode,

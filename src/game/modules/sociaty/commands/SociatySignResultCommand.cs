@@ -5,7 +5,6 @@ using game.modules.sociaty.views;
 using game.service.data;
 using game.modules.sociaty.model;
 using game.service;
-using game.modules.settingModule.model;
 using game.modules.mainModule.views;
 
 namespace game.modules.sociaty.commands

@@ -1,4 +1,3 @@
-using game.commands.gear;
 using game.modules.config.models;
 using game.modules.config.models.dbvo;
 using game.modules.loginModule.commands;

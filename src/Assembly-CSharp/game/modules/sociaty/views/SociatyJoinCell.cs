@@ -1,5 +1,4 @@
 using UnityEngine;
-using game.modules.item.vo;
 using teltabex.assistants.ui.comps;
 using teltabex.assistants.ui;
 using teltabex.display;

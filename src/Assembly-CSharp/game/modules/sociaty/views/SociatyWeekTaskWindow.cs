@@ -1,5 +1,4 @@
 using UnityEngine;
-using teltabex.director;
 using teltabex.mvc;
 using game.modules.task.models;
 using game.modules.mainModule.model;
@@ -9,8 +8,6 @@ using teltabex.assistants.ui.comps;
 using teltabex.display;
 using teltabex.assistants.ui;
 using teltabex.components;
-using teltabex.tasks.components;
-using teltabex.tasks.vo;
 using game.service;
 using game.service.data;
 

@@ -25,7 +25,7 @@ namespace game.modules.battle.commands
             }
             if (report.Type == 2)
             {
-                sendCommand<ShowLoadingCommand>();
+                sendCommand<ShowLoadingCommand>(null);
             }
             if (report.FightCount < 1)
             {

@@ -40,7 +40,7 @@ namespace game.modules.equip.view
             {
                 case BagItemVO.EquipDataType.ROLE:
                 case BagItemVO.EquipDataType.PET:
-                    this.sendCommand<RefreshEquipsInfoOnwareCommand>();
+                    this.sendCommand<RefreshEquipsInfoOnwareCommand>(null);
                     break;
                 default:
                     BagModel m_bagModel = mvcCharge.fetchModel<BagModel>();

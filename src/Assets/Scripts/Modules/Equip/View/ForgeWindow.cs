@@ -1,3 +1,5 @@
+using game.modules.config.models.dbvo;
+using game.modules.equip.model;
 using System.Collections.Generic;
 using game.common.components;
 using game.common.utils;

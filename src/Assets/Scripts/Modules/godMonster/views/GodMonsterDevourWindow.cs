@@ -10,7 +10,6 @@ using teltabex.assistants.ui.comps;
 
 using game.common;
 using game.common.components;
-using game.configs.Locale;
 using game.modules;
 using game.modules.bag.model;
 using game.modules.bag.model.vo;
@@ -22,9 +21,6 @@ using game.modules.mainModule.views;
 using game.modules.godMonster.views.comp;
 
 using game.service.data;
-using game.service.pb;
-using game.service.pb.builder;
-using game.configs;
 
 namespace game.modules.godMonster.views
 {

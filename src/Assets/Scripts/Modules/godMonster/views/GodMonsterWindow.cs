@@ -9,7 +9,6 @@ using teltabex.assistants.ui.comps;
 
 using game.common;
 using game.common.components;
-using game.configs.Locale;
 using game.modules;
 using game.modules.godMonster.model;
 using game.modules.mainModule.model;
@@ -17,9 +16,6 @@ using game.modules.mainModule.views;
 using game.modules.godMonster.views.comp;
 
 using game.service.data;
-using game.service.pb;
-using game.service.pb.builder;
-using game.configs;
 
 using game.modules.config.models;
 using game.modules.config.models.dbvo;

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using teltabex.mvc;
-using teltabex.mvc.interfaces;
 using teltabex.display;
-using teltabex.assistant.error;
 using teltabex.assistant.manager;
 using teltabex.assistants.ui.layers;
 
@@ -21,8 +19,6 @@ using game.modules.mainModule.model;
 using game.modules.mainModule.views;
 using game.modules.guide.view;
 
-using game.service.pb;
-using game.service.pb.builder;
 using game.service.data;
 
 namespace game.modules.guide.model

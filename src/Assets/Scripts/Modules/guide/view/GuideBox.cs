@@ -13,7 +13,6 @@ using game.modules.mainModule.commands;
 using game.modules.guide.model;
 using game.modules.guide.model.vo;
 
-using system.data;
 
 namespace game.modules.guide.view
 {

@@ -1,24 +1,16 @@
 using game.common.model;
 using game.modules.battle.model;
-using game.modules.battle.views.main;
 using game.modules.config.models;
 using game.modules.loginModule.commands;
 using game.modules.loginModule.models;
 using game.modules.loginModule.views;
 using game.modules.mainModule.commands;
-using game.modules.mainModule.models;
 using game.modules.mainModule.views;
-using game.modules.repatriate.model;
-using game.modules.serverList.views;
-using game.service.core;
 using game.service.data;
 using UnityEngine;
 using teltabex.assistants.ui;
-using teltabex.assistants.utils;
-using teltabex.common;
 using teltabex.commands;
 using teltabex.mvc;
-using teltabex.notifications;
 using teltabex.vo;
 
 namespace game.modules.loginModule

@@ -3,7 +3,6 @@ using game.modules.battle.model;
 using game.modules.battle.model.vo;
 using game.modules.config.models;
 using game.modules.config.models.dbvo;
-using game.modules.dragonCity.commands;
 using game.modules.mainModule.commands;
 using game.modules.mainModule.model;
 using game.modules.map.commands;

@@ -1,17 +1,12 @@
 using game.common.consts;
-using game.common.fx;
-using game.common.globe;
-using game.common.resource;
 using game.common.utils;
 using game.modules.config.models;
 using game.modules.config.models.dbvo;
 using game.modules.dragonCity.models;
 using game.modules.dragonCity.views.comps;
-using game.modules.form.models.vo;
 using game.modules.loginModule.commands;
 using game.modules.mainModule.model;
 using UnityEngine;
-using teltabex.assistant.display;
 using teltabex.display;
 using teltabex.mvc;
 

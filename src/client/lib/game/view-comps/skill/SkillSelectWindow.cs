@@ -11,10 +11,7 @@ using teltabex.assistants.ui.comps;
 using teltabex.assistants.ui.layers;
 using teltabex.mvc;
 using game.common;
-using teltabex.utils.ObjectPools;
 using teltabex.assistants.ui;
-using teltabex.assistants.framework;
-using teltabex.events;
 using game.common.vo;
 using game.common.utils;
 

@@ -1,12 +1,9 @@
-using system.async.await;
 using game.common.components;
 using game.modules.equip.model;
 using game.modules.equip.view;
 using game.modules.roleModule.model;
 using game.modules.roleModule.view;
 using game.service.data;
-using GameProtocols;
-using GameProtocols.data;
 using UnityEngine;
 using teltabex.assistants.ui.comps;
 using teltabex.display;

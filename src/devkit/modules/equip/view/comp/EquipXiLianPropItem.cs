@@ -1,11 +1,8 @@
-using system.async.await;
 using game.common.components;
 using game.modules.equip.model;
 using game.modules.roleModule.model;
 using game.modules.roleModule.view;
 using game.service.data;
-using GameProtocols;
-using GameProtocols.data;
 using System;
 using UnityEngine;
 using teltabex.assistants.ui;

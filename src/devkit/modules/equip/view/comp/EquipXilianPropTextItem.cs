@@ -1,7 +1,5 @@
-using system.async.await;
 using game.modules.equip.model;
 using game.service.data;
-using GameProtocols.data;
 using UnityEngine;
 using teltabex.assistants.ui.comps;
 using teltabex.display;

@@ -1,4 +1,3 @@
-using system.async.await;
 using teltabex.mvc;
 using teltabex.display;
 using game.common.components;

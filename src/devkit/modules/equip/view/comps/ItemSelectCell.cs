@@ -1,5 +1,5 @@
+using game.common.components;
 using System;
-using system.async.await;
 using Assets.Games.Scripts.teltabex.components;
 
 using game.@enum;
@@ -11,7 +11,6 @@ using game.modules.equip.model;
 using game.modules.equip.model.vo;
 
 using game.modules.roleModule.model;
-using GameProtocols;
 using UnityEngine;
 
 using teltabex.assistants.ui.comps;
@@ -25,7 +24,6 @@ using game.service.data;
 
 using game.modules.bag.model.vo;
 
-using game.commands;
 
 //背包选择格子
 namespace game.modules.equip.view.comps

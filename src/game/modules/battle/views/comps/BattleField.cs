@@ -7,21 +7,18 @@ namespace game.modules.battle.views.comps
 	using teltabex.mvc;
 	using teltabex.display;
 	using teltabex.assistants.ui;
-	using teltabex.assistant;
 	using teltabex.assistant.manager;
 	using game.common.components;
 	using game.common.consts;
 	using game.service.data;
 	using game.modules.config.models.dbvo;
 	using game.modules.battle;
-	using game.modules.mission.views.comps;
 
 	using battle = game.modules.battle;
 	using BS = game.modules.battle.views.scripts.BattleControl;
 
 	using game.modules.battle.model;
 	using game.modules.battle.model.vo;
-	using game.modules.ui.delegates;
 
 	
 	public class BattleField : WComponent 

@@ -7,7 +7,6 @@ using game.modules.eventModule.views;
 using game.modules.task.models.vo;
 using game.service.data;
 using UnityEngine;
-using teltabex.assistant.utils;
 using teltabex.assistants.ui.comps;
 using teltabex.commands;
 using teltabex.mvc;

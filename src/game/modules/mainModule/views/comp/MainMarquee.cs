@@ -8,7 +8,6 @@ using teltabex.mvc;
 using game.service.data;
 
 using game.modules.chat.models;
-using game.modules.chat.views.comps;
 
 namespace game.modules.mainModule.views.comp
 {

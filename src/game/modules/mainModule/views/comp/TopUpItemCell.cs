@@ -26,7 +26,7 @@ namespace game.modules.mainModule.views.comp
 			txtReward.text = vo.gold + string.Empty;
 			txtCost.text = "￥" + vo.cost;
 			MainModel m = mvcCharge.fetchModel<MainModel>();
-			RechargeInfo info = m.rechargeInfo;
+			MsgGetPayRecorderResult info = m.rechargeInfo;
 			foreach(int id in info.PayTypeIdRecordes)
 			{
 				if(id == vo.id)

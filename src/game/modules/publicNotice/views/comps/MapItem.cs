@@ -3,11 +3,9 @@ using UnityEngine;
 using teltabex;
 using teltabex.display;
 using teltabex.assistants.ui.comps;
-using teltabex.controls.tip.mediators.adjustment;
 
 using game.modules.battle.model;
 using game.modules.battle.model.vo;
-using game.modules.equipment.view.item;
 using game.modules.mainModule.model;
 using game.modules.map.commands;
 using game.common.utils;

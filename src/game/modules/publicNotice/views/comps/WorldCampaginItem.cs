@@ -6,13 +6,10 @@ using teltabex.assistants.ui.comps;
 using teltabex.components;
 using teltabex.display;
 using teltabex.mvc;
-using teltabex.utils;
 
-using game.common.data;
 using game.common.utils;
 using game.modules.battle.model;
 using game.modules.map.commands;
-using game.modules.directGiftShop.commands;
 
 namespace game.modules.map.views.comps
 {

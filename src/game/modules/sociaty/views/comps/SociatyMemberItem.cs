@@ -1,7 +1,6 @@
 using UnityEngine;
 using game.service.data;
 using game.modules.config.models;
-using teltabex.before;
 using game.modules.sociaty.model;
 using game.modules.mainModule.model;
 using teltabex.assistants.ui;

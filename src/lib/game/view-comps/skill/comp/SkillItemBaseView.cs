@@ -1,11 +1,10 @@
+using game.modules.config.models.dbvo;
 using game.modules.config.models;
 using game.modules.skillModule.model;
 using game.service.data;
 using UnityEngine;
 using teltabex.assistants.ui.comps;
 using game.modules.roleModule.model;
-using teltabex.assistants.framework;
-using game.modules.gearModule.views;
 using teltabex.components;
 namespace game.modules.skillModule.views.comp {
     public class SkillItemBaseView : WListItem {

@@ -10,7 +10,6 @@ namespace game.modules.equip.model
     using game.modules.bag.model;
     using game.modules.config.models;
     using game.modules.config.models.dbvo;
-    using game.modules.configmap;
     using game.modules.equip.commands;
     using game.modules.equip.model.vo;
     using game.modules.equip.view;

@@ -2,12 +2,10 @@ using System;
 
 using UnityEngine;
 
-using teltabex.mvc.interfaces;
 using teltabex.mvc;
 using teltabex.assistants.ui.comps;
 using teltabex.commands;
 using teltabex.display;
-using teltabex.service.data;
 using teltabex.vo;
 
 using game.common;
@@ -17,7 +15,6 @@ using game.modules.loginModule.commands;
 using game.service.data;
 using game.modules.godMonster.model;
 using game.modules.godMonster.views;
-using game.modules.godMonster.model.vo;
 using game.modules.config.models;
 using game.modules.config.models.dbvo;
 

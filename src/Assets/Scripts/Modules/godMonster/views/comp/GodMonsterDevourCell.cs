@@ -9,7 +9,6 @@ using game.modules.bag.model.vo;
 using game.modules.godMonster.views;
 using game.modules.config.models;
 using game.modules.config.models.dbvo;
-using game.configs.delegates;
 
 namespace game.modules.godMonster.views.comp
 {

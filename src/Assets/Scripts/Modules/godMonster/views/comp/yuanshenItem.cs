@@ -1,12 +1,9 @@
 using UnityEngine;
 
-using teltabex.assistant.observer;
 using teltabex.assistants.ui.comps;
-using teltabex.mvc.interfaces;
 using teltabex.mvc;
 
 using game.common.components;
-using game.common.events;
 using game.common;
 using game.modules;
 using game.modules.mainModule.model;

@@ -7,22 +7,11 @@ using game.modules.roleModule.model.vo;
 using game.modules.bag.model;
 using teltabex.commands;
 using teltabex.vo;
-using game.modules.veteran.models;
-using game.modules.veteran.commands;
 using game.common.commands;
-using game.modules.help.model;
 using game.modules.map.commands;
 using game.modules.battle.model.vo;
-using game.modules.map.model;
-using game.modules.map.commands.mapsceneCommand;
-using game.modules.map.model.vo;
-using game.modules.arena.commands;
-using game.modules.veteran.models.vo;
-using game.common.baseUtil;
 using game.common.utils;
 using game.common.vo;
-using game.modules.soap.models;
-using LuaProtocol;
 using game.modules.roleModule.commands;
 namespace game.modules.palaistra.views.comp
 {

@@ -7,7 +7,6 @@ using teltabex.assistants.ui.comps;
 using teltabex.assistants.ui.layers;
 using game.modules.chat.models;
 using game.service.data;
-using Games.Scripts.game.modules.chat.comps;
 
 namespace game.modules.chat.views
 {

@@ -1,16 +1,12 @@
 using game.common.model;
-using game.modules.actor.vo;
 using game.modules.battle.model;
 using game.modules.battle.model.vo;
-using game.modules.vip.model;
 using game.service.data;
 using game.service.socket;
 using System.Collections.Generic;
 using UnityEngine;
 using teltabex.assistants.ui;
 using teltabex.mvc;
-using teltabex.service.interfaces;
-using game.modules.publicModel.model;
 using game.service;
 using game.modules.mainModule.model;
 using game.common;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using teltabex.assistants.ui.comps;
-using teltabex.notifications;
 using teltabex.mvc;
 using game.common;
 using game.common.model;

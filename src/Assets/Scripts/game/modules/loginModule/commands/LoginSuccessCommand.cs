@@ -1,8 +1,6 @@
 using teltabex.mvc;
 using game.modules.mainModule.views.comp;
-using game.service.core;
 using teltabex.commands;
-using game.modules.mainModule.models;
 using game.service.data;
 using teltabex.vo;
 using game.modules.config.models;
@@ -12,17 +10,11 @@ using game.modules.loginModule.views;
 using game.modules.mainModule.views;
 using game.modules.mainModule.commands;
 using teltabex.components;
-using game.service.debugUtil;
 using UnityEngine;
-using teltabex.common;
 using game.modules.loginModule.models;
 using teltabex.assistants.ui;
-using game.common.configs;
-using game.modules.mainModule.models.vo;
-using game.modules.actor.model;
 using game.modules.task.models;
 using game.modules.task.models.vo;
-using game.modules.titles.models;
 /// <summary>
 /// 类描述：首先关闭登陆界面，然后显示创建角色界面
 /// </summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using teltabex.assistants.ui;
 using teltabex.commands;
 using teltabex.mvc;
-using game.modules.mainModule.models;
 using game.modules.mainModule.views;
 using teltabex.display;
 using game.modules.mainModule.views.comp;

@@ -6,7 +6,6 @@ using game.modules.config.models;
 using teltabex.vo;
 using teltabex.commands;
 using teltabex.mvc;
-using game.modules.vip.models;
 using teltabex.assistants.ui;
 using teltabex.assistants.ui.layers;
 

@@ -1,13 +1,12 @@
+using teltabex.mvc;
 using System;
 using System.Linq;
 using UnityEngine;
 using teltabex.display;
 using game.modules.mainModule.model;
-using game.modules.vip.models;
 using game.modules.config.models;
 using game.modules.task.models;
 using game.modules.task.models.vo;
-using teltabex.common;
 using game.common;
 using game.modules.config.models.dbvo;
 using game.common.components;

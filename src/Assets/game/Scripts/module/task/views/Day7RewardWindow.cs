@@ -10,7 +10,6 @@ using teltabex.assistants.ui;
 using teltabex.assistants.ui.comps;
 using teltabex.assistants.ui.layers;
 using teltabex.display;
-using teltabex.generics;
 using teltabex.mvc;
 
 namespace game.modules.task.views

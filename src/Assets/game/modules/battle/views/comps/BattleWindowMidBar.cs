@@ -1,5 +1,4 @@
 using game.common.consts;
-using game.modules.mainModule.controller;
 using game.modules.mainModule.model;
 using teltabex.assistant.manager;
 using teltabex.commands;

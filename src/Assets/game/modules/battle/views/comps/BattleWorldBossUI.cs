@@ -3,7 +3,6 @@ using game.modules.battle.model;
 using game.modules.mainModule.model;
 using game.modules.store.views;
 using game.service.data;
-using game.service.platform;
 using teltabex.assistant.manager;
 using teltabex.assistants.ui;
 using teltabex.commands;

@@ -15,7 +15,6 @@ using teltabex.commands;
 using teltabex.display ;
 using teltabex.mvc ;
 using teltabex.vo;
-using teltabex.common ;
 using teltabex.assistants ;
 
 namespace game.modules.equip.view
@@ -55,7 +54,7 @@ namespace game.modules.equip.view
             if (equipType == BagItemVO.EquipDataType.ROLE
                 || equipType == BagItemVO.EquipDataType.PET)
             {
-                sendCommand<RefreshEquipsInfoOnwareCommand> () ;
+                sendCommand<RefreshEquipsInfoOnwareCommand> (null) ;
             }
             else
             {

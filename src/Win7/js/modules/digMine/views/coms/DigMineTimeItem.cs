@@ -1,6 +1,5 @@
 using game.modules.digMine.model;
 using game.modules.digMine.model.vo;
-using teltabex.assistant.display;
 using teltabex.assistants.ui.comps;
 using teltabex.display;
 using teltabex.mvc;

@@ -5,7 +5,6 @@ using game.modules.config.models.dbvo;
 using game.modules.digMine.model;
 using game.modules.digMine.model.vo;
 using UnityEngine;
-using teltabex.assistant.display;
 using teltabex.assistants.ui;
 using teltabex.assistants.ui.comps;
 using teltabex.display;

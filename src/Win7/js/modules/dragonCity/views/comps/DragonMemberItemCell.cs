@@ -1,17 +1,12 @@
-using game.common.globe;
 using game.common.utils;
 using game.modules.bag.model.vo;
-using game.modules.form.views.cells;
 using game.modules.mainModule.model;
 using System.Collections.Generic;
 using UnityEngine;
-using teltabex.assistant.display;
 using teltabex.assistants.ui;
 using teltabex.assistants.ui.comps;
 using teltabex.display;
 using teltabex.mvc;
-using teltabex.service.data;
-using teltabex.assistant.utils;
 using game.service.data;
 using game.service.protocols;
 using game.modules.dragonCity.models;

@@ -1,14 +1,10 @@
-using game.common.globe;
 using game.common.utils;
 using game.modules.bag.model.vo;
 using game.modules.config.models.dbvo;
 using game.modules.dragonCity.models;
-using game.modules.form.models.vo;
-using game.modules.form.views.cells;
 using game.modules.mainModule.model;
 using System;
 using UnityEngine;
-using teltabex.assistant.display;
 using teltabex.assistants.ui;
 using teltabex.assistants.ui.comps;
 using teltabex.display;

@@ -1,5 +1,4 @@
 using game.modules.bag.model;
-using game.modules.bag.controller;
 using teltabex.mvc;
 
 namespace game.modules.bag

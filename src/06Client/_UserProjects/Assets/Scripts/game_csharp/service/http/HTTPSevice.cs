@@ -4,9 +4,7 @@ using UnityEngine;
 using teltabex.vo;
 using teltabex.mvc;
 using teltabex.assistants.ui;
-using teltabex.exceptions;
 using teltabex.assistants.manager;
-using teltabex.utils.version;
 using game.common.service.data;
 using game.service.data;
 

@@ -1,8 +1,4 @@
-using teltabex.assistant.encoder;
 using teltabex.assistants.manager;
-using teltabex.common.ip;
-using teltabex.net;
-using teltabex.utils.version;
 using game.service.protocols;
 using ProtoBuf.Meta;
 using game.service.data;

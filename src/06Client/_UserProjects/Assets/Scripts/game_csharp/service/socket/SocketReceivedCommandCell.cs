@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using teltabex.assistant.encoder;
 using teltabex.assistants.manager;
-using teltabex.common.ip;
-using teltabex.net;
-using teltabex.utils.version;
 using game.service.protocols;
 using System.Linq;
 using System.IO;
@@ -31,7 +27,7 @@ namespace game.service.socket
 		internal bool appendBytes(byte[] bytes, out byte[] bytesRemanent)
 		{
 			m_listBytes.AddRange(bytes);
-			if (m_listBytes.Count > _HEAD_LENGTH)
+			if (m_listBytes.Count >= _HEAD_LENGTH)
 			{
 				//如果不是已经解析过的新包
 				if (command == 0)

@@ -1,8 +1,8 @@
+using teltabex.components;
 using UnityEngine;
 using teltabex.assistants.ui.comps;
 using teltabex.mvc;
 using teltabex.display;
-using teltabex.notifications;
 using game.modules.task.models;
 using game.modules.task.models.vo;
 using teltabex.assistants.ui;
@@ -15,8 +15,6 @@ using game.modules.mainModule.model;
 using game.service.data;
 using game.modules.config.models;
 using game.modules.config.models.dbvo;
-using game.modules.skill.models;
-using game.modules.equipCopy.models;
 
 namespace game.modules.heroTower.views.comps
 {

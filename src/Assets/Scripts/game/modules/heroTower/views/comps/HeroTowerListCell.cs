@@ -1,6 +1,5 @@
 using UnityEngine;
 using teltabex.assistants.ui.comps;
-using teltabex.notifications;
 using teltabex.mvc;
 using teltabex.commands;
 using teltabex.vo;

@@ -5,7 +5,6 @@ using UnityEngine;
 using teltabex.display;
 using teltabex.assistants.ui;
 using teltabex.assistants.ui.comps;
-using teltabex.assistants.ui.skins;
 using teltabex.mvc;
 using game.service.data;
 using game.modules.config.models;

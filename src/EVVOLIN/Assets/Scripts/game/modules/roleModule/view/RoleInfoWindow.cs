@@ -2,7 +2,6 @@ using teltabex.commands;
 using teltabex.components;
 using teltabex.mvc;
 using game.common.components;
-using game.common.display;
 using game.common.utils;
 using game.modules.config.models;
 using game.modules.config.models.dbvo;

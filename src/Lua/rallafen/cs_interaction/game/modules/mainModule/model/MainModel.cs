@@ -25,7 +25,6 @@ using game.modules.eventModule.models;
 using game.modules.mainModule.consts;
 using game.modules.task.models;
 using game.modules.task.models.vo;
-using game.modules.mall.model;
 using game.modules.digMine.model;
 namespace game.modules.mainModule.model
 {

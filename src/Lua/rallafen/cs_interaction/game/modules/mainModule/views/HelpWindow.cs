@@ -2,14 +2,12 @@ using System;
 using teltabex.mvc;
 using teltabex.display;
 using teltabex.assistants.ui.layers;
-using teltabex.interfaces;
 using game.modules.config.models;
 using game.modules.config.models.dbvo;
 using UnityEngine;
 using teltabex.assistants.ui;
 using teltabex.commands;
 using game.modules.task.views;
-using game.modules.fubenMap.events;
 namespace game.modules.mainModule.views
 {
     public class HelpWindow:WWindow

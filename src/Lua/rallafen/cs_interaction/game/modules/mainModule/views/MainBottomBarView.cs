@@ -1,12 +1,9 @@
 using teltabex.mvc;
 using game.modules.config.models;
 using game.modules.config.models.dbvo;
-using game.modules.spend.commands;
 using UnityEngine;
 using teltabex.assistants.ui;
-using game.modules.bag.commands;
 using game.service.data;
-using game.modules.bag.consts;
 using game.common.consts;
 using game.modules.mainModule.commands;
 using teltabex.assistants.ui.layers;
@@ -18,7 +15,6 @@ using game.modules.roleModule.model;
 
 using game.modules.mainModule.consts;
 using game.modules.mainModule.model.vo;
-using game.modules.fubenMap.models.vos;
 using game.modules.sociaty.model;
 using game.modules.eventModule.models;
 using game.modules.ghost.model;

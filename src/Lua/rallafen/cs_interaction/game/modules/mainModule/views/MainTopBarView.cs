@@ -13,9 +13,7 @@ using teltabex.assistants.ui;
 using game.common.components;
 using game.service.socket;
 using game.modules.task.models;
-using teltabex.data;
 using game.modules.task.commands;
-using game.modules.task.defines;
 using game.modules.task.models.vo;
 using game.common.consts;
 namespace game.modules.mainModule.views

@@ -89,12 +89,19 @@ namespace game.modules.config.models
 
 		public void loadInitConfig ()
 		{
-            HTTPSevice.Instance.loadData("http://203.0.113.10/config.json", HTTPSevice.DataType.JSON, _onInitConfigLoaded, "cover");
+            HTTPSevice.Instance.loadData("http://" + _configHost("") + "/config.json", HTTPSevice.DataType.JSON, _onInitConfigLoaded, "cover");
             if (PlayerPrefs.GetInt("setup") != 1)
             {
                 PlayerPrefs.SetInt("setup", 1);
-                HTTPSevice.Instance.loadData("http://203.0.113.10:10001/steupclient", HTTPSevice.DataType.TEXT, null, null);
+                HTTPSevice.Instance.loadData("http://" + _configHost(":10001") + "/steupclient", HTTPSevice.DataType.TEXT, null, null);
             }
+		}
+
+		/// 配置服务器地址：环境变量GAME_CONFIG_HOST（host[:port]），未设置时为默认地址
+		private static string _configHost (string defaultPort)
+		{
+			string host = Environment.GetEnvironmentVariable ("GAME_CONFIG_HOST");
+			return string.IsNullOrEmpty (host) ? "203.0.113.10" + defaultPort : (host.Contains (":") ? host : host + defaultPort);
 		}
 
 		private void _onInitConfigLoaded (object objData)
@@ -106,7 +113,7 @@ namespace game.modules.config.models
 			serverList.AddRange (releaseServers);
 			noticeContent = hash ["notice"].ToString ();
             SocketSevice.Instance.isLockScreenByCmds = (int.Parse(hash["lockByCmds"].ToString()) == 1);
-			this.sendCommand<StartupCommand> ();
+			this.sendCommand<StartupCommand> (null);
 		}
  
         public void loadDBConfig(Hashtable objServer)

@@ -5,7 +5,6 @@ using game.modules.mainModule.model;
 using game.service.socket;
 using game.service.protocols;
 using game.service.data;
-using game.service.config;
 using game.modules.bag.model.vo;
 using game.modules.equip.model;
 using System.Collections.Generic;
@@ -169,7 +168,7 @@ namespace game.modules.bag.model{
 			{
 				if(ret.ItemType==1)
 				{
-					this.sendCommand<RefreshEquipsInfoOnwareCommand>();
+					this.sendCommand<RefreshEquipsInfoOnwareCommand>(null);
 				}
 				else if(ret.ItemType==2)
 				{

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using teltabex.display;
-using game.mvc.global;
 using teltabex.assistants.manager;
 
 namespace game.common.components

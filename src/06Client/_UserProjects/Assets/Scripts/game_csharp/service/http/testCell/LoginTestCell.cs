@@ -1,6 +1,5 @@
 using game.common.service.data;
 using teltabex.assistant.manager;
-using teltabex.utils.version;
 using teltabex.assistants.ui;
 using teltabex.assistants.manager;
 using System.Collections;

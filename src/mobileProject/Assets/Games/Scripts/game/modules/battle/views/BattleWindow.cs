@@ -123,7 +123,7 @@ namespace game.modules.battle.views
 					this.midBar.updateHeroAutoFight(this.m_battleModel.heroAutoFighting);
 					if(!this.m_battleModel.heroAutoFighting)
 					{
-						this.m_battleModel.requestSwitchMap();
+						this.m_battleModel.requestSwitchMap(null);
 					}
 					else
 					{

@@ -3,7 +3,6 @@ using teltabex.assistants.ui.comps;
 using teltabex.vo;
 using UnityEngine;
 using teltabex.commands;
-using game.modules.config.comp;
 using teltabex.components;
 using game.modules.config.models;
 using game.modules.config.models.dbvo;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using teltabex.assistant.sugar;
 using teltabex.assistants.ui;
 using teltabex.assistants.ui.comps;
 using teltabex.components;
@@ -10,9 +9,6 @@ using game.modules.task.models;
 using game.modules.config.models;
 using game.common;
 using game.modules.config.models.dbvo;
-using game.modules.config.comp;
-using game.modules.ghost.models;
-using game.modules.bag.models;
 namespace game.modules.task.views.comp
 {
 

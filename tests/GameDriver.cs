@@ -1,0 +1,108 @@
+using System;
+using System.IO;
+using System.Reflection;
+using GameServer;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// One run of the game as the host starts it, in an AppDomain of its own (the game keeps its singletons in
+	/// statics), against a stand-in server started in-process on free ports.
+	/// </summary>
+	public sealed class GameRun : IDisposable
+	{
+		public static readonly string Root = _root();
+		public readonly Server server;
+		private readonly AppDomain m_domain;
+		private readonly GameDriver m_driver;
+		public string screen;
+
+		/// <param name="configHost">the config address the game is pointed at; the server's by default</param>
+		public GameRun(string configHost = null)
+		{
+			server = new Server(Root);
+			server.Start(0, 0);
+			m_domain = AppDomain.CreateDomain("game", null, AppDomain.CurrentDomain.SetupInformation);
+			m_driver = (GameDriver)m_domain.CreateInstanceAndUnwrap(typeof(GameDriver).Assembly.FullName, typeof(GameDriver).FullName);
+			screen = m_driver.boot(configHost ?? "127.0.0.1:" + server.HttpPort, Root);
+		}
+
+		/// <summary>Types a host line (click, type, key, frames) and returns the screen after it.</summary>
+		public string Do(string line)
+		{
+			return screen = m_driver.execute(line);
+		}
+
+		/// <summary>Types the lines one after another.</summary>
+		public string Do(params string[] lines)
+		{
+			foreach (string line in lines) Do(line);
+			return screen;
+		}
+
+		/// <summary>A public field or property of a model, read through mvcCharge.fetchModel, as text.</summary>
+		public string Model(string modelClass, string member)
+		{
+			return m_driver.model(modelClass, member);
+		}
+
+		/// <summary>A new account's role in the main city.</summary>
+		public static GameRun InMainCity(string account = "tester", string roleName = "测试角色")
+		{
+			GameRun run = new GameRun();
+			run.Do("click bnOK", "type txtName " + account, "type txtPass pw123", "click LoginWindow/bnOK");
+			run.Do("type txtRoleName " + roleName, "click BnStart");
+			Assert.Contains("MainView", run.screen);
+			return run;
+		}
+
+		public void Dispose()
+		{
+			try { m_driver.quit(); } catch (Exception) { }
+			AppDomain.Unload(m_domain);
+			server.Stop();
+		}
+
+		private static string _root()
+		{
+			string dir = AppDomain.CurrentDomain.BaseDirectory;
+			while (!File.Exists(Path.Combine(dir, "data/total.json"))) dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+			return dir;
+		}
+	}
+
+	/// <summary>Lives in the game's AppDomain and drives the host there.</summary>
+	public class GameDriver : MarshalByRefObject
+	{
+		public string boot(string configHost, string root)
+		{
+			Environment.SetEnvironmentVariable("GAME_CONFIG_HOST", configHost);
+			Environment.SetEnvironmentVariable("GAME_RESOURCES", Path.Combine(root, "Resources"));
+			Host.Program.FrameMs = 5;
+			Host.Program.Boot();
+			return Host.Program.Screen();
+		}
+
+		public string execute(string line)
+		{
+			string result = Host.Program.Execute(line);
+			return (result.StartsWith("no such object") ? result : string.Empty) + Host.Program.Screen();
+		}
+
+		public string model(string modelClass, string member)
+		{
+			object model = teltabex.mvc.MVCCharge.Instance.fetchModel(modelClass);
+			Type type = model.GetType();
+			FieldInfo fi = type.GetField(member);
+			return Convert.ToString(fi != null ? fi.GetValue(model) : type.GetProperty(member).GetValue(model, null));
+		}
+
+		public void quit()
+		{
+			UnityEngine.Engine.Quit();
+		}
+
+		public override object InitializeLifetimeService() { return null; }
+	}
+}
