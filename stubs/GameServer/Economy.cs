@@ -10,8 +10,12 @@ namespace GameServer
 {
 	public partial class Role
 	{
-		/// <summary>the bag; worn equipment is kept by the role module</summary>
+		/// <summary>the bag</summary>
 		public List<SturctItemInfo> items = new List<SturctItemInfo>();
+		/// <summary>worn equipment by fighter: 0 the role itself, else the ghost's PetId; Position is the slot</summary>
+		public Dictionary<int, List<SturctItemInfo>> worn = new Dictionary<int, List<SturctItemInfo>>();
+		/// <summary>the role's ghosts (元神)</summary>
+		public List<StructPetFightFlg> pets = new List<StructPetFightFlg>();
 		public int packSize;
 		public int lastItemId;
 	}
@@ -76,6 +80,15 @@ namespace GameServer
 		public int maxStack(int templateId) { return System.Math.Max(1, num(record("CEquipment", templateId), "maxstack")); }
 
 		public SturctItemInfo item(Role r, int itemId) { return r.items.Find(i => i.ItemId == itemId); }
+
+		/// <summary>A piece in the bag or worn by any fighter of the role.</summary>
+		public SturctItemInfo findItem(Role r, int itemId)
+		{
+			SturctItemInfo found = item(r, itemId);
+			foreach (List<SturctItemInfo> list in r.worn.Values)
+				found = found ?? list.Find(i => i.ItemId == itemId);
+			return found;
+		}
 
 		public int count(Role r, int templateId)
 		{
