@@ -22,8 +22,7 @@ namespace GameServer
 	public partial class Role
 	{
 		public int sellWhite, sellGreen, sellBlue, sellPurple;
-		public int fightCounts, fightWins, fightDrops, fightDropExp, fightDropCoin;
-		public int ghostGauge;
+		public int fightCounts, fightSeconds, fightWins, fightDrops, fightDropExp, fightDropCoin;
 		public structBuff eventBuff;
 		public long lastOnline;
 	}
@@ -32,6 +31,264 @@ namespace GameServer
 	{
 		public const int MAX_ROUNDS = 30;
 		private readonly Random m_rnd = new Random();
+
+		/// <summary>BATTLE_RESULT handlers by FightType for fights other than the stage's (world boss, tower, arena…):
+		/// a module's _register method adds its own; each sends the BATTLE_RESULT reply.</summary>
+		public readonly Dictionary<int, Action<Session, MsgFightData>> fightTypes = new Dictionary<int, Action<Session, MsgFightData>>();
+
+		private void _registerBattle()
+		{
+			on<MsgGuanQiaData>(SocketCommands.MAP_INFO, (s, d) => s.send(SocketCommands.MAP_INFO, new MsgGuanQiaResult { GuanQiaMaxId = s.role.gameMaxLevel, GuanQiaId = s.role.gameLevel }));
+			on<MsgFightData>(SocketCommands.BATTLE_RESULT, _battle);
+			on<MsgSetFightSceneData>(SocketCommands.SWITCH_MAP, (s, d) => { if (d.GuanQiaId <= s.role.gameMaxLevel && record("CMap", d.GuanQiaId) != null) s.role.gameLevel = d.GuanQiaId; });
+			on<MsgAddFightBossTimesData>(SocketCommands.USE_BOSS_ITEM, _useBossItem);
+			on<MsgFastFightData>(SocketCommands.FAST_FIGHT_REPORT, _fastFight);
+			on<MsgGetAutoFightIngoData>(SocketCommands.GET_BATTLE_SETTING, (s, d) => s.send(SocketCommands.GET_BATTLE_SETTING, new MsgGetAutoFightIngoResult
+			{
+				Result = "TRUE", SellWhiteEquip = s.role.sellWhite, SellGreenEquip = s.role.sellGreen, SellBluEquip = s.role.sellBlue, SellPurpleEquip = s.role.sellPurple
+			}));
+			on<MsgSetAutoFightInfoData>(SocketCommands.SET_BATTLE_SETTING, (s, d) =>
+			{
+				Role r = s.role;
+				r.sellWhite = d.SellWhiteEquip; r.sellGreen = d.SellGreenEquip; r.sellBlue = d.SellBluEquip; r.sellPurple = d.SellPurpleEquip;
+				s.send(SocketCommands.SET_BATTLE_SETTING, new MsgSetAutoFightInfoResult { Result = "TRUE" });
+			});
+			on<MsgEventsData>(SocketCommands.BATTLE_EVENT_RECIVE, _battleEvent);
+		}
+
+		private static long _now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+
+		/// <summary>Cost in yuanbao of the n-th use (from 1) of a CSystemExpend system, as StoreModel.GetExpendDic reckons it.</summary>
+		public int expendGold(int expendId, int n)
+		{
+			Hashtable e = record("CSystemExpend", expendId);
+			int start = num(e, "expendAddStartTimes"), step = num(e, "expendAddBaseTime");
+			return n > start && start > 0 && step > 0 && num(e, "expendAddBase1") > 0 ? num(e, "expendValue1") + ((n - start) / step + 1) * num(e, "expendAddBase1") : num(e, "expendValue1");
+		}
+
+		// ---- stage fights ----
+		private void _battle(Session s, MsgFightData d)
+		{
+			Action<Session, MsgFightData> other;
+			if (fightTypes.TryGetValue(d.FightType, out other)) { other(s, d); return; }
+			Role r = s.role;
+			bool boss = d.FightType == 2;
+			MsgFightResult res;
+			if (boss && (d.BossGuanQia > r.gameMaxLevel || record("CMap", d.BossGuanQia) == null))
+				res = new MsgFightResult { Result = "FALSE", ResultInfo = "关卡尚未开启" };
+			else if (boss && r.fightBossTimes <= 0)
+				res = new MsgFightResult { Result = "FALSE", ResultInfo = "今日挑战boss次数已用完" };
+			else
+			{
+				Hashtable map = record("CMap", boss ? d.BossGuanQia : r.gameLevel);
+				int party = boss ? num(map, "monsterBossPaety") : _rollParty(map);
+				res = stageFight(s, r, party, num(map, "dropOdds"), boss ? 2 : 1);
+				if (boss)
+				{
+					r.fightBossTimes--;
+					int next = nextStage(d.BossGuanQia);
+					if (res.FResult == MsgFightResult.FightResult.TEAMA_WIN && d.BossGuanQia == r.gameMaxLevel && next > 0)
+						r.gameLevel = r.gameMaxLevel = next;
+				}
+			}
+			res.GuanQia = r.gameLevel;
+			res.FightBossTimes = r.fightBossTimes;
+			s.send(SocketCommands.BATTLE_RESULT, res);
+			_syncFightInfo(s, r);
+		}
+
+		/// <summary>The normal stage after mapId (CMap ids below 5100001), or 0 at the last.</summary>
+		public int nextStage(int mapId)
+		{
+			int next = 0;
+			foreach (string k in table("CMap").Keys)
+			{
+				int id = int.Parse(k);
+				if (id > mapId && id < 5100001 && (next == 0 || id < next)) next = id;
+			}
+			return next;
+		}
+
+		private int _rollParty(Hashtable map)
+		{
+			int roll = m_rnd.Next(10000), party = num(map, "monsterParty1");
+			for (int i = 1; i <= 4; i++)
+			{
+				roll -= num(map, "monsterParty" + i + "Prob");
+				if (roll < 0 && num(map, "monsterParty" + i) > 0) return num(map, "monsterParty" + i);
+			}
+			return party;
+		}
+
+		/// <summary>The role against a monster party; a win gains the party's exp, silver and soul jade and the loot.</summary>
+		public MsgFightResult stageFight(Session s, Role r, int partyId, int dropOdds, int fightType)
+		{
+			List<Fighter> mine = team(r);
+			if (r.eventBuff != null && r.eventBuff.BuffRound > 0)
+			{
+				Hashtable b = record("Cbuff", r.eventBuff.BuffId);
+				foreach (Fighter f in mine)
+					if (num(b, "attType") == 1) f.atk += f.atk * num(b, "value") / 100;
+					else if (num(b, "attType") == 4) f.def += f.def * num(b, "value") / 100;
+					else f.maxHp += f.maxHp * num(b, "value") / 100;
+				r.eventBuff.BuffRound--;
+			}
+			MsgFightResult res = fight(mine, monsters(partyId), fightType);
+			r.fightCounts++;
+			r.fightSeconds += _actions(res) + 15;
+			r.lastOnline = _now();
+			if (res.FResult != MsgFightResult.FightResult.TEAMA_WIN) return res;
+			Hashtable party = record("CMonsterParty", partyId);
+			r.fightWins++;
+			res.Exp = num(party, "exp");
+			res.Coin = num(party, "money");
+			res.SkillPoints = num(party, "skillPoints");
+			if (m_rnd.Next(10000) < dropOdds) res.LootInfo.AddRange(loot(s, r, num(party, "lootGroupId")));
+			int sold = 0;
+			foreach (StructLootInfo l in res.LootInfo) sold += l.Coin;
+			if (res.LootInfo.Count > 0) r.fightDrops++;
+			r.fightDropExp += res.Exp;
+			r.fightDropCoin += res.Coin + sold;
+			addExp(s, r, res.Exp);
+			addCoin(s, r, res.Coin + sold);
+			addPetSoul(s, r, res.SkillPoints);
+			return res;
+		}
+
+		private static int _actions(MsgFightResult res)
+		{
+			int n = 0;
+			foreach (StructRoundInfo ri in res.FightRoundGroup) n += ri.FightSetupGroup.Count;
+			return n;
+		}
+
+		/// <summary>Rolls each item of a CLoot group; equipment of a quality the role auto-sells is sold (Coin set, not given).</summary>
+		public List<StructLootInfo> loot(Session s, Role r, int groupId)
+		{
+			List<StructLootInfo> list = new List<StructLootInfo>();
+			foreach (Hashtable l in table("CLoot").Values)
+			{
+				if (num(l, "lootGroupId") != groupId || num(l, "itemId") == 0 || m_rnd.Next(10000) >= num(l, "odds")) continue;
+				Hashtable t = record("CEquipment", num(l, "itemId"));
+				StructLootInfo li = new StructLootInfo { ItemId = num(l, "itemId"), ItemQuality = num(l, "itemQuality"), ItemCount = num(l, "itemNum") };
+				int q = li.ItemQuality;
+				if (num(t, "type") == 1 && (q == 1 ? r.sellWhite : q == 2 ? r.sellGreen : q == 3 ? r.sellBlue : q == 4 ? r.sellPurple : 0) == 1)
+					li.Coin = num(t, "buyingRateCoin") * li.ItemCount;
+				else
+					give(s, r, li.ItemId, li.ItemCount);
+				list.Add(li);
+			}
+			return list;
+		}
+
+		private void _syncFightInfo(Session s, Role r)
+		{
+			if (r.fightCounts == 0) return;
+			int avg = Math.Max(1, r.fightSeconds / r.fightCounts), hours = Math.Max(1, r.fightSeconds);
+			s.send(SocketCommands.BATTLE_SUM_INFO, new MsgSyncFightInfoResult
+			{
+				FightCounts = 3600 / avg, FightAverage = avg, FightWinOdds = r.fightWins * 100 / r.fightCounts, FightDropOdds = r.fightDrops * 100 / r.fightCounts,
+				FightDropExp = (int)((long)r.fightDropExp * 3600 / hours), FightDropCoin = (int)((long)r.fightDropCoin * 3600 / hours)
+			});
+		}
+
+		private void _useBossItem(Session s, MsgAddFightBossTimesData d)
+		{
+			MsgAddFightBossTimesResult res = new MsgAddFightBossTimesResult { Result = "FALSE", ResultMsg = "BOSS挑战券的数量不足" };
+			if (take(s, s.role, 500003, 1))
+			{
+				s.role.fightBossTimes++;
+				res = new MsgAddFightBossTimesResult { Result = "TRUE" };
+			}
+			s.send(SocketCommands.USE_BOSS_ITEM, res);
+		}
+
+		// ---- fast fight (type 1, two hours for yuanbao) and the offline report (type 2) ----
+		private void _fastFight(Session s, MsgFastFightData d)
+		{
+			Role r = s.role;
+			MsgFastFightResult res = new MsgFastFightResult { Type = d.FightType, Result = "TRUE" };
+			int seconds = 0;
+			if (d.FightType == 1)
+			{
+				int used = num(record("Cvip", r.vipLevel), "fastFight") - r.fastFightTimes, cost = expendGold(1, used + 1);
+				if (r.fastFightTimes <= 0) { res.Result = "FALSE"; res.ResultInfo = "今日次数已经用完"; }
+				else if (r.yuanBao < cost) { res.Result = "FALSE"; res.ResultInfo = "元宝不足"; }
+				else
+				{
+					addGold(s, r, -cost);
+					r.fastFightTimes--;
+					seconds = 7200;
+				}
+			}
+			else if (d.FightType == 2 && r.lastOnline > 0)
+				seconds = (int)Math.Min(8 * 3600, _now() - r.lastOnline);
+			if (res.Result == "TRUE" && seconds >= 60) _sweep(s, r, seconds, res);
+			if (d.FightType == 2) r.lastOnline = _now();
+			res.FastFightTimes = r.fastFightTimes;
+			s.send(SocketCommands.FAST_FIGHT_REPORT, res);
+			if (res.FightCount > 0) _syncFightInfo(s, r);
+		}
+
+		/// <summary>The fights of so many seconds at the role's stage, one every 30 seconds, into the report.</summary>
+		private void _sweep(Session s, Role r, int seconds, MsgFastFightResult res)
+		{
+			Hashtable map = record("CMap", r.gameLevel);
+			res.Time = seconds;
+			res.FightStartLevel = r.level;
+			Dictionary<int, StructFightGetEquipInfo> equips = new Dictionary<int, StructFightGetEquipInfo>();
+			int coin = r.coin;
+			for (int i = 0; i < seconds / 30; i++)
+			{
+				MsgFightResult f = stageFight(s, r, _rollParty(map), num(map, "dropOdds"), 1);
+				res.FightCount++;
+				if (f.FResult != MsgFightResult.FightResult.TEAMA_WIN) continue;
+				res.FightWinCount++;
+				res.FightExp += f.Exp;
+				foreach (StructLootInfo l in f.LootInfo)
+				{
+					StructFightGetEquipInfo e;
+					if (!equips.TryGetValue(l.ItemQuality, out e)) res.GetEquipInfo.Add(equips[l.ItemQuality] = e = new StructFightGetEquipInfo { Quality = l.ItemQuality });
+					e.Count += l.ItemCount;
+					if (l.Coin > 0) { e.SellCount += l.ItemCount; e.Money += l.Coin; }
+				}
+			}
+			res.FightMoney = r.coin - coin;
+			res.FightEndLevel = r.level;
+		}
+
+		// ---- battle events (the fire gauge) ----
+		private void _battleEvent(Session s, MsgEventsData d)
+		{
+			Role r = s.role;
+			List<Hashtable> rows = new List<Hashtable>();
+			int total = 0;
+			foreach (Hashtable e in table("CEventGroup").Values)
+				if (num(e, "groupId") == num(record("CEventInfo", 1), "eventGroupId") && (num(e, "eventType") == 1 || num(e, "eventType") == 2)) { rows.Add(e); total += num(e, "odds"); }
+			MsgEventsResult res = new MsgEventsResult { Result = "FALSE" };
+			int roll = m_rnd.Next(Math.Max(1, total));
+			foreach (Hashtable e in rows)
+				if ((roll -= num(e, "odds")) < 0)
+				{
+					res.Result = "TRUE";
+					res.EventType = num(e, "eventType");
+					if (res.EventType == 1)
+					{
+						Hashtable party = record("CMonsterParty", num(record("CMap", r.gameLevel), "monsterParty1"));
+						res.EventChests = new structChests { Coin = num(e, "mainValue") };
+						res.EventChests.LootInfo.AddRange(loot(s, r, num(party, "lootGroupId")));
+						foreach (StructLootInfo l in res.EventChests.LootInfo) res.EventChests.Coin += l.Coin;
+						addCoin(s, r, res.EventChests.Coin);
+					}
+					else
+					{
+						res.EventBuff = r.eventBuff = new structBuff { BuffId = num(e, "mainValue"), BuffRound = num(e, "subValue") };
+						s.send(SocketCommands.BATTLE_EVENT_BUFF, new MsgEventsBuffResult { EventBuff = r.eventBuff });
+					}
+					break;
+				}
+			s.send(SocketCommands.BATTLE_EVENT_RECIVE, res);
+		}
 
 		// ---- the fight ----
 		/// <summary>The role's team: the role itself (position 1) and its deployed ghosts.</summary>
