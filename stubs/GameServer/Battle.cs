@@ -9,7 +9,8 @@ using game.service.protocols;
 
 namespace GameServer
 {
-	/// <summary>One unit on a battlefield.</summary>
+	/// <summary>One unit on a battlefield; roleId is what the client draws it by (CRole id of a role, CPetTemplate id of a
+	/// ghost, CMonster id of a monster).</summary>
 	public class Fighter
 	{
 		public string name;
@@ -294,13 +295,13 @@ namespace GameServer
 		/// <summary>The role's team: the role itself (position 1) and its deployed ghosts.</summary>
 		public List<Fighter> team(Role r)
 		{
-			List<Fighter> list = new List<Fighter> { _fighter(r.nickName, r.id, r.level, r.profession, "CRoleUpgrade", 1000, StructFightRoleInitInfo.RoleType.PLAYER, 1) };
+			List<Fighter> list = new List<Fighter> { _fighter(r.nickName, 1000000 + (r.profession - 1) * 2 + Math.Max(1, r.sex), r.level, r.profession, "CRoleUpgrade", 1000, StructFightRoleInitInfo.RoleType.PLAYER, 1) };
 			int pos = 2;
 			foreach (StructPetFightFlg p in r.pets)
 				if (p.FightFlg == 1 && pos <= 3)
 				{
 					Hashtable t = record("CPetTemplate", p.PetTemletId);
-					list.Add(_fighter(t == null ? "元神" : t["name"].ToString(), p.PetId, Math.Max(1, p.Level), Math.Max(1, num(t, "profession")), "CPetUpgrade", 500, StructFightRoleInitInfo.RoleType.PET, pos++));
+					list.Add(_fighter(t == null ? "元神" : t["name"].ToString(), p.PetTemletId, Math.Max(1, p.Level), Math.Max(1, num(t, "profession")), "CPetUpgrade", 500, StructFightRoleInitInfo.RoleType.PET, pos++));
 				}
 			return list;
 		}
@@ -385,7 +386,7 @@ namespace GameServer
 					StructFightInfo fi = new StructFightInfo { UserInfo = _unitInfo(f) };
 					fi.UserInfo.SkillId = f.skills.Count == 0 ? 0 : f.skills[special ? 1 : 0];
 					StructBattlefieldUserInfo t = _unitInfo(to);
-					t.Hit = m_rnd.Next(100) < Math.Min(20, to.dodge / 3) ? 0 : 1;
+					t.Hit = m_rnd.Next(100) < Math.Min(20, to.dodge / 3) ? 2 : 1;
 					t.IsBeCri = t.Hit == 1 && m_rnd.Next(100) < Math.Min(30, f.cri / 2) ? 2 : 1;
 					if (t.Hit == 1)
 					{
