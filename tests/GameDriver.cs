@@ -52,7 +52,7 @@ namespace Tests
 		{
 			GameRun run = new GameRun();
 			run.Do("click bnOK", "type txtName " + account, "type txtPass pw123", "click LoginWindow/bnOK");
-			run.Do("type txtRoleName " + roleName, "click BnStart");
+			run.Do("type CreateRoleWindow/txtName " + roleName, "click BnStart");
 			Assert.Contains("MainView", run.screen);
 			return run;
 		}

@@ -46,7 +46,7 @@ namespace UnityEngine
             roots.Clear(); pending.Clear();
             lock (requests) requests.Clear();
             Resources.Clear(); PlayerPrefs.DeleteAll(); Input.keys.Clear(); Input.mousePosition = Vector3.zero;
-            Time.time = 0; Time.frameCount = 0; Random.rng = new System.Random(1); ErrorCount = 0;
+            Time.time = 0; Time.frameCount = 0; Random.rng = new System.Random(); ErrorCount = 0;
             UIToggle.list.Clear(); UIToggle.current = null; UITweener.current = null; UICamera.currentCamera = null;
         }
 
