@@ -163,7 +163,8 @@ namespace GameServer
 			return n;
 		}
 
-		/// <summary>Rolls each item of a CLoot group; equipment of a quality the role auto-sells is sold (Coin set, not given).</summary>
+		/// <summary>Rolls each item of a CLoot group; equipment of a quality the role auto-sells, or with the bag full, is sold
+		/// (Coin set, not given).</summary>
 		public List<StructLootInfo> loot(Session s, Role r, int groupId)
 		{
 			List<StructLootInfo> list = new List<StructLootInfo>();
@@ -173,7 +174,8 @@ namespace GameServer
 				Hashtable t = record("CEquipment", num(l, "itemId"));
 				StructLootInfo li = new StructLootInfo { ItemId = num(l, "itemId"), ItemQuality = num(l, "itemQuality"), ItemCount = num(l, "itemNum") };
 				int q = li.ItemQuality;
-				if (num(t, "type") == 1 && (q == 1 ? r.sellWhite : q == 2 ? r.sellGreen : q == 3 ? r.sellBlue : q == 4 ? r.sellPurple : 0) == 1)
+				bool full = num(t, "type") == 1 && r.items.Count >= r.packSize;
+				if (full || num(t, "type") == 1 && (q == 1 ? r.sellWhite : q == 2 ? r.sellGreen : q == 3 ? r.sellBlue : q == 4 ? r.sellPurple : 0) == 1)
 					li.Coin = num(t, "buyingRateCoin") * li.ItemCount;
 				else
 					give(s, r, li.ItemId, li.ItemCount);
