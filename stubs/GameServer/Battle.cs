@@ -25,7 +25,8 @@ namespace GameServer
 		public int sellWhite, sellGreen, sellBlue, sellPurple;
 		public int fightCounts, fightSeconds, fightWins, fightDrops, fightDropExp, fightDropCoin;
 		public structBuff eventBuff;
-		public long lastOnline;
+		/// <summary>when the role last fought; since when it was offline (until its offline report)</summary>
+		public long lastOnline, offlineFrom;
 	}
 
 	public partial class Server
@@ -137,6 +138,7 @@ namespace GameServer
 			MsgFightResult res = fight(mine, monsters(partyId), fightType);
 			r.fightCounts++;
 			r.fightSeconds += _actions(res) + 15;
+			if (r.offlineFrom == 0 && r.lastOnline > 0 && _now() - r.lastOnline >= 60) r.offlineFrom = r.lastOnline;
 			r.lastOnline = _now();
 			if (res.FResult != MsgFightResult.FightResult.TEAMA_WIN) return res;
 			Hashtable party = record("CMonsterParty", partyId);
@@ -224,10 +226,14 @@ namespace GameServer
 					seconds = 7200;
 				}
 			}
-			else if (d.FightType == 2 && r.lastOnline > 0)
-				seconds = (int)Math.Min(8 * 3600, _now() - r.lastOnline);
+			else if (d.FightType == 2)
+			{
+				long from = r.offlineFrom > 0 ? r.offlineFrom : r.lastOnline;
+				seconds = from > 0 ? (int)Math.Min(8 * 3600, _now() - from) : 0;
+				r.offlineFrom = 0;
+				r.lastOnline = _now();
+			}
 			if (res.Result == "TRUE" && seconds >= 60) _sweep(s, r, seconds, res);
-			if (d.FightType == 2) r.lastOnline = _now();
 			res.FastFightTimes = r.fastFightTimes;
 			s.send(SocketCommands.FAST_FIGHT_REPORT, res);
 			if (res.FightCount > 0) _syncFightInfo(s, r);
