@@ -1,0 +1,200 @@
+using GameServer;
+using Xunit;
+using static Tests.BattleTests;
+
+namespace Tests
+{
+	/// <summary>Jobs 48-53 (world boss) and 54-58 (hero tower). The world boss window of CWorldEvents 1 is open all day but
+	/// the last minute.</summary>
+	public class WorldBossTowerTests
+	{
+		/// <summary>Joins the world boss from the main city and waits for the first boss fight to show.</summary>
+		private static void _join(GameRun run)
+		{
+			run.Do("click bnWorldBoss");
+			Assert.Contains("开启时间\\n00:00-23:59", run.screen);
+			run.Do("click bnFight");
+			Until(run, "下一场挑战世界BOSS");
+			Until(run, "lblBoss: 世界BOSS");
+		}
+
+		[Fact]
+		public void JoiningTheWorldBossShowsItsHpFallingAsTheFightsPlay()
+		{
+			using (GameRun run = Enter("wb48"))
+			{
+				_join(run);
+				UntilServer(run, () => run.server.worldBoss.hp < run.server.worldBoss.maxHp);
+				Until(run, "txtHp: " + run.server.worldBoss.hp + "/20050");
+				Assert.True(RoleOf(run, "wb48").bossHurt > 0);
+			}
+		}
+
+		[Fact]
+		public void CheeringSpendsYuanbaoAndRaisesTheCount()
+		{
+			using (GameRun run = Enter("wb49", r => r.vipLevel = 2))
+			{
+				_join(run);
+				Assert.Contains("鼓舞：0%攻击", run.screen);
+				run.Do("click bnBuff");
+				Assert.Contains("你确定要花费20个元宝鼓舞吗？", run.screen);
+				run.Do("click ExpendGoldTipWindow/bnOK");
+				Assert.Contains("鼓舞：10%攻击", run.screen);
+				Assert.Equal(4980, RoleOf(run, "wb49").yuanBao);
+				Assert.Equal(1, RoleOf(run, "wb49").bossCheers);
+			}
+		}
+
+		[Fact]
+		public void CheeringPastTheLimitIsRefused()
+		{
+			using (GameRun run = Enter("wb49b", r => { r.vipLevel = 2; r.bossCheers = 10; }))
+			{
+				_join(run);
+				Assert.Contains("鼓舞：100%攻击", run.screen);
+				Assert.Contains("鼓舞值已满", Toast(run, "click bnBuff"));
+				Assert.Equal(5000, RoleOf(run, "wb49b").yuanBao);
+			}
+		}
+
+		[Fact]
+		public void ReviveStartsTheNextBossFightAtOnce()
+		{
+			using (GameRun run = Enter("wb50", r => r.vipLevel = 2))
+			{
+				_join(run);
+				Until(run, "恢复中,还有");
+				int hp = run.server.worldBoss.hp;
+				run.Do("click bnRelive", "click ExpendGoldTipWindow/bnOK", "frames 10");
+				Assert.Equal(4980, RoleOf(run, "wb50").yuanBao);
+				Assert.True(run.server.worldBoss.hp < hp);
+			}
+		}
+
+		[Fact]
+		public void TheRankingShowsTheRolesDamage()
+		{
+			using (GameRun run = Enter("wb51"))
+			{
+				_join(run);
+				UntilServer(run, () => RoleOf(run, "wb51").bossHurt > 0);
+				run.Do("click bnRanklist");
+				Assert.Contains("paiming: 排行：1", run.screen);
+				Assert.Contains("zhandouli: 伤害：" + RoleOf(run, "wb51").bossHurt, run.screen);
+				Assert.Contains("name: LV35 wb51", run.screen);
+			}
+		}
+
+		[Fact]
+		public void TheRewardTableListsTheDamageRewards()
+		{
+			using (GameRun run = Enter("wb52"))
+			{
+				run.Do("click bnWorldBoss", "click bnReward");
+				Assert.Contains("txtTitle: 伤害奖励", run.screen);
+				Assert.Contains("[00baff]第1名:[-]银币:100000 元宝:300 精华洗炼石：2", run.screen);
+				Assert.Contains("[00baff]击杀奖励：[-]银币:50000 元宝:100 万能碎片：1", run.screen);
+			}
+		}
+
+		[Fact]
+		public void LeavingTheWorldBossReturnsToIdleBattles()
+		{
+			using (GameRun run = Enter("wb53", r => r.bossCheers = 3))
+			{
+				Role r = RoleOf(run, "wb53");
+				_join(run);
+				run.Do("click bnQuit");
+				Assert.Contains("退出世界BOSS将清除所有祝福", run.screen);
+				run.Do("click MsgBoxUI/bnOK");
+				Assert.False(r.inWorldBoss);
+				Assert.Equal(0, r.bossCheers);
+				Until(run, "lbl: 快速战斗", 4000);
+				Assert.DoesNotContain("lblBoss", run.screen);
+			}
+		}
+
+		[Fact]
+		public void ClimbingATowerFloorAdvancesTheFloorAndAutoClimbGoesOn()
+		{
+			using (GameRun run = Enter("ht54"))
+			{
+				Role r = RoleOf(run, "ht54");
+				run.Do("click bnOperation");
+				Assert.Contains("当前位置：1层 历史记录：1层", run.screen);
+				run.Do("click bnStart");
+				Assert.Contains("下一场挑战武神塔:【第1层】", run.screen);
+				UntilServer(run, () => r.towerLayer == 2);
+				Until(run, "武神塔第1层");
+				run.Do("click bnHeroAuto");
+				UntilServer(run, () => r.towerLayer == 3, 6000);
+				Until(run, "武神塔第2层");
+				run.Do("click bnHeroAuto", "click bnOperation");
+				Assert.Contains("当前位置：3层 历史记录：3层", run.screen);
+			}
+		}
+
+		[Fact]
+		public void SweepingClimbsToTheHighestFloorWithAReport()
+		{
+			using (GameRun run = Enter("ht55", r => r.towerMaxLayer = 4))
+			{
+				run.Do("click bnOperation");
+				Assert.Contains("可快速战斗至第4层", run.screen);
+				run.Do("click bnFastFight");
+				Assert.Contains("在地图中战斗了[ff0000]3[-]次", run.screen);
+				Assert.Contains("当前位置：4层 历史记录：4层", run.screen);
+				Assert.Equal(60, RoleOf(run, "ht55").towerCoin);
+			}
+		}
+
+		[Fact]
+		public void ClaimingGivesTheAccumulatedRewardOnce()
+		{
+			using (GameRun run = Enter("ht56", r => r.towerLayer = r.towerMaxLayer = 3))
+			{
+				Role r = RoleOf(run, "ht56");
+				run.Do("click bnOperation");
+				Assert.Contains("累积奖励", run.screen);
+				int coin = r.coin, exp = r.exp;
+				run.Do("click bnGetReward");
+				Assert.Contains("领取所有奖励后，将终止本次武神塔挑战", run.screen);
+				Assert.Contains("领取成功!!", Toast(run, "click MsgBoxUI/bnOK"));
+				Assert.True(r.coin >= coin + 3000 && r.exp >= exp + 1500);
+				Assert.Equal(2, run.server.count(r, 500004));
+				Assert.Contains("已领取", run.screen);
+				Assert.Contains("请重置后使用此功能！", Toast(run, "click bnStart"));
+			}
+		}
+
+		[Fact]
+		public void ResettingReturnsToTheFirstFloor()
+		{
+			using (GameRun run = Enter("ht57", r => r.towerLayer = r.towerMaxLayer = 3))
+			{
+				run.Do("click bnOperation");
+				Assert.Contains("今天免费重置次数:1", run.screen);
+				run.Do("click bnReset");
+				Assert.Contains("将要重置", run.screen);
+				Assert.Contains("重置完成", Toast(run, "click MsgBoxUI/bnOK"));
+				Assert.Contains("当前位置：1层 历史记录：3层", run.screen);
+				Assert.Contains("剩余2次，本次消耗150元宝", run.screen);
+				Assert.Equal(5000, RoleOf(run, "ht57").yuanBao);
+			}
+		}
+
+		[Fact]
+		public void TheRankingListsRolesByHighestFloor()
+		{
+			using (GameRun run = Enter("ht58"))
+			{
+				lock (run.server) run.server.newRole("塔王", 3, 2, 1).towerMaxLayer = 7;
+				run.Do("click bnOperation", "click bnRank");
+				Assert.Contains("txtName: [00ddfc]Lv.35[-]  塔王", run.screen);
+				Assert.Contains("txtFloor: 7", run.screen);
+				Assert.Contains("txtName: [00ddfc]Lv.35[-]  ht58", run.screen);
+			}
+		}
+	}
+}
