@@ -16,13 +16,16 @@ namespace Tests
 		public readonly Server server;
 		private readonly AppDomain m_domain;
 		private readonly GameDriver m_driver;
+		private readonly bool m_bOwnServer;
 		public string screen;
 
+		/// <param name="shared">a running server to play on; a new one (stopped with this run) by default</param>
 		/// <param name="configHost">the config address the game is pointed at; the server's by default</param>
-		public GameRun(string configHost = null)
+		public GameRun(Server shared = null, string configHost = null)
 		{
-			server = new Server(Root);
-			server.Start(0, 0);
+			m_bOwnServer = shared == null;
+			server = shared ?? new Server(Root);
+			if (m_bOwnServer) server.Start(0, 0);
 			m_domain = AppDomain.CreateDomain("game", null, AppDomain.CurrentDomain.SetupInformation);
 			m_driver = (GameDriver)m_domain.CreateInstanceAndUnwrap(typeof(GameDriver).Assembly.FullName, typeof(GameDriver).FullName);
 			screen = m_driver.boot(configHost ?? "127.0.0.1:" + server.HttpPort, Root);
@@ -47,12 +50,24 @@ namespace Tests
 			return m_driver.model(modelClass, member);
 		}
 
-		/// <summary>A new account's role in the main city.</summary>
-		public static GameRun InMainCity(string account = "tester", string roleName = "测试角色")
+		/// <summary>A static field or property of a game class, as text.</summary>
+		public string Static(string typeName, string member)
 		{
-			GameRun run = new GameRun();
-			run.Do("click bnOK", "type txtName " + account, "type txtPass pw123", "click LoginWindow/bnOK");
-			run.Do("type CreateRoleWindow/txtName " + roleName, "click BnStart");
+			return m_driver.staticMember(typeName, member);
+		}
+
+		/// <summary>Closes the notice and logs in from the login window.</summary>
+		public string Login(string account, string password = "pw123")
+		{
+			return Do("click bnOK", "type txtName " + account, "type txtPass " + password, "click LoginWindow/bnOK");
+		}
+
+		/// <summary>A new account's role in the main city.</summary>
+		public static GameRun InMainCity(string account = "tester", string roleName = null, Server shared = null)
+		{
+			GameRun run = new GameRun(shared);
+			run.Login(account);
+			run.Do("type CreateRoleWindow/txtName " + (roleName ?? account + "角色"), "click BnStart");
 			Assert.Contains("MainView", run.screen);
 			return run;
 		}
@@ -61,7 +76,7 @@ namespace Tests
 		{
 			try { m_driver.quit(); } catch (Exception) { }
 			AppDomain.Unload(m_domain);
-			server.Stop();
+			if (m_bOwnServer) server.Stop();
 		}
 
 		private static string _root()
@@ -80,6 +95,7 @@ namespace Tests
 			Environment.SetEnvironmentVariable("GAME_CONFIG_HOST", configHost);
 			Environment.SetEnvironmentVariable("GAME_RESOURCES", Path.Combine(root, "Resources"));
 			Host.Program.FrameMs = 5;
+			Host.Program.MaxSettle = 20;
 			Host.Program.Boot();
 			return Host.Program.Screen();
 		}
@@ -96,6 +112,13 @@ namespace Tests
 			Type type = model.GetType();
 			FieldInfo fi = type.GetField(member);
 			return Convert.ToString(fi != null ? fi.GetValue(model) : type.GetProperty(member).GetValue(model, null));
+		}
+
+		public string staticMember(string typeName, string member)
+		{
+			Type type = typeof(teltabex.mvc.MVCCharge).Assembly.GetType(typeName) ?? typeof(UnityEngine.Engine).Assembly.GetType(typeName);
+			FieldInfo fi = type.GetField(member);
+			return Convert.ToString(fi != null ? fi.GetValue(null) : type.GetProperty(member).GetValue(null, null));
 		}
 
 		public void quit()

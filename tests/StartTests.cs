@@ -23,7 +23,7 @@ namespace Tests
 		[Fact]
 		public void WithTheConfigServerDownTheRetryMessageBoxAppears()
 		{
-			using (GameRun run = new GameRun("127.0.0.1:1"))
+			using (GameRun run = new GameRun(configHost: "127.0.0.1:1"))
 			{
 				Assert.Contains("通信失败,是否重试？", run.screen);
 				Assert.DoesNotContain("LoginWindow", run.screen);
