@@ -4,6 +4,9 @@ using System.Reflection;
 using GameServer;
 using Xunit;
 
+// each game run spins the client's receiving thread: runs one at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
 	/// <summary>
