@@ -1,6 +1,6 @@
-// The stand-in game server's VIP and tutorial: the VIP level gifts (tasks of CTaskSub category 1, main id 22 + VIP level,
-// claimed through the task module's TASK_GET_DATA 130 / TASK_FINISH 131 with vipGiftStatus and claimVipGift), and the tutorial's progress (SAVE_GUIDE_POINT 134 → Role.helpId, sent back as
-// HelpId at role login).
+// The stand-in game server's VIP and tutorial: the VIP level gifts (tasks of CTaskSub category 1, main id 22 + VIP
+// level, claimed through the task module's TASK_GET_DATA 130 / TASK_FINISH 131 with vipGiftStatus and claimVipGift),
+// and the tutorial's progress (SAVE_GUIDE_POINT 134 → Role.helpId, sent back as HelpId at role login).
 using System.Collections;
 using System.Collections.Generic;
 using game.service.data;

@@ -35,6 +35,7 @@ namespace game.modules.chat.views
             base.Start();
             chatModel = mvcCharge.fetchModel<ChatModel>();
             chatModel.addDataBinding(_onSyncMessage, "currentMessage");
+            EventDelegate.Add(worldType.onChange, onTypeChange);
         }
 
         public void onTypeChange()
