@@ -31,22 +31,24 @@ namespace GameServer
 		private void _chat(Session s, MsgSendTalMsgData d)
 		{
 			MsgSendTalMsgResult res = new MsgSendTalMsgResult { Result = "FALSE" };
-			string text = (d.TalkMsg ?? string.Empty).Trim();
 			if (s.role == null) res.ResultMsg = "请先登录";
-			else if (text.Length == 0) res.ResultMsg = "请输入内容";
-			else if (d.TalkType == 1 && guildOf(s.role) == 0) res.ResultMsg = "你还没有加入血盟";
-			else
-			{
-				res.Result = "TRUE";
-				MsgWorldTalkMsgResult msg = new MsgWorldTalkMsgResult
-				{
-					TalkMsg = text, TalkType = d.TalkType == 1 ? 1 : 0, CharacterId = s.role.id, NickName = s.role.nickName,
-					Profession = s.role.profession, Sex = s.role.sex
-				};
-				foreach (Session other in online)
-					if (msg.TalkType == 0 || guildOf(other.role) == guildOf(s.role)) other.send(SocketCommands.CHAT_SYNC_MESSAGE, msg);
-			}
+			else if ((res.ResultMsg = say(s.role, d.TalkType, d.TalkMsg)) == null) res.Result = "TRUE";
 			s.send(SocketCommands.CHAT_SEND_MESSAGE, res);
+		}
+
+		/// <summary>A role's line on the world (0) or guild (1) channel to the roles online who hear it; the refusal, or null when said.</summary>
+		public string say(Role r, int talkType, string text)
+		{
+			text = (text ?? string.Empty).Trim();
+			if (text.Length == 0) return "请输入内容";
+			if (talkType == 1 && guildOf(r) == 0) return "你还没有加入血盟";
+			MsgWorldTalkMsgResult msg = new MsgWorldTalkMsgResult
+			{
+				TalkMsg = text, TalkType = talkType == 1 ? 1 : 0, CharacterId = r.id, NickName = r.nickName, Profession = r.profession, Sex = r.sex
+			};
+			foreach (Session other in online)
+				if (msg.TalkType == 0 || guildOf(other.role) == guildOf(r)) other.send(SocketCommands.CHAT_SYNC_MESSAGE, msg);
+			return null;
 		}
 
 		/// <summary>A system message (CharacterId 0) on the world channel to every role online: the chat shows it, the main city's marquee scrolls it.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's static services: Time, Input/KeyCode, Screen, Debug, PlayerPrefs (in memory), AsyncOperation.
+// Stand-in for UnityEngine's static services: Time, Input/KeyCode, Screen, Debug, PlayerPrefs (in memory or in $GAME_PREFS), AsyncOperation.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -48,11 +48,31 @@ namespace UnityEngine
         public static void LogError(object message) { Console.Error.WriteLine("ERROR: " + message); }
     }
 
+    // In memory; when $GAME_PREFS names a file, read from it at first use and rewritten on each change (Unity keeps them on disk).
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
+        static readonly string file = Environment.GetEnvironmentVariable("GAME_PREFS");
+        static readonly Dictionary<string, object> prefs = Load();
+        static Dictionary<string, object> Load()
+        {
+            var d = new Dictionary<string, object>();
+            if (!string.IsNullOrEmpty(file) && System.IO.File.Exists(file))
+                foreach (var line in System.IO.File.ReadAllLines(file))
+                {
+                    var p = line.Split(new[] { '\t' }, 3);
+                    if (p.Length == 3) d[p[1]] = p[0] == "i" ? (object)int.Parse(p[2]) : p[2];
+                }
+            return d;
+        }
+        static void Store()
+        {
+            if (string.IsNullOrEmpty(file)) return;
+            var lines = new List<string>();
+            foreach (var kv in prefs) lines.Add((kv.Value is int ? "i\t" : "s\t") + kv.Key + "\t" + kv.Value.ToString().Replace('\n', ' '));
+            System.IO.File.WriteAllLines(file, lines.ToArray());
+        }
         static T Get<T>(string key, T def) { object v; lock (prefs) return prefs.TryGetValue(key, out v) && v is T ? (T)v : def; }
-        static void Set(string key, object v) { lock (prefs) prefs[key] = v; }
+        static void Set(string key, object v) { lock (prefs) { prefs[key] = v; Store(); } }
         public static int GetInt(string key) { return Get(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
         public static string GetString(string key) { return Get(key, ""); }
@@ -60,7 +80,7 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
         public static bool HasKey(string key) { lock (prefs) return prefs.ContainsKey(key); }
-        public static void DeleteAll() { lock (prefs) prefs.Clear(); }
+        public static void DeleteAll() { lock (prefs) { prefs.Clear(); Store(); } }
         public static void Save() { }
     }
 
