@@ -1,0 +1,118 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using GameServer;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>The test's own calls in the game's AppDomain.</summary>
+	public class GameCalls : MarshalByRefObject
+	{
+		/// <summary>The calls into the run's game; frames of 10 ms, so that a 2 s pop-up text outlasts the host's settling.</summary>
+		public static GameCalls In(GameRun run)
+		{
+			AppDomain domain = (AppDomain)typeof(GameRun).GetField("m_domain", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(run);
+			GameCalls calls = (GameCalls)domain.CreateInstanceAndUnwrap(typeof(GameCalls).Assembly.FullName, typeof(GameCalls).FullName);
+			calls.frameMs(10);
+			return calls;
+		}
+
+		public void frameMs(double ms) { Host.Program.FrameMs = ms; }
+
+		/// <summary>Pays through the UC SDK stand-in, the player paying (or not).</summary>
+		public void pay(bool paid, float cost)
+		{
+			game.modules.platform.model.UCGameSdk.paidForTest = paid;
+			teltabex.mvc.MVCCharge.Instance.fetchModel<game.modules.platform.model.PlatformModel>().pay(cost, "60元宝");
+		}
+
+		public override object InitializeLifetimeService() { return null; }
+	}
+
+	public class ChatShopTests
+	{
+		private static Role _role(GameRun run, string name) { return run.server.roles.Values.First(r => r.nickName == name); }
+
+		[Fact]
+		public void AWorldLineIsListedAndAnEmptyOrGuildlessLineIsRefused()
+		{
+			using (GameRun run = GameRun.InMainCity("chat93", "说话人"))
+			{
+				GameCalls.In(run);
+				run.Do("click bnChat", "click bnSend");
+				Assert.Contains("请输入内容", run.screen);
+				run.Do("type txtInput 大家好", "click bnSend");
+				Assert.Contains("[66FFFF]说话人[-]：大家好", run.screen);
+				run.Do("click worldType", "type txtInput 血盟的兄弟们", "click bnSend");
+				Assert.Contains("你还没有加入血盟", run.screen);
+				Assert.DoesNotContain("大家好", run.screen);
+			}
+		}
+
+		[Fact]
+		public void TheRecentChattersListTheSpeakers()
+		{
+			using (GameRun run = GameRun.InMainCity("chat94", "听众"))
+			{
+				run.server.say(run.server.newRole("路人甲", 2, 2, 1), 0, "有人组队吗");
+				run.Do("click bnChat", "click spListBG");
+				Assert.Contains("label txtName: 路人甲", run.screen);
+				Assert.Contains("sprite icon: daoshi_nvs", run.screen);
+			}
+		}
+
+		[Fact]
+		public void ASystemMessageScrollsInTheMarquee()
+		{
+			using (GameRun run = GameRun.InMainCity("chat95", "看公告"))
+			{
+				run.server.systemMessage("服务器将于今晚维护");
+				run.Do("frames 10");
+				Assert.Matches("label txtContent: +服务器将于今晚维护", run.screen);
+				run.Do("click bnChat");
+				Assert.Contains("[FF0000]系统[-]：服务器将于今晚维护", run.screen);
+			}
+		}
+
+		[Fact]
+		public void BuyingInTheMallTakesTheGoldAndFillsTheBag()
+		{
+			using (GameRun run = GameRun.InMainCity("shop96", "买家"))
+			{
+				GameCalls.In(run);
+				Role role = _role(run, "买家");
+				int stones = run.server.count(role, 500001);
+				run.Do("click bnShop", "click Buy");
+				Assert.Contains("你确定要消耗20元宝，购买", run.screen);
+				run.Do("click bnOK");
+				Assert.Contains("商品购买成功", run.screen);
+				Assert.Contains("label txtYuanBao: 4980", run.screen);
+				Assert.Contains("label lblBuy: 已购买", run.screen);
+				Assert.Equal(stones + 10, run.server.count(role, 500001));
+				role.yuanBao = 40;
+				run.Do("click StoreCell#1/Buy", "click bnOK");
+				Assert.Contains("元宝不足", run.screen);
+				Assert.Equal(40, role.yuanBao);
+			}
+		}
+
+		[Fact]
+		public void TheFirstRefreshIsFreeTheNextCostsGold()
+		{
+			using (GameRun run = GameRun.InMainCity("shop97", "刷新者"))
+			{
+				run.Do("click bnShop", "click Buy", "click bnOK");
+				Assert.Contains("label lblXiaohao: 免费1次", run.screen);
+				run.Do("click Refresh");
+				Assert.DoesNotContain("已购买", run.screen);
+				Assert.Contains("label lblXiaohao: 20", run.screen);
+				run.Do("click Refresh");
+				Assert.Contains("你确定要消耗[ff9812]20元宝[-]刷新商店吗", run.screen);
+				run.Do("click bnOK");
+				Assert.Contains("label txtYuanBao: 4960", run.screen);
+				Assert.Equal(1, _role(run, "刷新者").shops[1].refreshCounts);
+			}
+		}
+	}
+}
