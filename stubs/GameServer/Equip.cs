@@ -24,8 +24,8 @@ namespace GameServer
 		private static readonly string[] MAIN_FIELDS = { "basePhysicalAttack", "baseMagicAttack", "baseScAttack", "basePhysicalDefense", "baseMagicDefense",
 			"baseHpAdditional", "baseMpAdditional", "baseHitAdditional", "baseCritAdditional", "baseBlockAdditional", "baseDodgeAdditional", "baseFightSpeed" };
 		private static readonly int[] MAIN_TYPES = { 3, 5, 7, 4, 6, 1, 2, 8, 10, 11, 9, 12 };
-		/// <summary>stones of strengthen level 1..n, as CStrengthenExpend levelItemNumMultiple × strengthenbase / 10000</summary>
-		private const int STONE = 500001, WISH_STONE = 500005;
+		/// <summary>强化石, given back for the strengthen levels of used-up pieces</summary>
+		private const int STONE = 500001;
 
 		private void _registerEquip()
 		{
@@ -146,6 +146,8 @@ namespace GameServer
 			s.send(SocketCommands.STRENGTHEN_EQUIP, res);
 		}
 
+		/// <summary>Blessing slot p (EquipBlessWindow): CEquipWish of the piece's level, wishMoney(p+1) silver as the window shows
+		/// it (again for a new roll), the last slot also one 祝福石; the slot before must be active.</summary>
 		private void _wish(Session s, MsgEqiupWishData d)
 		{
 			Role r = s.role;
@@ -154,8 +156,7 @@ namespace GameServer
 			MsgEqiupWishResult res = new MsgEqiupWishResult { Result = "FALSE" };
 			int p = d.WishPosition, n = p + 1;
 			while (i != null && i.ItemWishValues.Count < 4) i.ItemWishValues.Add(0);
-			bool redo = i != null && p >= 0 && p < 4 && i.ItemWishValues[p] > 0;
-			int coins = num(w, (redo ? "wishResetMoney" : "wishMoney") + n), stones = p == 3 ? (redo ? num(w, "wishRestItem4") : 1) : 0;
+			int coins = num(w, "wishMoney" + n), stones = p == 3 ? 1 : 0;
 			if (w == null || p < 0 || p > 3)
 				res.ResultMsg = "该装备不能祝福";
 			else if (p > 0 && i.ItemWishValues[p - 1] == 0)
