@@ -2,6 +2,7 @@
 // (BAG_EXTENDPACKAGE_DATA 504) and buying silver coins with yuanbao (BUY_COIN_DATA 505).
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using game.service.data;
 using game.service.protocols;
 
@@ -67,30 +68,16 @@ namespace GameServer
 			s.send(SocketCommands.BAG_EXTENDPACKAGE_DATA, res);
 		}
 
-		/// <summary>What the n-th purchase of a day of system systemId costs in yuanbao (as StoreModel.GetExpendDic reads CSystemExpend).</summary>
-		public int expend(int systemId, int n)
-		{
-			Hashtable e = null;
-			foreach (Hashtable rec in table("CSystemExpend").Values) if (num(rec, "systemId") == systemId) e = rec;
-			int start = num(e, "expendAddStartTimes"), step = num(e, "expendAddBaseTime");
-			if (n > start && start > 0 && step > 0 && num(e, "expendAddBase1") > 0)
-				return num(e, "expendValue1") + ((n - start) / step + 1) * num(e, "expendAddBase1");
-			return num(e, "expendValue1");
-		}
-
 		private void _buyCoin(Session s, MsgBuyCoinData d)
 		{
 			Role r = s.role;
-			int cost = expend(8, num(record("Cvip", r.vipLevel), "buyMoney") - r.buyCoinTimes + 1);
+			Dictionary<int, int> cost = expend(8, num(record("Cvip", r.vipLevel), "buyMoney") - r.buyCoinTimes + 1);
 			MsgBuyCoinResult res = new MsgBuyCoinResult { Result = "FALSE", BuyCoinTimes = r.buyCoinTimes };
 			if (r.buyCoinTimes <= 0)
 				res.ResultMsg = "今日购买次数已用完";
-			else if (r.yuanBao < cost)
-				res.ResultMsg = "元宝不足，无法购买银币";
-			else
+			else if ((res.ResultMsg = pay(s, r, cost)) == null)
 			{
 				res.BuyGetCoin = (r.level - 1) * 1500 + 20000;
-				addGold(s, r, -cost);
 				addCoin(s, r, res.BuyGetCoin);
 				res.BuyCoinTimes = --r.buyCoinTimes;
 				res.Result = "TRUE";
