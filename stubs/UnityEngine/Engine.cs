@@ -30,8 +30,13 @@ namespace UnityEngine
             lock (requests) { done = requests.Where(w => w.ready).ToArray(); requests.RemoveAll(w => w.ready); }
             foreach (var w in done) w.Publish();
             var live = new List<Component>();
-            foreach (var r in roots.ToArray()) CollectLive(r, live);
-            foreach (var c in live) if (!c.started && Runnable(c)) { c.started = true; Call(c, "Start"); }
+            for (bool again = true; again; )    // objects made in a Start start too before any Update, as in Unity
+            {
+                again = false;
+                live.Clear();
+                foreach (var r in roots.ToArray()) CollectLive(r, live);
+                foreach (var c in live) if (!c.started && Runnable(c)) { c.started = again = true; Call(c, "Start"); }
+            }
             foreach (var c in live) if (c.started && Runnable(c)) Call(c, "Update");
             foreach (var c in live) if (c.started && Runnable(c)) Call(c, "LateUpdate");
             Input.keys.Clear();
