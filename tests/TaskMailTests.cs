@@ -1,0 +1,202 @@
+using System;
+using System.Reflection;
+using GameServer;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>Jobs 85-92: activities, CD-keys, rush rankings, tasks, sign-in, 7-day gifts and mail.</summary>
+	public class TaskMailTests
+	{
+		private static Role _role(GameRun run) { return run.server.roleByName("测试角色"); }
+
+		/// <summary>Types a line at the host's own 30 frames a second, so that a toast (2 s of game time) outlasts the settling.</summary>
+		private static string _toast(GameRun run, string line)
+		{
+			AppDomain domain = (AppDomain)typeof(GameRun).GetField("m_domain", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(run);
+			FramePace pace = (FramePace)domain.CreateInstanceAndUnwrap(typeof(FramePace).Assembly.FullName, typeof(FramePace).FullName);
+			double fast = pace.set(1000.0 / 30);
+			try { return run.Do(line); }
+			finally { pace.set(fast); }
+		}
+
+		public class FramePace : MarshalByRefObject
+		{
+			public double set(double ms)
+			{
+				double was = Host.Program.FrameMs;
+				Host.Program.FrameMs = ms;
+				return was;
+			}
+		}
+
+		[Fact]
+		public void TheActivitiesHubShowsItsButtonsWithRedDots()
+		{
+			using (GameRun run = GameRun.InMainCity("promo"))
+			{
+				run.Do("click bnActivity");
+				Assert.Contains("PromotionWindow", run.screen);
+				Assert.Contains("每日签到", run.screen);
+				Assert.Contains("等级冲榜", run.screen);
+				Assert.Contains("label tipDailySign: !", run.screen);
+				Assert.Contains("label tipDay7: !", run.screen);
+				Assert.DoesNotContain("tipCDKey", run.screen);
+			}
+		}
+
+		[Fact]
+		public void AKnownCDKeySendsItsRewardByMail()
+		{
+			using (GameRun run = GameRun.InMainCity("cdkey"))
+			{
+				run.Do("click bnActivity", "click bnCDKey", "type txtContent VIP888");
+				_toast(run, "click bnOK");
+				Assert.Contains("领取成功，请打开邮件查收！", run.screen);
+				run.Do("click bnCloseWindow", "click bnCloseWindow", "click bnMail");
+				Assert.Contains("CDKey兑换奖励", run.screen);
+				Assert.Contains("元宝：200", run.screen);
+			}
+		}
+
+		[Fact]
+		public void CDKeysEmptyUnknownOrUsedAreRefused()
+		{
+			using (GameRun run = GameRun.InMainCity("cdkeyno"))
+			{
+				run.Do("click bnActivity", "click bnCDKey");
+				_toast(run, "click bnOK");
+				Assert.Contains("请输入CDKey", run.screen);
+				run.Do("type txtContent NOSUCHKEY");
+				_toast(run, "click bnOK");
+				Assert.Contains("CDKey无效", run.screen);
+				run.Do("type txtContent VIP888", "click bnOK");
+				_toast(run, "click bnOK");
+				Assert.Contains("该CDKey已经领取过了", run.screen);
+				Assert.Equal(2, _role(run).mails.Count);
+			}
+		}
+
+		[Fact]
+		public void TheLevelRushRanksTheRoles()
+		{
+			using (GameRun run = GameRun.InMainCity("rush"))
+			{
+				run.Do("click bnActivity", "click bnLevelRush");
+				Assert.Contains("LevelRushWindow", run.screen);
+				Assert.Contains("[ff9812]测试角色[-]\\n[1c8ee5]Lv.30[-]", run.screen);
+				Assert.Contains("暂无玩家上榜", run.screen);
+				Assert.Contains("达到[ff9812]30[-]级奖励", run.screen);
+				run.Do("click bnCloseWindow");
+				Assert.Contains("PromotionWindow", run.screen);
+			}
+		}
+
+		[Fact]
+		public void AFinishedTaskIsClaimedForItsReward()
+		{
+			using (GameRun run = GameRun.InMainCity("task"))
+			{
+				run.Do("click bnTask");
+				Assert.Contains("初入江湖：通关比奇郊外", run.screen);
+				Assert.Contains("进度\\n0/1", run.screen);
+				run.Do("click bnDaily");
+				Assert.Contains("每日BOSS：挑战BOSS3次", run.screen);
+				run.Do("click bnCloseWindow");
+				lock (run.server) run.server.taskEvent(_role(run), Server.TASK_STAGE, 1, 5000101);
+				run.Do("click bnTask");
+				Assert.Contains("进度\\n1/1", run.screen);
+				_toast(run, "click bnReceive");
+				Assert.Contains("获得经验：500", run.screen);
+				Assert.Contains("获得银币：1000", run.screen);
+				Assert.Contains("初露锋芒：通关银杏山谷", run.screen);
+				Assert.Equal(101000, _role(run).coin);
+			}
+		}
+
+		[Fact]
+		public void SigningInTodayMarksTheDay()
+		{
+			using (GameRun run = GameRun.InMainCity("signin"))
+			{
+				run.Do("click bnActivity", "click bnDailySign");
+				Assert.Contains("label txtDay: 今天", run.screen);
+				Assert.Contains("已累计签到0天", run.screen);
+				_toast(run, "click signCell");
+				Assert.Contains("获得：强化石5", run.screen);
+				Assert.Contains("label selected: 已签到", run.screen);
+				Assert.Contains("已累计签到1天", run.screen);
+				run.Do("click bnCloseWindow");
+				Assert.DoesNotContain("tipDailySign", run.screen);
+				Assert.Equal(25, run.server.count(_role(run), 500001));
+			}
+		}
+
+		[Fact]
+		public void TheFirstDayOfTheGiftsIsClaimed()
+		{
+			using (GameRun run = GameRun.InMainCity("day7"))
+			{
+				run.Do("click bnActivity", "click bnDay7");
+				Assert.Contains("Day7RewardWindow", run.screen);
+				_toast(run, "click bnGet");
+				Assert.Contains("获得银币：10000", run.screen);
+				Assert.Contains("sprite spState: YiLingQu_123x34", run.screen);
+				Assert.DoesNotContain("lblGet", run.screen);
+				Assert.Equal(110000, _role(run).coin);
+			}
+		}
+
+		[Fact]
+		public void SignInAndGiftsMoveOnADayLaterButNotTheSameDay()
+		{
+			using (GameRun run = GameRun.InMainCity("nextday"))
+			{
+				run.Do("click bnActivity", "click bnDay7", "click bnGet", "click bnCloseWindow", "click bnDailySign", "click signCell", "click bnCloseWindow");
+				Assert.DoesNotContain("tipDay7", run.screen);
+				lock (run.server) foreach (TaskState t in _role(run).tasks.Values) t.day = DateTime.Today.AddDays(-1);
+				run.Do("click bnCloseWindow", "click bnTask", "click bnCloseWindow", "click bnActivity");
+				Assert.Contains("label tipDay7: !", run.screen);
+				run.Do("click bnDailySign");
+				Assert.Contains("已累计签到1天", run.screen);
+				Assert.Contains("label txtDay: 今天", run.screen);
+				_toast(run, "click signCell#1");
+				Assert.Contains("获得银币：10000", run.screen);   // day 2: 5000, doubled from VIP 1
+			}
+		}
+
+		[Fact]
+		public void AMailAttachmentIsClaimedOnce()
+		{
+			using (GameRun run = GameRun.InMainCity("mail"))
+			{
+				Assert.Contains("sprite mTipMail", run.screen);
+				run.Do("click bnMail");
+				Assert.Contains("欢迎来到龙腾世界", run.screen);
+				Assert.Contains("领取奖励", run.screen);
+				_toast(run, "click lingqujiangli");
+				Assert.Contains("获得奖励", run.screen);
+				Assert.Equal(5100, _role(run).yuanBao);
+				Assert.Equal(110000, _role(run).coin);
+				run.Do("click bnCloseWindow", "click bnMail");
+				Assert.Contains("删  除", run.screen);
+				Assert.DoesNotContain("lingqujiangli", run.screen);
+			}
+		}
+
+		[Fact]
+		public void ReadMailsAreDeletedOneOrAll()
+		{
+			using (GameRun run = GameRun.InMainCity("maildel"))
+			{
+				lock (run.server) run.server.sendMail(_role(run), "系统", "维护公告", null);
+				run.Do("click bnMail", "click shanchu");
+				Assert.DoesNotContain("维护公告", run.screen);
+				run.Do("click lingqujiangli", "click quanbushanchu");
+				Assert.DoesNotContain("欢迎来到龙腾世界", run.screen);
+				Assert.DoesNotContain("mTipMail", run.screen);
+				Assert.Empty(_role(run).mails);
+			}
+		}
+	}
+}
