@@ -141,6 +141,13 @@ namespace game.service.data
 	}
 
 	[ProtoContract]
+	public class MsgCreateGuildData
+	{
+		[ProtoMember(1)] public int CharacterId { get; set; }
+		[ProtoMember(2)] public string GuildName { get; set; }
+	}
+
+	[ProtoContract]
 	public class MsgJoinGuildData
 	{
 		[ProtoMember(1)] public int CharacterId { get; set; }

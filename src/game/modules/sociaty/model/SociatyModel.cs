@@ -52,7 +52,8 @@ namespace game.modules.sociaty.model
             addSocketCallBack(SocketCommands.SOCIETY_GUILDRANKING_DATA, _onGuildRanking);
             addSocketCallBack(SocketCommands.JOIN_SOCIETY, _onJoinGuild);
             addSocketCallBack(SocketCommands.QUIT_SOCIETY, _onRefreshResult);
-            addSocketCallBack(SocketCommands.GET_SOCIETY_DESC, _onRefreshResult);
+            addSocketCallBack(SocketCommands.SET_SOCIETY_DESC, _onRefreshResult);
+            addSocketCallBack(SocketCommands.CREATE_SOCIETY, _onRefreshResult);
             addSocketCallBack(SocketCommands.GUILD_OPERATEJOIN_DATA, _onRefreshResult);
             addSocketCallBack(SocketCommands.SET_MEMBER_SOCIETY_JOB, _onMemberResult);
             addSocketCallBack(SocketCommands.SET_MEMBER_SOCIETY_REMOVE, _onMemberResult);
@@ -179,7 +180,7 @@ namespace game.modules.sociaty.model
             data.CharacterId = m_mainModel.roleId;
             data.GuildNotice = notice;
             data.GuildIntro = intro;
-            sendSocket(SocketCommands.GET_SOCIETY_DESC, data);
+            sendSocket(SocketCommands.SET_SOCIETY_DESC, data);
         }
 
         public void request_MsgExitGuildData()
@@ -204,6 +205,14 @@ namespace game.modules.sociaty.model
         #endregion
 
         #region 加入血盟
+        public void requestCreateSociety(string name)
+        {
+            MsgCreateGuildData data = new MsgCreateGuildData();
+            data.CharacterId = m_mainModel.roleId;
+            data.GuildName = name;
+            sendSocket(SocketCommands.CREATE_SOCIETY, data);
+        }
+
         public void requestGuildList(int page)
         {
             MsgGetGuildListData data = new MsgGetGuildListData();

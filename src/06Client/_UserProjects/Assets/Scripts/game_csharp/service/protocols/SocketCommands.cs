@@ -130,6 +130,7 @@ namespace game.service.protocols
 		public static int SOCIETY_OPENGUID_DINNER = 5111;
 		public static int SOCIETY_GETGUILD_DINNER = 5112;
 		public static int SOCIETY_JOINGUILD_DINNER = 5113;
+		public static int SET_SOCIETY_DESC = 5119;
         public const int EXCHANGE_CDKEY = 1010;
 		public const int VIP_INFO = 139;
 		public const int RECHARG = 140;
