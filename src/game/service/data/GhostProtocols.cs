@@ -138,4 +138,29 @@ namespace game.service.data
 		[ProtoMember(1)] public string Result { get; set; }
 		[ProtoMember(2)] public string ResultMsg { get; set; }
 	}
+
+	[ProtoContract]
+	public class MsgPetExtractData
+	{
+		[ProtoMember(1)] public int CharacterId { get; set; }
+		[ProtoMember(2)] public int ExtractTimes { get; set; }
+	}
+
+	[ProtoContract]
+	public class MsgPetExtractResult
+	{
+		[ProtoMember(1)] public string Result { get; set; }
+		[ProtoMember(2)] public string ResultMsg { get; set; }
+		[ProtoMember(3)] public List<StructPetExtractInfo> ExtractInfos { get; set; } = new List<StructPetExtractInfo>();
+		[ProtoMember(4)] public int PetFreeExtractTime { get; set; }
+		[ProtoMember(5)] public int PetExtractTimes { get; set; }
+	}
+
+	[ProtoContract]
+	public class StructPetExtractInfo
+	{
+		[ProtoMember(1)] public int PetTemletId { get; set; }
+		[ProtoMember(2)] public int ItemTempletId { get; set; }
+		[ProtoMember(3)] public int Counts { get; set; }
+	}
 }

@@ -6,6 +6,7 @@ using game.modules.bag.model;
 using game.modules.config.models;
 using game.modules.config.models.dbvo;
 using game.modules.ghost.commands;
+using game.modules.ghost.model.vo;
 using game.modules.mainModule.model;
 using game.modules.roleModule.model;
 using game.service.data;
@@ -13,6 +14,8 @@ using game.service.protocols;
 using game.service.socket;
 using teltabex.assistant.manager;
 using teltabex.assistants.ui;
+using teltabex.commands;
+using teltabex.vo;
 
 namespace game.modules.ghost.model
 {
@@ -36,6 +39,7 @@ namespace game.modules.ghost.model
 			addSocketCallBack(SocketCommands.ROLE_CYUP_DATA, _onRoleCyUp);
 			addSocketCallBack(SocketCommands.GHOST_CYUP_DATA, _onPetCyUp);
 			addSocketCallBack(SocketCommands.GHOST_COMPOSE_DATA, _onPetCompose);
+			addSocketCallBack(SocketCommands.GHOST_EXTRACT, _onPetExtract);
 
 			WTimerCallBack callback = new WTimerCallBack();
 			callback.onRunning = _checkExtract;
@@ -108,7 +112,57 @@ namespace game.modules.ghost.model
 		}
 
 		//------------------------------------------------------------
-		//<T>每秒检查召唤状态（freeTimeInterval为分钟）。</T>
+		//<T>祭坛召唤：times为1或10。</T>
+		//------------------------------------------------------------
+		public void requestExtractGhost(int times)
+		{
+			MsgPetExtractData data = new MsgPetExtractData();
+			data.CharacterId = m_mainModel.roleId;
+			data.ExtractTimes = times;
+			sendSocket(SocketCommands.GHOST_EXTRACT, data);
+		}
+
+		private void _onPetExtract(SocketReceivedCommandCell cell)
+		{
+			MsgPetExtractResult data = cell.getData<MsgPetExtractResult>();
+			if (data.Result != "TRUE")
+			{
+				PopUpTextManager.getInstance().add(data.ResultMsg);
+				return;
+			}
+			m_mainModel.petExtractTimes = data.PetExtractTimes;
+			m_mainModel.lastFreeExtractGhostTime = data.PetFreeExtractTime;
+			List<GhostRecruitResultVO> list = new List<GhostRecruitResultVO>();
+			foreach (StructPetExtractInfo info in data.ExtractInfos)
+			{
+				GhostRecruitResultVO vo = new GhostRecruitResultVO();
+				vo.counts = info.Counts;
+				if (info.PetTemletId > 0)
+				{
+					CPetTemplateVO cpet = mvcCharge.fetchModel<CPetTemplateDBModel>().getCPetTemplateVO(info.PetTemletId);
+					vo.type = 1;
+					vo.name = cpet.name;
+					vo.quality = cpet.quality;
+					vo.avatarSprite = cpet.avatar;
+					vo.avatarAtlas = cpet.pkg;
+				}
+				else
+				{
+					CEquipmentVO cequip = mvcCharge.fetchModel<CEquipmentDBModel>().getCEquipmentVO(info.ItemTempletId);
+					vo.type = 2;
+					vo.name = cequip.name;
+					vo.quality = cequip.baseQuality;
+					vo.avatarSprite = cequip.icon;
+					vo.avatarAtlas = "items";
+				}
+				list.Add(vo);
+			}
+			mvcCharge.fetchModel<RoleModel>().requestGhostsList();
+			sendCommand<OpenWindowCommand>(new WindowVO("GhostRecruitResultWindow", list.ToArray()));
+		}
+
+		//------------------------------------------------------------
+		//<T>每秒检查召唤状态（freeTimeInterval为秒）。</T>
 		//------------------------------------------------------------
 		private void _checkExtract(object para)
 		{
@@ -118,7 +172,7 @@ namespace game.modules.ghost.model
 			foreach (KeyValuePair<int, ObjectVO> kv in mvcCharge.fetchModel<CPetExtractDBModel>().getCollection())
 			{
 				CPetExtractVO vo = (CPetExtractVO)kv.Value;
-				if ((vo.freeTimeInterval > 0 && passed >= vo.freeTimeInterval * 60)
+				if ((vo.freeTimeInterval > 0 && passed >= vo.freeTimeInterval)
 					|| (vo.expendItem > 0 && bagModel.getItemCounts(vo.expendItem) >= vo.oneTimeCounts))
 				{
 					canExtract = true;
