@@ -4,8 +4,8 @@ using static Tests.BattleTests;
 
 namespace Tests
 {
-	/// <summary>Jobs 48-53 (world boss) and 54-58 (hero tower). The world boss window of CWorldEvents 1 is open all day but
-	/// the last minute.</summary>
+	/// <summary>Jobs 48-53 (world boss) and 54-58 (hero tower, open from level 35). The world boss window of CWorldEvents 1
+	/// is open all day but the last minute.</summary>
 	public class WorldBossTowerTests
 	{
 		/// <summary>Joins the world boss from the main city and waits for the first boss fight to show.</summary>
@@ -79,10 +79,10 @@ namespace Tests
 			{
 				_join(run);
 				UntilServer(run, () => RoleOf(run, "wb51").bossHurt > 0);
-				run.Do("click bnRanklist");
+				run.Do("click bnRanklist", "frames 30");
 				Assert.Contains("paiming: 排行：1", run.screen);
 				Assert.Contains("zhandouli: 伤害：" + RoleOf(run, "wb51").bossHurt, run.screen);
-				Assert.Contains("name: LV35 wb51", run.screen);
+				Assert.Contains("name: LV30 wb51", run.screen);
 			}
 		}
 
@@ -118,7 +118,7 @@ namespace Tests
 		[Fact]
 		public void ClimbingATowerFloorAdvancesTheFloorAndAutoClimbGoesOn()
 		{
-			using (GameRun run = Enter("ht54"))
+			using (GameRun run = Enter("ht54", r => r.level = 35))
 			{
 				Role r = RoleOf(run, "ht54");
 				run.Do("click bnOperation");
@@ -138,7 +138,7 @@ namespace Tests
 		[Fact]
 		public void SweepingClimbsToTheHighestFloorWithAReport()
 		{
-			using (GameRun run = Enter("ht55", r => r.towerMaxLayer = 4))
+			using (GameRun run = Enter("ht55", r => { r.level = 35; r.towerMaxLayer = 4; }))
 			{
 				run.Do("click bnOperation");
 				Assert.Contains("可快速战斗至第4层", run.screen);
@@ -152,17 +152,17 @@ namespace Tests
 		[Fact]
 		public void ClaimingGivesTheAccumulatedRewardOnce()
 		{
-			using (GameRun run = Enter("ht56", r => r.towerLayer = r.towerMaxLayer = 3))
+			using (GameRun run = Enter("ht56", r => { r.level = 35; r.towerLayer = r.towerMaxLayer = 3; }))
 			{
 				Role r = RoleOf(run, "ht56");
 				run.Do("click bnOperation");
 				Assert.Contains("累积奖励", run.screen);
-				int coin = r.coin, exp = r.exp;
+				int coin = r.coin, exp = r.exp, items = run.server.count(r, 500004);
 				run.Do("click bnGetReward");
 				Assert.Contains("领取所有奖励后，将终止本次武神塔挑战", run.screen);
 				Assert.Contains("领取成功!!", Toast(run, "click MsgBoxUI/bnOK"));
 				Assert.True(r.coin >= coin + 3000 && r.exp >= exp + 1500);
-				Assert.Equal(2, run.server.count(r, 500004));
+				Assert.Equal(items + 2, run.server.count(r, 500004));
 				Assert.Contains("已领取", run.screen);
 				Assert.Contains("请重置后使用此功能！", Toast(run, "click bnStart"));
 			}
@@ -171,7 +171,7 @@ namespace Tests
 		[Fact]
 		public void ResettingReturnsToTheFirstFloor()
 		{
-			using (GameRun run = Enter("ht57", r => r.towerLayer = r.towerMaxLayer = 3))
+			using (GameRun run = Enter("ht57", r => { r.level = 35; r.towerLayer = r.towerMaxLayer = 3; }))
 			{
 				run.Do("click bnOperation");
 				Assert.Contains("今天免费重置次数:1", run.screen);
@@ -187,11 +187,11 @@ namespace Tests
 		[Fact]
 		public void TheRankingListsRolesByHighestFloor()
 		{
-			using (GameRun run = Enter("ht58"))
+			using (GameRun run = Enter("ht58", r => r.level = 35))
 			{
-				lock (run.server) run.server.newRole("塔王", 3, 2, 1).towerMaxLayer = 7;
+				lock (run.server) { Role king = run.server.newRole("塔王", 3, 2, 1); king.level = 40; king.towerMaxLayer = 7; }
 				run.Do("click bnOperation", "click bnRank");
-				Assert.Contains("txtName: [00ddfc]Lv.35[-]  塔王", run.screen);
+				Assert.Contains("txtName: [00ddfc]Lv.40[-]  塔王", run.screen);
 				Assert.Contains("txtFloor: 7", run.screen);
 				Assert.Contains("txtName: [00ddfc]Lv.35[-]  ht58", run.screen);
 			}

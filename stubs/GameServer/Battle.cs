@@ -58,7 +58,7 @@ namespace GameServer
 			on<MsgEventsData>(SocketCommands.BATTLE_EVENT_RECIVE, _battleEvent);
 		}
 
-		private static long _now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+		private static long _unixNow() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
 
 		/// <summary>Cost in yuanbao of the n-th use (from 1) of a CSystemExpend system, as StoreModel.GetExpendDic reckons it.</summary>
 		public int expendGold(int expendId, int n)
@@ -138,8 +138,8 @@ namespace GameServer
 			MsgFightResult res = fight(mine, monsters(partyId), fightType);
 			r.fightCounts++;
 			r.fightSeconds += _actions(res) + 15;
-			if (r.offlineFrom == 0 && r.lastOnline > 0 && _now() - r.lastOnline >= 60) r.offlineFrom = r.lastOnline;
-			r.lastOnline = _now();
+			if (r.offlineFrom == 0 && r.lastOnline > 0 && _unixNow() - r.lastOnline >= 60) r.offlineFrom = r.lastOnline;
+			r.lastOnline = _unixNow();
 			if (res.FResult != MsgFightResult.FightResult.TEAMA_WIN) return res;
 			Hashtable party = record("CMonsterParty", partyId);
 			r.fightWins++;
@@ -229,9 +229,9 @@ namespace GameServer
 			else if (d.FightType == 2)
 			{
 				long from = r.offlineFrom > 0 ? r.offlineFrom : r.lastOnline;
-				seconds = from > 0 ? (int)Math.Min(8 * 3600, _now() - from) : 0;
+				seconds = from > 0 ? (int)Math.Min(8 * 3600, _unixNow() - from) : 0;
 				r.offlineFrom = 0;
-				r.lastOnline = _now();
+				r.lastOnline = _unixNow();
 			}
 			if (res.Result == "TRUE" && seconds >= 60) _sweep(s, r, seconds, res);
 			res.FastFightTimes = r.fastFightTimes;
@@ -300,33 +300,33 @@ namespace GameServer
 		}
 
 		// ---- the fight ----
-		/// <summary>The role's team: the role itself (position 1) and its deployed ghosts.</summary>
+		/// <summary>The role's team: the role itself (position 1) and its deployed ghosts, with the stats the role window
+		/// shows (stats: level growth, rank, worn equipment) and the skills of their rank (the role's chosen rage skill).</summary>
 		public List<Fighter> team(Role r)
 		{
-			List<Fighter> list = new List<Fighter> { _fighter(r.nickName, 1000000 + (r.profession - 1) * 2 + Math.Max(1, r.sex), r.level, r.profession, "CRoleUpgrade", 1000, StructFightRoleInitInfo.RoleType.PLAYER, 1) };
+			Hashtable cy = record("CUserCy", r.profession * 10000 + r.cyLevel);
+			List<Fighter> list = new List<Fighter> { _fighter(r, 0, 1000000 + (r.profession - 1) * 2 + Math.Max(1, r.sex), StructFightRoleInitInfo.RoleType.PLAYER, 1,
+				num(cy, "normalSkill"), r.rageSkill > 0 ? r.rageSkill : num(cy, "spSkill1")) };
 			int pos = 2;
 			foreach (StructPetFightFlg p in r.pets)
 				if (p.FightFlg == 1 && pos <= 3)
 				{
-					Hashtable t = record("CPetTemplate", p.PetTemletId);
-					list.Add(_fighter(t == null ? "元神" : t["name"].ToString(), p.PetTemletId, Math.Max(1, p.Level), Math.Max(1, num(t, "profession")), "CPetUpgrade", 500, StructFightRoleInitInfo.RoleType.PET, pos++));
+					Hashtable pcy = record("CPetCy", p.PetTemletId * 100 + p.CyLevel);
+					list.Add(_fighter(r, p.PetId, p.PetTemletId, StructFightRoleInitInfo.RoleType.PET, pos++, num(pcy, "normalSkill"), num(pcy, "spSkill")));
 				}
 			return list;
 		}
 
-		/// <summary>A role or ghost: CRoleUpgrade/CPetUpgrade growth per level on top of a starting base.</summary>
-		private Fighter _fighter(string name, int id, int level, int profession, string growth, int baseHp, StructFightRoleInitInfo.RoleType type, int pos)
+		private Fighter _fighter(Role r, int petId, int drawId, StructFightRoleInitInfo.RoleType type, int pos, int normalSkill, int specialSkill)
 		{
-			Hashtable g = record(growth, profession);
-			int atk = (num(g, "perLevelAtkMin") + num(g, "perLevelAtkMax") + num(g, "perLevelMcAtkMin") + num(g, "perLevelMcAtkMax") + num(g, "perLevelScAtkMin") + num(g, "perLevelScAtkMax")) * level / 2;
+			MsgGetPetInfoResult x = stats(r, petId);
 			Fighter f = new Fighter
 			{
-				name = name, roleId = id, level = level, type = type, position = pos, maxHp = num(g, "perLevelHp") * level + baseHp,
-				maxMp = num(g, "preLevelMp") * level + 100, atk = atk + baseHp / 10, def = (num(g, "perLevelDefAtkMin") + num(g, "perLevelDefAtkMax")) * level / 2 + baseHp / 20,
-				cri = num(g, "perLevelCri") * level, dodge = num(g, "perLevelDog") * level
+				name = x.RoleName, roleId = drawId, level = x.Level, type = type, position = pos, maxHp = x.Hp, maxMp = x.Mp,
+				atk = (x.AttackMin + x.AttackMax + x.ScAttackMin + x.ScAttackMax + x.McAttackMin + x.McAttackMax) / 2,
+				def = (x.AttackDefMin + x.AttackDefMax) / 2, cri = x.Cri, dodge = x.Dodge
 			};
-			Hashtable sk = record("CRoleSkills", profession);
-			for (int i = 1; i <= 2; i++) if (num(sk, "skill" + i) > 0) f.skills.Add(num(sk, "skill" + i));
+			foreach (int k in new[] { normalSkill, specialSkill }) if (record("CSkill", k) != null) f.skills.Add(k);
 			return f;
 		}
 
