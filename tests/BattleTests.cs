@@ -53,13 +53,17 @@ namespace Tests
 		}
 
 		[Fact]
-		public void IdleFightsPlayInTheBattleWindowAndPayExpAndSilver()
+		public void ANewPlayersIdleFightsPlayInTheBattleWindowAfterTheFirstGuideAndPayExpAndSilver()
 		{
-			using (GameRun run = Enter("bt40"))
+			using (GameRun run = GameRun.InMainCity("bt40"))
 			{
 				Role r = RoleOf(run, "bt40");
 				run.Do("click bnFight");
-				Assert.Contains("比奇郊外", run.screen);
+				Assert.Contains("点击鬼火，召唤元神助战", run.screen);
+				Assert.Contains("txtName: Lv.1 稻草人", run.screen);
+				run.Do("click targetBtn");
+				Assert.Contains("战斗胜利！点击继续挂机", run.screen);
+				run.Do("click modal");
 				Until(run, "战斗完毕,获得胜利!");
 				Assert.Contains("你获得[FFFF00]50银币[-]", run.screen);
 				Assert.Contains("你获得[FFFF00]20经验[-]", run.screen);
