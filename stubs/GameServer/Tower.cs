@@ -57,19 +57,19 @@ namespace GameServer
 			};
 		}
 
-		/// <summary>The current floor's fight; a win climbs a floor (the top floor stays, marked cleared) and earns its
-		/// tower coin. The tower's state follows the result.</summary>
+		/// <summary>The current floor's fight; a win climbs a floor and earns its tower coin (the top floor stays, marked
+		/// cleared; fought again it earns nothing). The tower's state follows the result.</summary>
 		private void _towerFight(Session s, MsgFightData d)
 		{
 			Role r = s.role;
 			Hashtable floor = record("CFightTower", r.towerLayer);
 			MsgFightResult res;
-			if (r.towerRewardTaken || r.towerTopCleared || floor == null)
+			if (r.towerRewardTaken || floor == null)
 				res = new MsgFightResult { Result = "FALSE", ResultInfo = "请重置后再挑战武神塔", FightType = 6 };
 			else
 			{
 				res = fight(r, monsters(num(floor, "monsterParty"), 100 + (r.towerLayer - 1) * 10), 6);
-				if (res.FResult == MsgFightResult.FightResult.TEAMA_WIN)
+				if (res.FResult == MsgFightResult.FightResult.TEAMA_WIN && !r.towerTopCleared)
 				{
 					r.towerCoin += num(floor, "dropTowerCoin");
 					if (r.towerLayer < _towerFloors) r.towerLayer++;
