@@ -60,14 +60,6 @@ namespace GameServer
 
 		private static long _unixNow() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
 
-		/// <summary>Cost in yuanbao of the n-th use (from 1) of a CSystemExpend system, as StoreModel.GetExpendDic reckons it.</summary>
-		public int expendGold(int expendId, int n)
-		{
-			Hashtable e = record("CSystemExpend", expendId);
-			int start = num(e, "expendAddStartTimes"), step = num(e, "expendAddBaseTime");
-			return n > start && start > 0 && step > 0 && num(e, "expendAddBase1") > 0 ? num(e, "expendValue1") + ((n - start) / step + 1) * num(e, "expendAddBase1") : num(e, "expendValue1");
-		}
-
 		// ---- stage fights ----
 		private void _battle(Session s, MsgFightData d)
 		{
@@ -216,12 +208,11 @@ namespace GameServer
 			int seconds = 0;
 			if (d.FightType == 1)
 			{
-				int used = num(record("Cvip", r.vipLevel), "fastFight") - r.fastFightTimes, cost = expendGold(1, used + 1);
+				int used = num(record("Cvip", r.vipLevel), "fastFight") - r.fastFightTimes;
 				if (r.fastFightTimes <= 0) { res.Result = "FALSE"; res.ResultInfo = "今日次数已经用完"; }
-				else if (r.yuanBao < cost) { res.Result = "FALSE"; res.ResultInfo = "元宝不足"; }
+				else if ((res.ResultInfo = pay(s, r, expend(1, used + 1))) != null) res.Result = "FALSE";
 				else
 				{
-					addGold(s, r, -cost);
 					r.fastFightTimes--;
 					seconds = 7200;
 				}

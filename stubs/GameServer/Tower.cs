@@ -137,14 +137,12 @@ namespace GameServer
 		{
 			Role r = s.role;
 			Hashtable c = record("CSystemConfig", TOWER_RESET_CONFIG);
-			int cost = r.towerResets < num(c, "freeTimes") ? 0 : expendGold(TOWER_RESET_EXPEND, r.towerResets + 1);
-			MsgResetFightTowerResult res;
-			if (r.towerResets >= num(c, "canUseTimes")) res = new MsgResetFightTowerResult { Result = "FALSE", ResultMsg = "今日重置次数已经用完" };
-			else if (r.towerLayer == 1 && !r.towerRewardTaken) res = new MsgResetFightTowerResult { Result = "FALSE", ResultMsg = "您当前位于第一层，无需重置" };
-			else if (r.yuanBao < cost) res = new MsgResetFightTowerResult { Result = "FALSE", ResultMsg = "元宝不足" };
-			else
+			Dictionary<int, int> cost = r.towerResets < num(c, "freeTimes") ? new Dictionary<int, int>() : expend(TOWER_RESET_EXPEND, r.towerResets + 1);
+			MsgResetFightTowerResult res = new MsgResetFightTowerResult { Result = "FALSE" };
+			if (r.towerResets >= num(c, "canUseTimes")) res.ResultMsg = "今日重置次数已经用完";
+			else if (r.towerLayer == 1 && !r.towerRewardTaken) res.ResultMsg = "您当前位于第一层，无需重置";
+			else if ((res.ResultMsg = pay(s, r, cost)) == null)
 			{
-				if (cost > 0) addGold(s, r, -cost);
 				r.towerResets++;
 				r.towerLayer = 1;
 				r.towerTopCleared = r.towerRewardTaken = false;

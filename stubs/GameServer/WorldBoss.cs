@@ -52,10 +52,8 @@ namespace GameServer
 				MsgWorldBossCheerResult res = new MsgWorldBossCheerResult { Result = "FALSE", CheerCounts = r.bossCheers };
 				if (num(record("Cvip", r.vipLevel), "worldBossWish") == 0) res.ResultMsg = "需要至少VIP2";
 				else if (r.bossCheers >= WORLD_BOSS_MAX_CHEERS) res.ResultMsg = "鼓舞值已满";
-				else if (r.yuanBao < WORLD_BOSS_COST) res.ResultMsg = "元宝不足";
-				else
+				else if ((res.ResultMsg = pay(s, r, new Dictionary<int, int> { { 0, WORLD_BOSS_COST } })) == null)
 				{
-					addGold(s, r, -WORLD_BOSS_COST);
 					res.CheerCounts = ++r.bossCheers;
 					res.Result = "TRUE";
 				}
@@ -67,12 +65,7 @@ namespace GameServer
 				MsgWorldBossReviveResult res = new MsgWorldBossReviveResult { Result = "FALSE" };
 				if (num(record("Cvip", r.vipLevel), "worldBossRevive") == 0) res.ResultMsg = "需要VIP2，请提升VIP等级";
 				else if (!r.inWorldBoss || worldBoss.hp <= 0) res.ResultMsg = "不在世界BOSS战斗中";
-				else if (r.yuanBao < WORLD_BOSS_COST) res.ResultMsg = "元宝不足";
-				else
-				{
-					addGold(s, r, -WORLD_BOSS_COST);
-					res.Result = "TRUE";
-				}
+				else if ((res.ResultMsg = pay(s, r, new Dictionary<int, int> { { 0, WORLD_BOSS_COST } })) == null) res.Result = "TRUE";
 				s.send(SocketCommands.WORLD_BOSS_REVIVE, res);
 			});
 			on<MsgEnterOutWordBossData>(SocketCommands.WORLD_BOSS_QUIT, (s, d) =>
