@@ -1,0 +1,96 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace Tests
+{
+	public class VipGuideTests
+	{
+		[Fact]
+		public void TheVipWindowBrowsesTheLevelsAndTopUpStaysClosed()
+		{
+			using (GameRun run = GameRun.InMainCity("vip98", "贵宾"))
+			{
+				GameCalls.In(run);
+				run.Do("click bnAddvip");
+				Assert.Contains("label txtTitleLevel: VIP1特权", run.screen);
+				Assert.Contains("每日可购买银币7次", run.screen);
+				run.Do("click bnRight");
+				Assert.Contains("label txtTitleLevel: VIP2特权", run.screen);
+				Assert.Contains("label txtCount: x30000", run.screen);
+				run.Do("click bnLeft", "click bnLeft");
+				Assert.Contains("label txtTitleLevel: VIP0特权", run.screen);
+				run.Do("click bnChong");
+				Assert.Contains("测试期间充值暂不开放", run.screen);
+			}
+		}
+
+		[Fact]
+		public void ThePaymentStandInAnswersUnpaidUnlessTheTestPays()
+		{
+			using (GameRun run = GameRun.InMainCity("pay105", "付款人"))
+			{
+				GameCalls calls = GameCalls.In(run);
+				calls.pay(false, 6f);
+				run.Do("frames 5");
+				Assert.DoesNotContain("支付完成", run.screen);
+				calls.pay(true, 6f);
+				run.Do("frames 5");
+				Assert.Contains("支付成功，元宝到账可能会有延迟", run.screen);
+			}
+		}
+
+		[Fact]
+		public void MusicSwitchedOffIsKeptOverARestart()
+		{
+			string prefs = Path.GetTempFileName();
+			try
+			{
+				Environment.SetEnvironmentVariable("GAME_PREFS", prefs);
+				using (GameRun run = GameRun.InMainCity("set100", "设置者"))
+				{
+					Environment.SetEnvironmentVariable("GAME_PREFS", null);
+					run.Do("click bnSetting");
+					Assert.Contains("label lblBgmOn: 音乐开", run.screen);
+					run.Do("click sndBGM", "click cityTypeNight", "click bnSave");
+				}
+				Environment.SetEnvironmentVariable("GAME_PREFS", prefs);
+				using (GameRun run = GameRun.InMainCity("set100b", "重启者"))
+				{
+					Environment.SetEnvironmentVariable("GAME_PREFS", null);
+					run.Do("click bnSetting");
+					Assert.DoesNotContain("音乐开", run.screen);
+					Assert.Contains("label lblSeOn: 音效开", run.screen);
+					Assert.Contains("toggle cityTypeNight: on", run.screen);
+				}
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("GAME_PREFS", null);
+				File.Delete(prefs);
+			}
+		}
+
+		[Fact]
+		public void TheNoticeOpensFromTheSettings()
+		{
+			using (GameRun run = GameRun.InMainCity("notice101", "读者"))
+			{
+				run.Do("click bnSetting", "click bnNotice");
+				Assert.Contains("label txtSysContent: 欢迎来到龙腾世界", run.screen);
+				run.Do("click bnOK");
+				Assert.DoesNotContain("SystemNoticeWindow", run.screen);
+			}
+		}
+
+		[Fact]
+		public void TheShopsHelpButtonShowsItsText()
+		{
+			using (GameRun run = GameRun.InMainCity("help102", "求助者"))
+			{
+				run.Do("click bnShop", "click bnHelp");
+				Assert.Contains("label txtDesc: 商城说明：商品每日定时刷新", run.screen);
+			}
+		}
+	}
+}
