@@ -1,0 +1,255 @@
+// The stand-in game server's arena (竞技场): one ranking of every role it knows and of the seed's computer
+// opponents, the role's tries and their purchase (ARENA_BUY_TIMES 3704), arena points (SYNC_ARENA_POINT 115),
+// the status and opponents (GET_ATHLETICINFO_DATA 3700), the top ranks (GET_ATHLETICRANKINGINFO_DATA 3701),
+// another role's team (OTHER_USER_INFO 3703) and the outcome of an arena fight (arenaFight, for BATTLE_RESULT).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using game.service.data;
+using game.service.protocols;
+
+namespace GameServer
+{
+	public partial class Role
+	{
+		/// <summary>arena tries left, tries bought today, the day they count for</summary>
+		public int arenaTimes, arenaBought;
+		public DateTime arenaDay;
+	}
+
+	public partial class Server
+	{
+		/// <summary>the arena ranking, best first: rank = index + 1</summary>
+		public readonly List<Role> arenaRanks = new List<Role>();
+		private const int ARENA_OPPONENTS = 4;
+
+		private void _registerArena()
+		{
+			on<MsgGetAthleticInfoData>(SocketCommands.GET_ATHLETICINFO_DATA, _arenaInfo);
+			on<MsgGetAthleticRankingInfoData>(SocketCommands.GET_ATHLETICRANKINGINFO_DATA, _arenaRanking);
+			on<MsgBuyArenaSurplustimesData>(SocketCommands.ARENA_BUY_TIMES, _arenaBuyTimes);
+			on<MsgGetCharacterDetailedData>(SocketCommands.OTHER_USER_INFO, _arenaRoleDetail);
+		}
+
+		/// <summary>A new role joins the ranking last; the computer opponents head it, made once from the seed.</summary>
+		private void _seedRoleArena(Role r)
+		{
+			if (arenaRanks.Count == 0)
+				foreach (Hashtable o in seedList("arenaOpponents"))
+				{
+					Role bot = new Role { id = 90000 + arenaRanks.Count + 1, nickName = (string)o["name"], level = num(o, "level"), profession = num(o, "profession"), sex = num(o, "sex") };
+					List<SturctItemInfo> worn = bot.worn[0] = new List<SturctItemInfo>();
+					foreach (object tid in (ArrayList)o["equips"] ?? new ArrayList())
+					{
+						SturctItemInfo it = newItem(bot, (int)Convert.ToDouble(tid), 1);
+						it.Position = num(record("CEquipment", it.ItemTempletId), "bodyType");
+						worn.Add(it);
+					}
+					arenaRanks.Add(bot);
+				}
+			r.arenaTimes = seed("arenaTimes");
+			r.arenaDay = DateTime.Today;
+			arenaRanks.Add(r);
+		}
+
+		public int arenaRank(Role r) { return arenaRanks.IndexOf(r) + 1; }
+
+		/// <summary>The role of an id: a player's role or a computer opponent.</summary>
+		public Role arenaRole(int id)
+		{
+			return arenaRanks.Find(x => x.id == id);
+		}
+
+		/// <summary>Free tries come back and purchases start over each day.</summary>
+		private void _arenaNewDay(Role r)
+		{
+			if (r.arenaDay == DateTime.Today) return;
+			r.arenaDay = DateTime.Today;
+			r.arenaTimes = Math.Max(r.arenaTimes, seed("arenaTimes"));
+			r.arenaBought = 0;
+		}
+
+		/// <summary>purchases a day: the VIP level's fightArena</summary>
+		private int _arenaBuyLimit(Role r) { return num(record("Cvip", r.vipLevel), "fightArena"); }
+
+		public void addAthleticPoint(Session s, Role r, int delta)
+		{
+			r.athleticPoint += delta;
+			if (s != null) s.send(SocketCommands.SYNC_ARENA_POINT, new MsgSyncAthleticPointResult { Result = "TRUE", AthleticPoint = r.athleticPoint });
+		}
+
+		private StrucRoleAthleticRankingInfo _arenaEntry(int index)
+		{
+			Role r = arenaRanks[index];
+			return new StrucRoleAthleticRankingInfo
+			{
+				AthleticRanking = index + 1,
+				Enemy = new StructRoleSimpleInfo { Id = r.id, Level = r.level, RoleName = r.nickName, FightPower = arenaPower(r), Profession = r.profession, Sex = r.sex }
+			};
+		}
+
+		private void _arenaInfo(Session s, MsgGetAthleticInfoData d)
+		{
+			Role r = s.role;
+			_arenaNewDay(r);
+			addAthleticPoint(s, r, 0);
+			int i = arenaRanks.IndexOf(r);
+			MsgGetAthleticInfoResult res = new MsgGetAthleticInfoResult
+			{
+				Result = "TRUE", AthleticRanking = i + 1, Surplustimes = r.arenaTimes, Totaltimes = _arenaBuyLimit(r), BuySurplustimes = r.arenaBought
+			};
+			// the opponents just above; at the top, those just below
+			int from = Math.Max(0, Math.Min(i - ARENA_OPPONENTS, arenaRanks.Count - 1 - ARENA_OPPONENTS));
+			for (int k = from; k < arenaRanks.Count && res.Enemys.Count < ARENA_OPPONENTS; k++)
+				if (k != i) res.Enemys.Add(_arenaEntry(k));
+			s.send(SocketCommands.GET_ATHLETICINFO_DATA, res);
+		}
+
+		private void _arenaRanking(Session s, MsgGetAthleticRankingInfoData d)
+		{
+			MsgGetAthleticRankingInfoResult res = new MsgGetAthleticRankingInfoResult { Result = "TRUE" };
+			for (int k = Math.Max(1, d.RankingLow); k <= Math.Min(d.RankingMax, arenaRanks.Count); k++)
+				res.Enemys.Add(_arenaEntry(k - 1));
+			s.send(SocketCommands.GET_ATHLETICRANKINGINFO_DATA, res);
+		}
+
+		/// <summary>The price of the n-th purchase of a day, as the client's StoreModel.GetExpendDic reads CSystemExpend 41.</summary>
+		private int _arenaBuyPrice(int n)
+		{
+			Hashtable e = record("CSystemExpend", 41);
+			int start = num(e, "expendAddStartTimes"), step = num(e, "expendAddBaseTime");
+			if (n > start && start > 0 && step > 0 && num(e, "expendAddBase1") > 0)
+				return num(e, "expendValue1") + ((n - start) / step + 1) * num(e, "expendAddBase1");
+			return num(e, "expendValue1");
+		}
+
+		private void _arenaBuyTimes(Session s, MsgBuyArenaSurplustimesData d)
+		{
+			Role r = s.role;
+			_arenaNewDay(r);
+			MsgBuyArenaSurplustimesResult res = new MsgBuyArenaSurplustimesResult { Result = "FALSE" };
+			int price = _arenaBuyPrice(r.arenaBought + 1);
+			if (r.arenaBought >= _arenaBuyLimit(r))
+				res.ResultMsg = "今日购买次数已经用完";
+			else if (r.yuanBao < price)
+				res.ResultMsg = "元宝不足";
+			else
+			{
+				addGold(s, r, -price);
+				r.arenaBought++;
+				r.arenaTimes++;
+				res.Result = "TRUE";
+			}
+			res.BuySurplustimes = r.arenaBought;
+			res.Totaltimes = _arenaBuyLimit(r);
+			res.Surplustimes = r.arenaTimes;
+			s.send(SocketCommands.ARENA_BUY_TIMES, res);
+		}
+
+		/// <summary>A fighter's attributes: its profession's per-level growth (CRoleUpgrade) times its level, plus its worn equipment's base values.</summary>
+		private void _arenaStats(object target, int profession, int level, List<SturctItemInfo> worn)
+		{
+			Hashtable up = record("CRoleUpgrade", profession);
+			Dictionary<string, int> v = new Dictionary<string, int>();
+			string[,] map = {
+				{ "Hp", "perLevelHp", "baseHpAdditional" }, { "Mp", "preLevelMp", "baseMpAdditional" },
+				{ "AttackMin", "perLevelAtkMin", "basePhysicalAttack" }, { "AttackMax", "perLevelAtkMax", "basePhysicalAttackMax" },
+				{ "McAttackMin", "perLevelMcAtkMin", "baseMagicAttack" }, { "McAttackMax", "perLevelMcAtkMax", "baseMagicAttackMax" },
+				{ "ScAttackMin", "perLevelScAtkMin", "baseScAttack" }, { "ScAttackMax", "perLevelScAtkMax", "baseScAttackMax" },
+				{ "AttackDefMin", "perLevelDefAtkMin", "basePhysicalDefense" }, { "AttackDefMax", "perLevelDefAtkMax", "basePhysicalDefenseMax" },
+				{ "McAttackDefMin", "perLevelDefMcAtkMin", "baseMagicDefense" }, { "McAttackDefMax", "perLevelDefMcAtkMax", "baseMagicDefenseMax" },
+				{ "Hit", "perLevelHit", "baseHitAdditional" }, { "Dodge", "perLevelDog", "baseDodgeAdditional" },
+				{ "Cri", "perLevelCri", "baseCritAdditional" }, { "Toughness", "perLevelTgs", "baseBlockAdditional" } };
+			for (int k = 0; k < map.GetLength(0); k++)
+			{
+				int n = num(up, map[k, 1]) * level;
+				foreach (SturctItemInfo it in worn ?? new List<SturctItemInfo>()) n += num(record("CEquipment", it.ItemTempletId), map[k, 2]);
+				target.GetType().GetProperty(map[k, 0]).SetValue(target, n, null);
+			}
+			target.GetType().GetProperty("FightSpeed").SetValue(target, num(up, "baseFightSpeed"), null);
+		}
+
+		private static List<SturctItemInfo> _worn(Role r, int fighter)
+		{
+			List<SturctItemInfo> l;
+			return r.worn.TryGetValue(fighter, out l) ? l : new List<SturctItemInfo>();
+		}
+
+		/// <summary>the role's deployed ghosts</summary>
+		private static List<StructPetFightFlg> _arenaPets(Role r) { return r.pets.FindAll(p => p.FightFlg > 0); }
+
+		/// <summary>the team's fight power: the role's and its deployed ghosts'</summary>
+		public int arenaPower(Role r)
+		{
+			int n = fightPower(r);
+			foreach (StructPetFightFlg p in _arenaPets(r)) n += p.FightPower;
+			return n;
+		}
+
+		private void _arenaRoleDetail(Session s, MsgGetCharacterDetailedData d)
+		{
+			Role r = arenaRole(d.QueryId);
+			MsgGetCharacterDetailedResult res = new MsgGetCharacterDetailedResult { Result = "FALSE" };
+			if (r == null)
+			{
+				res.ResultMsg = "该玩家不存在";
+				s.send(SocketCommands.OTHER_USER_INFO, res);
+				return;
+			}
+			StructAthleticRoleInfo role = new StructAthleticRoleInfo
+			{
+				Id = r.id, Sex = r.sex, Profession = r.profession, Level = r.level, RoleName = r.nickName, CyLevel = r.cyLevel,
+				FightPower = fightPower(r), WingSkin = r.wingSkin, GodBeast = new StructRoleGodBeast
+				{
+					AzureDragon = new StructGodBeast { GodBeastType = 1 }, WhiteTiger = new StructGodBeast { GodBeastType = 2 },
+					VermilionBird = new StructGodBeast { GodBeastType = 3 }, BlackTortoise = new StructGodBeast { GodBeastType = 4 }
+				}
+			};
+			_arenaStats(role, r.profession, r.level, _worn(r, 0));
+			role.EquipmentInfo.AddRange(_worn(r, 0));
+			res.Enemy = new structFight { EnemyRole = role };
+			foreach (StructPetFightFlg p in _arenaPets(r))
+			{
+				Hashtable t = record("CPetTemplate", p.PetTemletId);
+				StructAthleticPetInfo pet = new StructAthleticPetInfo
+				{
+					PetTemletId = p.PetTemletId, RoleID = p.PetId, FightIndex = p.FightIndex, Level = p.Level, CyLevel = p.CyLevel,
+					FightPower = p.FightPower, RoleName = t == null ? string.Empty : (string)t["name"]
+				};
+				_arenaStats(pet, num(t, "profession"), p.Level, _worn(r, p.PetId));
+				pet.EquipmentInfo.AddRange(_worn(r, p.PetId));
+				res.Enemy.EnemyPets.Add(pet);
+			}
+			res.Result = "TRUE";
+			s.send(SocketCommands.OTHER_USER_INFO, res);
+		}
+
+		/// <summary>An arena fight (BATTLE_RESULT with FightType 3) of the role against RivalId: refused without tries or
+		/// against an unknown or own rank; else a try is spent, points are given (win or lose), and on a win over a
+		/// better-ranked rival the two swap ranks. The stronger team (arenaPower) wins; the challenger wins ties.</summary>
+		public MsgFightResult arenaFight(Session s, Role r, MsgFightData d)
+		{
+			_arenaNewDay(r);
+			Role rival = arenaRole(d.RivalId);
+			MsgFightResult res = new MsgFightResult { Result = "FALSE", FightType = d.FightType };
+			if (r.arenaTimes <= 0)
+				res.ResultInfo = "你的战斗次数已用完！";
+			else if (rival == null || rival == r)
+				res.ResultInfo = "对手不存在";
+			if (res.ResultInfo != null) return res;
+			bool win = arenaPower(r) >= arenaPower(rival);
+			r.arenaTimes--;
+			res.Result = "TRUE";
+			res.FResult = win ? MsgFightResult.FightResult.TEAMA_WIN : MsgFightResult.FightResult.TEAMB_WIN;
+			res.AthleticPoint = seed(win ? "arenaWinPoint" : "arenaLosePoint");
+			addAthleticPoint(s, r, res.AthleticPoint);
+			int mine = arenaRanks.IndexOf(r), theirs = arenaRanks.IndexOf(rival);
+			if (win && theirs < mine)
+			{
+				arenaRanks[mine] = rival;
+				arenaRanks[theirs] = r;
+			}
+			return res;
+		}
+	}
+}
