@@ -1,7 +1,7 @@
 // The stand-in game server's arena (竞技场): one ranking of every role it knows and of the seed's computer
 // opponents, the role's tries and their purchase (ARENA_BUY_TIMES 3704), arena points (SYNC_ARENA_POINT 115),
 // the status and opponents (GET_ATHLETICINFO_DATA 3700), the top ranks (GET_ATHLETICRANKINGINFO_DATA 3701),
-// another role's team (OTHER_USER_INFO 3703) and the outcome of an arena fight (arenaFight, for BATTLE_RESULT).
+// another role's team (OTHER_USER_INFO 3703) and arena fights (BATTLE_RESULT 4501 with FightType 3).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -29,6 +29,7 @@ namespace GameServer
 			on<MsgGetAthleticRankingInfoData>(SocketCommands.GET_ATHLETICRANKINGINFO_DATA, _arenaRanking);
 			on<MsgBuyArenaSurplustimesData>(SocketCommands.ARENA_BUY_TIMES, _arenaBuyTimes);
 			on<MsgGetCharacterDetailedData>(SocketCommands.OTHER_USER_INFO, _arenaRoleDetail);
+			fightTypes[3] = (s, d) => s.send(SocketCommands.BATTLE_RESULT, arenaFight(s, s.role, d));
 		}
 
 		/// <summary>A new role joins the ranking last; the computer opponents head it, made once from the seed.</summary>
@@ -84,7 +85,7 @@ namespace GameServer
 			return new StrucRoleAthleticRankingInfo
 			{
 				AthleticRanking = index + 1,
-				Enemy = new StructRoleSimpleInfo { Id = r.id, Level = r.level, RoleName = r.nickName, FightPower = arenaPower(r), Profession = r.profession, Sex = r.sex }
+				Enemy = new StructRoleSimpleInfo { Id = r.id, Level = r.level, RoleName = r.nickName, FightPower = fightPower(r), Profession = r.profession, Sex = r.sex }
 			};
 		}
 
@@ -113,22 +114,12 @@ namespace GameServer
 			s.send(SocketCommands.GET_ATHLETICRANKINGINFO_DATA, res);
 		}
 
-		/// <summary>The price of the n-th purchase of a day, as the client's StoreModel.GetExpendDic reads CSystemExpend 41.</summary>
-		private int _arenaBuyPrice(int n)
-		{
-			Hashtable e = record("CSystemExpend", 41);
-			int start = num(e, "expendAddStartTimes"), step = num(e, "expendAddBaseTime");
-			if (n > start && start > 0 && step > 0 && num(e, "expendAddBase1") > 0)
-				return num(e, "expendValue1") + ((n - start) / step + 1) * num(e, "expendAddBase1");
-			return num(e, "expendValue1");
-		}
-
 		private void _arenaBuyTimes(Session s, MsgBuyArenaSurplustimesData d)
 		{
 			Role r = s.role;
 			_arenaNewDay(r);
 			MsgBuyArenaSurplustimesResult res = new MsgBuyArenaSurplustimesResult { Result = "FALSE" };
-			int price = _arenaBuyPrice(r.arenaBought + 1);
+			int price = expendGold(41, r.arenaBought + 1);
 			if (r.arenaBought >= _arenaBuyLimit(r))
 				res.ResultMsg = "今日购买次数已经用完";
 			else if (r.yuanBao < price)
@@ -176,15 +167,7 @@ namespace GameServer
 		}
 
 		/// <summary>the role's deployed ghosts</summary>
-		private static List<StructPetFightFlg> _arenaPets(Role r) { return r.pets.FindAll(p => p.FightFlg > 0); }
-
-		/// <summary>the team's fight power: the role's and its deployed ghosts'</summary>
-		public int arenaPower(Role r)
-		{
-			int n = fightPower(r);
-			foreach (StructPetFightFlg p in _arenaPets(r)) n += p.FightPower;
-			return n;
-		}
+		private static List<StructPetFightFlg> _arenaPets(Role r) { return r.pets.FindAll(p => p.FightFlg == 1); }
 
 		private void _arenaRoleDetail(Session s, MsgGetCharacterDetailedData d)
 		{
@@ -224,23 +207,18 @@ namespace GameServer
 			s.send(SocketCommands.OTHER_USER_INFO, res);
 		}
 
-		/// <summary>An arena fight (BATTLE_RESULT with FightType 3) of the role against RivalId: refused without tries or
-		/// against an unknown or own rank; else a try is spent, points are given (win or lose), and on a win over a
-		/// better-ranked rival the two swap ranks. The stronger team (arenaPower) wins; the challenger wins ties.</summary>
+		/// <summary>An arena fight (BATTLE_RESULT with FightType 3) of the role's team against RivalId's (Battle.cs's
+		/// fight): refused without tries or against an unknown rival or oneself; else a try is spent, points are
+		/// given (win or lose), and on a win over a better-ranked rival the two swap ranks.</summary>
 		public MsgFightResult arenaFight(Session s, Role r, MsgFightData d)
 		{
 			_arenaNewDay(r);
 			Role rival = arenaRole(d.RivalId);
-			MsgFightResult res = new MsgFightResult { Result = "FALSE", FightType = d.FightType };
-			if (r.arenaTimes <= 0)
-				res.ResultInfo = "你的战斗次数已用完！";
-			else if (rival == null || rival == r)
-				res.ResultInfo = "对手不存在";
-			if (res.ResultInfo != null) return res;
-			bool win = arenaPower(r) >= arenaPower(rival);
+			string refusal = r.arenaTimes <= 0 ? "你的战斗次数已用完！" : rival == null || rival == r ? "对手不存在" : null;
+			if (refusal != null) return new MsgFightResult { Result = "FALSE", ResultInfo = refusal, FightType = d.FightType };
+			MsgFightResult res = fight(r, team(rival), d.FightType);
+			bool win = res.FResult == MsgFightResult.FightResult.TEAMA_WIN;
 			r.arenaTimes--;
-			res.Result = "TRUE";
-			res.FResult = win ? MsgFightResult.FightResult.TEAMA_WIN : MsgFightResult.FightResult.TEAMB_WIN;
 			res.AthleticPoint = seed(win ? "arenaWinPoint" : "arenaLosePoint");
 			addAthleticPoint(s, r, res.AthleticPoint);
 			int mine = arenaRanks.IndexOf(r), theirs = arenaRanks.IndexOf(rival);
