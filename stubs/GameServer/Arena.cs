@@ -49,6 +49,7 @@ namespace GameServer
 					arenaRanks.Add(bot);
 				}
 			r.arenaTimes = seed("arenaTimes");
+			r.athleticPoint = seed("athleticPoint");
 			r.arenaDay = DateTime.Today;
 			arenaRanks.Add(r);
 		}
@@ -73,12 +74,6 @@ namespace GameServer
 		/// <summary>purchases a day: the VIP level's fightArena</summary>
 		private int _arenaBuyLimit(Role r) { return num(record("Cvip", r.vipLevel), "fightArena"); }
 
-		public void addAthleticPoint(Session s, Role r, int delta)
-		{
-			r.athleticPoint += delta;
-			if (s != null) s.send(SocketCommands.SYNC_ARENA_POINT, new MsgSyncAthleticPointResult { Result = "TRUE", AthleticPoint = r.athleticPoint });
-		}
-
 		private StrucRoleAthleticRankingInfo _arenaEntry(int index)
 		{
 			Role r = arenaRanks[index];
@@ -93,7 +88,7 @@ namespace GameServer
 		{
 			Role r = s.role;
 			_arenaNewDay(r);
-			addAthleticPoint(s, r, 0);
+			moneys[2].add(s, r, 0); // arena points (Shop.cs's money type 2) pushed for PalaistraModel
 			int i = arenaRanks.IndexOf(r);
 			MsgGetAthleticInfoResult res = new MsgGetAthleticInfoResult
 			{
@@ -220,7 +215,7 @@ namespace GameServer
 			bool win = res.FResult == MsgFightResult.FightResult.TEAMA_WIN;
 			r.arenaTimes--;
 			res.AthleticPoint = seed(win ? "arenaWinPoint" : "arenaLosePoint");
-			addAthleticPoint(s, r, res.AthleticPoint);
+			moneys[2].add(s, r, res.AthleticPoint);
 			int mine = arenaRanks.IndexOf(r), theirs = arenaRanks.IndexOf(rival);
 			if (win && theirs < mine)
 			{
