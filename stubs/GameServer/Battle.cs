@@ -58,7 +58,7 @@ namespace GameServer
 			on<MsgEventsData>(SocketCommands.BATTLE_EVENT_RECIVE, _battleEvent);
 		}
 
-		private static long _now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+		internal static long _now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
 
 		/// <summary>Cost in yuanbao of the n-th use (from 1) of a CSystemExpend system, as StoreModel.GetExpendDic reckons it.</summary>
 		public int expendGold(int expendId, int n)
