@@ -15,6 +15,10 @@ namespace Tests
 				run.Do("click bnAddvip");
 				Assert.Contains("label txtTitleLevel: VIP1特权", run.screen);
 				Assert.Contains("每日可购买银币7次", run.screen);
+				run.Do("click bnGetReward");
+				Assert.Contains("获得银币：20000", run.screen);
+				Assert.Contains("label Label: 已领取", run.screen);
+				Assert.Contains("获得元宝：50", run.screen);
 				run.Do("click bnRight");
 				Assert.Contains("label txtTitleLevel: VIP2特权", run.screen);
 				Assert.Contains("label txtCount: x30000", run.screen);
@@ -22,6 +26,19 @@ namespace Tests
 				Assert.Contains("label txtTitleLevel: VIP0特权", run.screen);
 				run.Do("click bnChong");
 				Assert.Contains("测试期间充值暂不开放", run.screen);
+			}
+		}
+
+		[Fact]
+		public void TheTutorialStartsAtItsFirstStepAndItsProgressIsSavedOnTheServer()
+		{
+			using (GameRun run = GameRun.InMainCity("guide103", "新手"))
+			{
+				GameCalls calls = GameCalls.In(run);
+				Assert.Equal("0", calls.guideId());
+				calls.skipGuide();
+				run.Do("frames 5");
+				Assert.Equal(999999, run.server.roleByName("新手").helpId);
 			}
 		}
 
