@@ -64,6 +64,9 @@ namespace Tests
 				run.Do("click bnChat", "click spListBG");
 				Assert.Contains("label txtName: 路人甲", run.screen);
 				Assert.Contains("sprite icon: daoshi_nvs", run.screen);
+				run.Do("click ui");
+				Assert.Contains("ArenaRoleWindow", run.screen);
+				Assert.Contains("路人甲(+1)", run.screen);
 			}
 		}
 
