@@ -52,6 +52,11 @@ namespace Tests
 				run.Do("click worldType", "type txtInput 血盟的兄弟们", "click bnSend");
 				Assert.Contains("你还没有加入血盟", run.screen);
 				Assert.DoesNotContain("大家好", run.screen);
+				Role me = _role(run, "说话人");
+				me.guild = new Guild { id = 7, name = "测试盟" };
+				me.guild.members.Add(me);
+				run.Do("type txtInput 血盟的兄弟们", "click bnSend");
+				Assert.Contains("[66FFFF]说话人[-]：血盟的兄弟们", run.screen);
 			}
 		}
 

@@ -11,8 +11,8 @@ namespace GameServer
 {
 	public partial class Server
 	{
-		/// <summary>The guild of a role (0: none); the guild module sets it.</summary>
-		public Func<Role, int> guildOf = r => 0;
+		/// <summary>The guild of a role (0: none).</summary>
+		public int guildOf(Role r) { return r == null || r.guild == null ? 0 : r.guild.id; }
 		public int noticeSeconds = 60;
 		private Timer m_noticeTimer;
 		private int m_nNotice;
