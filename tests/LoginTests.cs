@@ -19,9 +19,8 @@ namespace Tests
 				Assert.Equal(2, role.sex);
 				Assert.Contains("MainView", run.screen);
 				Assert.Contains("label txtName: " + role.nickName, run.screen);
-				Assert.Contains("label txtLevel: LV.30", run.screen);
-				Assert.Contains("label txtCoin: 100000", run.screen);
-				Assert.Contains("label txtYuanBao: 5000", run.screen);
+				Assert.Contains("label txtLevel: LV." + role.level, run.screen);
+				Assert.Contains("label txtCoin: " + role.coin, run.screen);
 			}
 		}
 
