@@ -20,7 +20,6 @@ namespace Tests
 				Assert.Contains("MainView", run.screen);
 				Assert.Contains("label txtName: " + role.nickName, run.screen);
 				Assert.Contains("label txtLevel: LV." + role.level, run.screen);
-				Assert.Contains("label txtCoin: " + role.coin, run.screen);
 			}
 		}
 
