@@ -87,6 +87,23 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AfterTheConnectionDropsThePlayerReconnectsAndThePendingRequestIsSent()
+		{
+			using (GameRun run = GameRun.InMainCity("dropped"))
+			{
+				run.server.online.Find(s => s.account.name == "dropped").close();
+				run.Do("click bnAddCoins", "click bnOK", "frames 30", "click bnAddCoins", "click bnOK");
+				Assert.Contains("网络连接失败，请重新连接", run.screen);
+				Assert.Contains("label lblOK: 重  连", run.screen);
+				int coin = run.server.accounts["dropped"].role.coin;
+				run.Do("click bnOK");
+				Assert.Contains("MainView", run.screen);
+				Assert.NotNull(run.server.online.Find(s => s.account.name == "dropped"));
+				Assert.True(run.server.accounts["dropped"].role.coin > coin);
+			}
+		}
+
+		[Fact]
 		public void TheLoginGoesThroughUcSignInAndEscapeAsksTheSdkToExit()
 		{
 			using (GameRun run = GameRun.InMainCity("ucplayer"))
