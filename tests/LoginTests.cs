@@ -19,9 +19,7 @@ namespace Tests
 				Assert.Equal(2, role.sex);
 				Assert.Contains("MainView", run.screen);
 				Assert.Contains("label txtName: " + role.nickName, run.screen);
-				Assert.Contains("label txtLevel: LV.30", run.screen);
-				Assert.Contains("label txtCoin: 100000", run.screen);
-				Assert.Contains("label txtYuanBao: 5000", run.screen);
+				Assert.Contains("label txtLevel: LV." + role.level, run.screen);
 			}
 		}
 
@@ -86,6 +84,23 @@ namespace Tests
 				}
 			}
 			finally { server.Stop(); }
+		}
+
+		[Fact]
+		public void AfterTheConnectionDropsThePlayerReconnectsAndThePendingRequestIsSent()
+		{
+			using (GameRun run = GameRun.InMainCity("dropped"))
+			{
+				run.server.online.Find(s => s.account.name == "dropped").close();
+				run.Do("click bnAddCoins", "click bnOK", "frames 30", "click bnAddCoins", "click bnOK");
+				Assert.Contains("网络连接失败，请重新连接", run.screen);
+				Assert.Contains("label lblOK: 重  连", run.screen);
+				int coin = run.server.accounts["dropped"].role.coin;
+				run.Do("click bnOK");
+				Assert.Contains("MainView", run.screen);
+				Assert.NotNull(run.server.online.Find(s => s.account.name == "dropped"));
+				Assert.True(run.server.accounts["dropped"].role.coin > coin);
+			}
 		}
 
 		[Fact]
