@@ -39,14 +39,17 @@ namespace GameServer
 			on<MsgStrengthenInheritData>(SocketCommands.EQUIP_QHCC_DATA, _strengthenInherit);
 		}
 
-		/// <summary>The god pieces of seed.json's "godItems" ({id}), put into the bag of each new role.</summary>
+		/// <summary>The god pieces of seed.json's "godItems" ({id}), worn by each new role in their body type's slot.</summary>
 		private void _seedRoleEquip(Role r)
 		{
+			List<SturctItemInfo> worn;
+			if (!r.worn.TryGetValue(0, out worn)) r.worn[0] = worn = new List<SturctItemInfo>();
 			foreach (Hashtable it in seedList("godItems"))
 			{
 				SturctItemInfo i = equip(newItem(r, num(it, "id"), 1));
 				makeGod(i, 1);
-				r.items.Add(i);
+				i.Position = num(record("CEquipment", i.ItemTempletId), "bodyType");
+				worn.Add(i);
 			}
 		}
 
