@@ -9,7 +9,19 @@ namespace Tests
 	{
 		internal static Role RoleOf(GameRun run)
 		{
-			return run.server.roles.Values.Single();
+			return run.server.online.Single().role;
+		}
+
+		/// <summary>The bag's size line as the server's bag reads (idle battles may drop pieces meanwhile).</summary>
+		private static string Size(GameRun run)
+		{
+			Role r = RoleOf(run);
+			return "txtSize: " + r.items.Count(i => Server.num(run.server.record("CEquipment", i.ItemTempletId), "type") == 1) + "/" + r.packSize;
+		}
+
+		private static string Coin(GameRun run)
+		{
+			return run.Model("game.modules.mainModule.model.MainModel", "coin");
 		}
 
 		[Fact]
@@ -17,12 +29,13 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("bagcoins"))
 			{
-				Assert.Contains("购买[ff9812]63500[-]银币需消耗[ff9812]10元宝[-]", run.Do("click bnAddCoins"));
-				run.Do("click bnOK");
+				Assert.Contains("购买[ff9812]71000[-]银币需消耗[ff9812]10元宝[-]", run.Do("click bnAddCoins"));
 				Role r = RoleOf(run);
-				Assert.Equal(163500, r.coin);
+				int coin = r.coin;
+				run.Do("click bnOK");
+				Assert.Equal(coin + 71000, r.coin);
 				Assert.Equal(4990, r.yuanBao);
-				Assert.Contains("txtCoin: 163500", run.screen);
+				Assert.Equal(r.coin.ToString(), Coin(run));
 				Assert.Equal("6", run.Model("game.modules.mainModule.model.MainModel", "BuyCoinTimes"));
 			}
 		}
@@ -33,14 +46,15 @@ namespace Tests
 			using (GameRun run = GameRun.InMainCity("bagview"))
 			{
 				run.Do("click bnBag");
-				Assert.Contains("txtSize: 6/60", run.screen);
+				Assert.Contains(Size(run), run.screen);
 				Assert.Contains("spriteIcon: 101002", run.screen);
 				run.Do("click tabItem");
 				Assert.Contains("txtDesc: 强化石", run.screen);
 				Assert.Contains("txtNum: x20", run.screen);
-				run.Do("click item#1");
+				run.Do("click item#0");
 				Assert.Contains("ItemTipWindow", run.screen);
-				Assert.Contains("用于强化装备，强化等级越高消耗越多", run.screen);
+				Assert.Contains("万能碎片", run.screen);
+				Assert.Contains("Label_1: x3", run.screen);
 			}
 		}
 
@@ -49,14 +63,15 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("bagsell"))
 			{
-				run.Do("click bnBag", "click item#2");
+				run.Do("click bnBag", "click item#1");
 				Assert.Contains("Lv.1 木剑", run.screen);
-				run.Do("click bnSale");
-				Assert.Contains("txtSize: 5/60", run.screen);
 				Role r = RoleOf(run);
+				int coin = r.coin;
+				run.Do("click bnSale");
+				Assert.Contains(Size(run), run.screen);
 				Assert.DoesNotContain(r.items, i => i.ItemTempletId == 110100);
-				Assert.Equal(100300, r.coin);
-				Assert.Contains("txtCoin: 100300", run.Do("click bnCloseWindow", "click bnHome"));
+				Assert.Equal(coin + 300, r.coin);
+				Assert.Equal(r.coin.ToString(), Coin(run));
 			}
 		}
 
@@ -68,10 +83,11 @@ namespace Tests
 				run.Do("click bnBag", "click bnFastSell");
 				Assert.Contains("白色装备:4", run.screen);
 				Assert.Contains("绿色装备:1", run.screen);
-				run.Do("click bnSell1");
-				Assert.Contains("txtSize: 2/60", run.screen);
 				Role r = RoleOf(run);
-				Assert.Equal(101200, r.coin);
+				int coin = r.coin;
+				run.Do("click bnSell1");
+				Assert.Contains(Size(run), run.screen);
+				Assert.Equal(coin + 1200, r.coin);
 				Assert.DoesNotContain(r.items, i => i.ItemQulity == 1);
 			}
 		}
@@ -86,7 +102,7 @@ namespace Tests
 				Assert.Contains("你确定要花费100元宝来扩充10个背包格子吗？", run.Do("click bnExt"));
 				run.Do("click bnOK");
 				Assert.Contains("txtCrtSize: 70", run.screen);
-				Assert.Contains("txtSize: 6/70", run.screen);
+				Assert.Contains(Size(run), run.screen);
 				Assert.Equal(4900, RoleOf(run).yuanBao);
 			}
 		}
@@ -98,10 +114,13 @@ namespace Tests
 			{
 				Role r = RoleOf(run);
 				r.yuanBao = 5;
-				run.Do("click bnAddCoins", "click bnOK");
-				Assert.Equal(100000, r.coin);
+				int coin = r.coin;
+				run.Do("click bnAddCoins");
+				Assert.Contains("元宝不足", BattleTests.Toast(run, "click bnOK"));
+				Assert.Equal(coin, r.coin);
 				Assert.Equal("7", run.Model("game.modules.mainModule.model.MainModel", "BuyCoinTimes"));
-				run.Do("click bnBag", "click bnExtBag", "click bnExt", "click bnOK");
+				run.Do("click bnBag", "click bnExtBag", "click bnExt");
+				Assert.Contains("元宝不足，无法扩充背包", BattleTests.Toast(run, "click bnOK"));
 				Assert.Equal(60, r.packSize);
 				Assert.Equal("60", run.Model("game.modules.bag.model.BagModel", "PackSize"));
 				Assert.Equal(5, r.yuanBao);

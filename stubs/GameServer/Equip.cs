@@ -140,11 +140,11 @@ namespace GameServer
 					res.StrengResult = 1;
 					i.ItemStrengFailedTime = 0;
 					strengthenTo(i, i.ItemStreng + 1);
+					_changed(s, r, i);
 				}
 				else
-					i.ItemStrengFailedTime++;
+					i.ItemStrengFailedTime++; // the window counts the failure itself
 				res.EquipmentInfo = i;
-				_changed(s, r, i);
 			}
 			s.send(SocketCommands.STRENGTHEN_EQUIP, res);
 		}

@@ -1,0 +1,199 @@
+using System;
+using System.Linq;
+using GameServer;
+using game.service.data;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>Jobs 10-18: an equipment piece's hub, strengthening, blessing, smelting, the god-item lottery, devouring,
+	/// inheriting a god attribute and transferring strengthen levels.</summary>
+	public class EquipTests
+	{
+		/// <summary>Dice that always roll the given share of their range (0 lowest: every chance succeeds; 1 highest).</summary>
+		private class Dice : Random
+		{
+			private readonly double m_share;
+			public Dice(double share) { m_share = share; }
+			public override int Next(int n) { return (int)((n - 1) * m_share); }
+		}
+
+		private static SturctItemInfo Piece(GameRun run, int templateId)
+		{
+			Role r = BagTests.RoleOf(run);
+			return run.server.findItem(r, r.items.Concat(r.worn.Values.SelectMany(l => l)).First(i => i.ItemTempletId == templateId).ItemId);
+		}
+
+		/// <summary>Changes a bag piece on the server and pushes it to the client as the server does.</summary>
+		private static void Change(GameRun run, SturctItemInfo piece, Action<SturctItemInfo> change)
+		{
+			change(piece);
+			run.server.sync(run.server.sessionOf(BagTests.RoleOf(run)), new MsgSysPackChangeResult { ItemInfos = { piece } });
+			run.Do("frames 10");
+		}
+
+		[Fact]
+		public void APieceOfTheBagShowsItsAttributes()
+		{
+			using (GameRun run = GameRun.InMainCity("eqinfo"))
+			{
+				run.Do("click bnBag", "click item#0");
+				Assert.Contains("Lv.10 骷髅头盔", run.screen);
+				Assert.Contains("txtNormalProp: 魔防：10", run.screen);
+				Assert.Contains("txtProp: [00CCFD]物防：5(+0)", run.screen);
+				Assert.Contains("lblQianghua: 强化", run.screen);
+				Assert.DoesNotContain("lblTunshi", run.screen);
+			}
+		}
+
+		[Fact]
+		public void StrengtheningRaisesTheLevelAndMainAttributeForSilverAndStones()
+		{
+			using (GameRun run = GameRun.InMainCity("eqstrong"))
+			{
+				run.Do("click bnBag", "click item#0", "click Button_Qianghua");
+				Assert.Contains("NextLevelAtt: 魔防：11", run.screen);
+				Assert.Contains("txtNum: 银币：829", run.screen);
+				Role r = BagTests.RoleOf(run);
+				int coin = r.coin;
+				run.Do("click Button_Strengthen");
+				Assert.Contains("CurrentAtt: 魔防：11", run.screen);
+				Assert.Contains("txtStrong: 1", run.screen);
+				Assert.Equal(1, Piece(run, 101002).ItemStreng);
+				Assert.Equal(coin - 829, r.coin);
+				Assert.Equal(19, run.server.count(r, 500001));
+			}
+		}
+
+		[Fact]
+		public void StrengtheningWithTooLittleSilverSendsNothing()
+		{
+			using (GameRun run = GameRun.InMainCity("eqpoor"))
+			{
+				Role r = BagTests.RoleOf(run);
+				run.server.addCoin(run.server.sessionOf(r), r, 100 - r.coin);
+				run.Do("click bnBag", "click item#0", "click Button_Qianghua");
+				Assert.Contains("银币不足！", BattleTests.Toast(run, "click Button_Strengthen"));
+				Assert.Equal(0, Piece(run, 101002).ItemStreng);
+				Assert.Equal(100, r.coin);
+				Assert.Equal(20, run.server.count(r, 500001));
+			}
+		}
+
+		[Fact]
+		public void AFailedStrengthenKeepsTheLevelAndRaisesTheRate()
+		{
+			using (GameRun run = GameRun.InMainCity("eqfail"))
+			{
+				Change(run, Piece(run, 101002), p => run.server.strengthenTo(p, 3));
+				run.server.luck = new Dice(1);
+				run.Do("click bnBag", "click item#0", "click Button_Qianghua");
+				Assert.Contains("成功率：93%", run.screen);
+				Assert.Contains("强化失败！", BattleTests.Toast(run, "click Button_Strengthen"));
+				Assert.Contains("成功率：105%", run.screen);
+				Assert.Equal(3, Piece(run, 101002).ItemStreng);
+				Assert.Equal(1, Piece(run, 101002).ItemStrengFailedTime);
+			}
+		}
+
+		[Fact]
+		public void BlessingASlotGivesItAValueForSilver()
+		{
+			using (GameRun run = GameRun.InMainCity("eqbless"))
+			{
+				run.Do("click bnBag", "click item#0", "click Button_Xilian");
+				Assert.Contains("txtValue0: 当前值： [FF0000]未激活[-]", run.screen);
+				int coin = BagTests.RoleOf(run).coin;
+				run.Do("click bnActive0");
+				int value = Piece(run, 101002).ItemWishValues[0];
+				Assert.InRange(value, 1, 5);
+				Assert.Contains("txtValue0: 当前值： [47e51c]" + value + "%[-]", run.screen);
+				Assert.Contains("lblbnActive1: 激活", run.screen);
+				Assert.Equal(coin - 10000, BagTests.RoleOf(run).coin);
+			}
+		}
+
+		[Fact]
+		public void SmeltingTwoPiecesIntoAThirdRaisesItsQualityAndGivesEnergy()
+		{
+			using (GameRun run = GameRun.InMainCity("eqsmelt"))
+			{
+				run.server.luck = new Dice(0);
+				run.Do("click bnSmelt", "click mainEquip", "click type2", "click cell#0/mWCheckBox", "click Sure");
+				Assert.Contains("spriteIcon: 101002", run.screen);
+				run.Do("click ItemCell#0", "click cell#0/mWCheckBox", "click cell#1/mWCheckBox", "click Sure");
+				Assert.Contains("txtRate: 成功率:6%", run.screen);
+				run.Do("click Sprite_RongZhu");
+				Assert.Contains("CastValue: 60", run.screen);
+				Role r = BagTests.RoleOf(run);
+				Assert.Equal(60, r.energy);
+				Assert.Equal(3, Piece(run, 101002).ItemQulity);
+				Assert.Equal(3, r.items.Count(i => Server.num(run.server.record("CEquipment", i.ItemTempletId), "type") == 1));
+			}
+		}
+
+		[Fact]
+		public void TheLotteryPaysSmeltEnergyForAnItem()
+		{
+			using (GameRun run = GameRun.InMainCity("eqlottery"))
+			{
+				Role r = BagTests.RoleOf(run);
+				r.energy = 50;
+				run.server.luck = new Dice(0);
+				run.Do("click bnSmelt", "click shenqiduihuan");
+				Assert.Contains("qihunzhi: [00baff]器魂值：[-]50", run.screen);
+				run.Do("click Btn_danci");
+				Assert.Contains("qihunzhi: [00baff]器魂值：[-]10", run.screen);
+				Assert.Equal(10, r.energy);
+				Assert.Equal(4, run.server.count(r, 500071));
+			}
+		}
+
+		[Fact]
+		public void DevouringFeedsTheGodPieceExp()
+		{
+			using (GameRun run = GameRun.InMainCity("eqdevour"))
+			{
+				run.Do("click bnRole", "click equip#0");
+				Assert.Contains("神·属性等级：1", run.screen);
+				run.Do("click Button_Tunshi", "click bnAuto");
+				Assert.Contains("txtExpDesc: 5/20", run.screen);
+				run.Do("click bnStart");
+				Assert.Equal(5, Piece(run, 111000).Attribute.GodProperty.Exp);
+				Assert.Equal(2, run.server.count(BagTests.RoleOf(run), 500071));
+			}
+		}
+
+		[Fact]
+		public void InheritingMovesTheGodAttributeToAnotherWeapon()
+		{
+			using (GameRun run = GameRun.InMainCity("eqinherit"))
+			{
+				run.Do("click bnRole", "click equip#0", "click Button_ChuanCheng", "click ItemCell_1", "click cell#0/mWCheckBox", "click Sure");
+				Assert.Contains("jinbiValue: 10000", run.screen);
+				int coin = BagTests.RoleOf(run).coin;
+				run.Do("click Button_inherit");
+				Assert.DoesNotContain("lblButton_inherit", run.screen);
+				Assert.Equal(0, Piece(run, 111000).ItemGodFlg);
+				Assert.Equal(1, Piece(run, 110100).ItemGodFlg);
+				Assert.Equal(coin - 10000, BagTests.RoleOf(run).coin);
+			}
+		}
+
+		[Fact]
+		public void TransferringMovesTheStrengthenLevelsToAnotherHelmet()
+		{
+			using (GameRun run = GameRun.InMainCity("eqtransfer"))
+			{
+				Change(run, Piece(run, 101002), p => run.server.strengthenTo(p, 2));
+				run.Do("click bnBag", "click item#0", "click Button_QHCC", "click ItemCell_1", "click cell#0/mWCheckBox", "click Sure");
+				Assert.Contains("jinbiValue: 银币：10000", run.screen);
+				int coin = BagTests.RoleOf(run).coin;
+				run.Do("click Button_inherit");
+				Assert.Equal(0, Piece(run, 101002).ItemStreng);
+				Assert.Equal(2, Piece(run, 100102).ItemStreng);
+				Assert.Equal(coin - 10000, BagTests.RoleOf(run).coin);
+			}
+		}
+	}
+}
