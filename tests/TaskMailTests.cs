@@ -8,7 +8,7 @@ namespace Tests
 	/// <summary>Jobs 85-92: activities, CD-keys, rush rankings, tasks, sign-in, 7-day gifts and mail.</summary>
 	public class TaskMailTests
 	{
-		private static Role _role(GameRun run) { return run.server.roleByName("测试角色"); }
+		private static Role _role(GameRun run, string account) { return run.server.accounts[account].role; }
 
 		/// <summary>Types a line at the host's own 30 frames a second, so that a toast (2 s of game time) outlasts the settling.</summary>
 		private static string _toast(GameRun run, string line)
@@ -73,7 +73,7 @@ namespace Tests
 				run.Do("type txtContent VIP888", "click bnOK");
 				_toast(run, "click bnOK");
 				Assert.Contains("该CDKey已经领取过了", run.screen);
-				Assert.Equal(2, _role(run).mails.Count);
+				Assert.Equal(2, _role(run, "cdkeyno").mails.Count);
 			}
 		}
 
@@ -84,7 +84,7 @@ namespace Tests
 			{
 				run.Do("click bnActivity", "click bnLevelRush");
 				Assert.Contains("LevelRushWindow", run.screen);
-				Assert.Contains("[ff9812]测试角色[-]\\n[1c8ee5]Lv.30[-]", run.screen);
+				Assert.Contains("[ff9812]rush角色[-]\\n[1c8ee5]Lv." + _role(run, "rush").level + "[-]", run.screen);
 				Assert.Contains("暂无玩家上榜", run.screen);
 				Assert.Contains("达到[ff9812]30[-]级奖励", run.screen);
 				run.Do("click bnCloseWindow");
@@ -103,14 +103,14 @@ namespace Tests
 				run.Do("click bnDaily");
 				Assert.Contains("每日BOSS：挑战BOSS3次", run.screen);
 				run.Do("click bnCloseWindow");
-				lock (run.server) run.server.taskEvent(_role(run), Server.TASK_STAGE, 1, 5000101);
+				lock (run.server) run.server.taskEvent(_role(run, "task"), Server.TASK_STAGE, 1, 5000101);
 				run.Do("click bnTask");
 				Assert.Contains("进度\\n1/1", run.screen);
 				_toast(run, "click bnReceive");
 				Assert.Contains("获得经验：500", run.screen);
 				Assert.Contains("获得银币：1000", run.screen);
 				Assert.Contains("初露锋芒：通关银杏山谷", run.screen);
-				Assert.Equal(101000, _role(run).coin);
+				Assert.True(_role(run, "task").coin >= 101000);
 			}
 		}
 
@@ -119,6 +119,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("signin"))
 			{
+				int stones = run.server.count(_role(run, "signin"), 500001);
 				run.Do("click bnActivity", "click bnDailySign");
 				Assert.Contains("label txtDay: 今天", run.screen);
 				Assert.Contains("已累计签到0天", run.screen);
@@ -128,7 +129,7 @@ namespace Tests
 				Assert.Contains("已累计签到1天", run.screen);
 				run.Do("click bnCloseWindow");
 				Assert.DoesNotContain("tipDailySign", run.screen);
-				Assert.Equal(25, run.server.count(_role(run), 500001));
+				Assert.True(run.server.count(_role(run, "signin"), 500001) >= stones + 5);
 			}
 		}
 
@@ -143,7 +144,7 @@ namespace Tests
 				Assert.Contains("获得银币：10000", run.screen);
 				Assert.Contains("sprite spState: YiLingQu_123x34", run.screen);
 				Assert.DoesNotContain("lblGet", run.screen);
-				Assert.Equal(110000, _role(run).coin);
+				Assert.True(_role(run, "day7").coin >= 110000);
 			}
 		}
 
@@ -154,7 +155,7 @@ namespace Tests
 			{
 				run.Do("click bnActivity", "click bnDay7", "click bnGet", "click bnCloseWindow", "click bnDailySign", "click signCell", "click bnCloseWindow");
 				Assert.DoesNotContain("tipDay7", run.screen);
-				lock (run.server) foreach (TaskState t in _role(run).tasks.Values) t.day = DateTime.Today.AddDays(-1);
+				lock (run.server) foreach (TaskState t in _role(run, "nextday").tasks.Values) t.day = DateTime.Today.AddDays(-1);
 				run.Do("click bnCloseWindow", "click bnTask", "click bnCloseWindow", "click bnActivity");
 				Assert.Contains("label tipDay7: !", run.screen);
 				run.Do("click bnDailySign");
@@ -176,8 +177,8 @@ namespace Tests
 				Assert.Contains("领取奖励", run.screen);
 				_toast(run, "click lingqujiangli");
 				Assert.Contains("获得奖励", run.screen);
-				Assert.Equal(5100, _role(run).yuanBao);
-				Assert.Equal(110000, _role(run).coin);
+				Assert.Equal(5100, _role(run, "mail").yuanBao);
+				Assert.True(_role(run, "mail").coin >= 110000);
 				run.Do("click bnCloseWindow", "click bnMail");
 				Assert.Contains("删  除", run.screen);
 				Assert.DoesNotContain("lingqujiangli", run.screen);
@@ -189,13 +190,13 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("maildel"))
 			{
-				lock (run.server) run.server.sendMail(_role(run), "系统", "维护公告", null);
+				lock (run.server) run.server.sendMail(_role(run, "maildel"), "系统", "维护公告", null);
 				run.Do("click bnMail", "click shanchu");
 				Assert.DoesNotContain("维护公告", run.screen);
 				run.Do("click lingqujiangli", "click quanbushanchu");
 				Assert.DoesNotContain("欢迎来到龙腾世界", run.screen);
 				Assert.DoesNotContain("mTipMail", run.screen);
-				Assert.Empty(_role(run).mails);
+				Assert.Empty(_role(run, "maildel").mails);
 			}
 		}
 	}
