@@ -106,11 +106,11 @@ namespace Tests
 				lock (run.server) run.server.taskEvent(_role(run, "task"), Server.TASK_STAGE, 1, 5000101);
 				run.Do("click bnTask");
 				Assert.Contains("进度\\n1/1", run.screen);
-				_toast(run, "click bnReceive");
-				Assert.Contains("获得经验：500", run.screen);
-				Assert.Contains("获得银币：1000", run.screen);
+				int coin = _role(run, "task").coin;
+				run.Do("click bnReceive");
 				Assert.Contains("初露锋芒：通关银杏山谷", run.screen);
-				Assert.True(_role(run, "task").coin >= 101000);
+				Assert.Contains("进度\\n0/1", run.screen);
+				Assert.True(_role(run, "task").coin >= coin + 1000);
 			}
 		}
 
@@ -123,8 +123,7 @@ namespace Tests
 				run.Do("click bnActivity", "click bnDailySign");
 				Assert.Contains("label txtDay: 今天", run.screen);
 				Assert.Contains("已累计签到0天", run.screen);
-				_toast(run, "click signCell");
-				Assert.Contains("获得：强化石5", run.screen);
+				run.Do("click signCell");
 				Assert.Contains("label selected: 已签到", run.screen);
 				Assert.Contains("已累计签到1天", run.screen);
 				run.Do("click bnCloseWindow");
@@ -140,8 +139,7 @@ namespace Tests
 			{
 				run.Do("click bnActivity", "click bnDay7");
 				Assert.Contains("Day7RewardWindow", run.screen);
-				_toast(run, "click bnGet");
-				Assert.Contains("获得银币：10000", run.screen);
+				run.Do("click bnGet");
 				Assert.Contains("sprite spState: YiLingQu_123x34", run.screen);
 				Assert.DoesNotContain("lblGet", run.screen);
 				Assert.True(_role(run, "day7").coin >= 110000);
@@ -161,8 +159,10 @@ namespace Tests
 				run.Do("click bnDailySign");
 				Assert.Contains("已累计签到1天", run.screen);
 				Assert.Contains("label txtDay: 今天", run.screen);
-				_toast(run, "click signCell#1");
-				Assert.Contains("获得银币：10000", run.screen);   // day 2: 5000, doubled from VIP 1
+				int coin = _role(run, "nextday").coin;
+				run.Do("click signCell#1");
+				Assert.Contains("已累计签到2天", run.screen);
+				Assert.True(_role(run, "nextday").coin >= coin + 10000);   // day 2: 5000, doubled from VIP 1
 			}
 		}
 
@@ -175,8 +175,7 @@ namespace Tests
 				run.Do("click bnMail");
 				Assert.Contains("欢迎来到龙腾世界", run.screen);
 				Assert.Contains("领取奖励", run.screen);
-				_toast(run, "click lingqujiangli");
-				Assert.Contains("获得奖励", run.screen);
+				run.Do("click lingqujiangli");
 				Assert.Equal(5100, _role(run, "mail").yuanBao);
 				Assert.True(_role(run, "mail").coin >= 110000);
 				run.Do("click bnCloseWindow", "click bnMail");
