@@ -1,6 +1,6 @@
 // The stand-in game server's tasks (TASK_GET_DATA 130, TASK_FINISH 131, push TASK_SYNC_STATUS 132), the rush
 // rankings (GET_ACTIVITY_INFO 7000) and CD-keys (EXCHANGE_CDKEY 1010, reward by mail). Every task of table Ctask is a
-// task of each role: main tasks step through their CTaskSub records, repeated ones start again each day, the daily
+// task of each role (taskType 2, the guild's weekly tasks, are Guild.cs's): main tasks step through their CTaskSub records, repeated ones start again each day, the daily
 // sign-in (category 2) and the 7-day gifts (category 3) can be claimed once a day, VIP gifts (category 1) once the VIP
 // level reaches them. Progress comes from taskEvent, which other modules' handlers call.
 using System;
@@ -29,7 +29,7 @@ namespace GameServer
 	public partial class Server
 	{
 		/// <summary>Task kinds (CTaskSub.taskCompleteCondition) for taskEvent.</summary>
-		public const int TASK_STAGE = 1, TASK_STRENGTHEN = 3, TASK_GHOST_FIGHT = 4, TASK_BOSS = 5, TASK_ARENA = 6, TASK_MINE = 7, TASK_GUILD = 11;
+		public const int TASK_STAGE = 1, TASK_STRENGTHEN = 3, TASK_GHOST_FIGHT = 4, TASK_BOSS = 5, TASK_ARENA = 6, TASK_MINE = 7;
 
 		private void _registerTask()
 		{
@@ -40,12 +40,12 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Advances the role's open tasks of this kind (TASK_STAGE: key = the map cleared; TASK_GUILD: key 1 guild sign-in,
-		/// 2 feast; others: no key) by amount; a task reaching its goal becomes claimable and is pushed (TASK_SYNC_STATUS).
+		/// Advances the role's open tasks of this kind (TASK_STAGE: key = the map cleared; others: no key) by amount; a task
+		/// reaching its goal becomes claimable and is pushed (TASK_SYNC_STATUS).
 		/// </summary>
 		public void taskEvent(Role r, int kind, int amount, int key = 0)
 		{
-			foreach (TaskState t in _tasksOf(r, 1).Concat(_tasksOf(r, 2)))
+			foreach (TaskState t in _tasksOf(r, 1))
 			{
 				Hashtable sub = _taskSub(t);
 				if (t.status != 0 || num(sub, "taskCompleteCondition") != kind || (num(sub, "taskCompleteKey") != 0 && num(sub, "taskCompleteKey") != key)) continue;
@@ -64,7 +64,7 @@ namespace GameServer
 			return new StructTaskInfo { TaskMainId = t.mainId, TaskSubId = t.subId, TaskStatus = t.status, CompleteValue = t.value, TaskType = num(record("Ctask", t.mainId), "taskType") };
 		}
 
-		/// <summary>The role's tasks of Ctask.taskType type (1 the role's, 2 the guild's), brought up to today.</summary>
+		/// <summary>The role's tasks of Ctask.taskType type, brought up to today.</summary>
 		private List<TaskState> _tasksOf(Role r, int type)
 		{
 			List<TaskState> list = new List<TaskState>();
