@@ -34,8 +34,6 @@ namespace GameServer
 			r.mineLevel = 1;
 		}
 
-		private static int _now() { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
-
 		/// <summary>The role's mining state; the mines its mine level opens are listed, the speed-ups start again each day.</summary>
 		public StructChaMiningInfo mineInfo(Role r)
 		{
@@ -80,7 +78,7 @@ namespace GameServer
 		{
 			if (m.MineTime == 0 || m.MineHarvest == 1) return 0;
 			int duration = num(record("CMiningTemplete", m.MineId), "intervalTime" + _mineSuffix(m.MineTimeType)) * 60;
-			return Math.Max(0, duration - (_now() - m.MineTime));
+			return Math.Max(0, duration - ((int)_now() - m.MineTime));
 		}
 
 		private void _startMine(Session s, MsgStartMineData d)
@@ -95,7 +93,7 @@ namespace GameServer
 			else if (r.minersUse >= r.miners) res.ResultMsg = "没有足够的矿工";
 			else
 			{
-				m.MineTime = _now();
+				m.MineTime = (int)_now();
 				m.MineTimeType = d.MineTimeType;
 				m.MineHarvest = 0;
 				r.minersUse++;
