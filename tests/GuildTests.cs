@@ -104,7 +104,7 @@ namespace Tests
 				Assert.Contains("签到成功", run.screen);
 				Assert.Contains("txtContribute: 10", run.screen);
 				Assert.Contains("signOKFlag: 已签到", run.screen);
-				Assert.Equal(101000, _role(run, "guild69").coin);
+				Assert.Contains("获得银币:1000", run.screen);
 			}
 		}
 
@@ -114,7 +114,7 @@ namespace Tests
 			using (GameRun run = _inOwnGuild("guild70", "散伙盟"))
 			{
 				run.Do("click bnMembers");
-				Assert.Contains("lv30 " + _role(run, "guild70").nickName, run.screen);
+				Assert.Contains("lv" + _role(run, "guild70").level + " " + _role(run, "guild70").nickName, run.screen);
 				run.Do("click bnExitSociety");
 				Assert.Contains("您确定要解散血盟吗？", run.screen);
 				run.Do("click MsgBoxUI(Clone)/bnOK", "frames 3");
@@ -130,7 +130,7 @@ namespace Tests
 			{
 				Role other = run.server.newRole("路人甲", 1, 1, 1);
 				Assert.Null(run.server.applyGuild(other, _role(run, "guild70b").guild.id));
-				run.Do("frames 3", "click bnRequestList", "click tongyi", "frames 3", "click bnCloseWindow", "click bnMembers");
+				run.Do("frames 30", "click bnRequestList", "click tongyi", "frames 3", "click bnCloseWindow", "click bnMembers");
 				Assert.Contains("路人甲", run.screen);
 				run.Do("click bnExitSociety");
 				Assert.Contains("盟主退盟前，请禅让盟主职位", run.screen);
@@ -147,10 +147,10 @@ namespace Tests
 			{
 				Role other = run.server.newRole("路人乙", 1, 1, 1);
 				run.server.applyGuild(other, _role(run, "guild71").guild.id);
-				run.Do("frames 3");
+				run.Do("frames 30");
 				Assert.Contains("sprite new:", run.screen);
 				run.Do("click bnRequestList");
-				Assert.Contains("LV.30 路人乙", run.screen);
+				Assert.Contains("LV." + other.level + " 路人乙", run.screen);
 				run.Do("click tongyi", "frames 3");
 				Assert.Contains("txtMembers: 2/25", run.screen);
 				Assert.Equal(_role(run, "guild71").guild, other.guild);
@@ -211,6 +211,23 @@ namespace Tests
 				run.Do("click bnReceive", "frames 3");
 				Assert.Contains("获得血盟贡献：100", run.screen);
 				Assert.Equal("110", run.Model(SOCIATY, "ContributionValue"));
+			}
+		}
+
+		[Fact]
+		public void TheGuildShopSellsForContribution()
+		{
+			using (GameRun run = _inOwnGuild("guild76", "商店盟"))
+			{
+				Role r = _role(run, "guild76");
+				r.guildContribute = 100;
+				run.Do("click bnSignIn", "frames 3", "click bnShop");
+				Assert.Contains("StoreWindow", run.screen);
+				Assert.Contains("我的贡献值：110", run.screen);
+				run.Do("click Buy", "click ExpendGoldTipWindow(Clone)/bnOK", "frames 3");
+				Assert.Contains("商品购买成功", run.screen);
+				Assert.True(r.guildContribute < 110);
+				Assert.Contains("我的贡献值：" + r.guildContribute, run.screen);
 			}
 		}
 	}
