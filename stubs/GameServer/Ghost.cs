@@ -1,29 +1,23 @@
 // The stand-in game server's ghost (元神) and god-beast module: the ghost list and details (703, 701),
 // deploying (702), decomposing (705), summoning (704), composing from fragments (706), raising the rank
-// of a ghost or the role (707, 137), the soul-jade shop (shop 6 of 501-503) and the god beasts (2200, 2201).
+// of a ghost or the role (707, 137) and the god beasts (2200, 2201). The soul-jade shop is shop 6 of Shop.cs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using game.service.data;
 using game.service.protocols;
-using game.service.socket;
 
 namespace GameServer
 {
 	public partial class Role
 	{
-		public int lastPetId, ghostShopRefreshes;
+		public int lastPetId;
 		/// <summary>god beast levels and exp by type 1-4 (青龙, 白虎, 朱雀, 玄武)</summary>
 		public int[] beastLevel = { 0, 1, 1, 1, 1 }, beastExp = new int[5];
-		/// <summary>CSellItem ids bought in the soul-jade shop since its last refresh</summary>
-		public List<int> ghostShopBought = new List<int>();
 	}
 
 	public partial class Server
 	{
-		private const int GHOST_SHOP = 6;
-
 		private void _registerGhost()
 		{
 			on<MsgQueryPetFightFlgData>(SocketCommands.GET_GHOSTS_LIST, (s, d) => _sendGhosts(s));
@@ -36,9 +30,6 @@ namespace GameServer
 			on<MsgRoleCyUpData>(SocketCommands.ROLE_CYUP_DATA, _roleCyUp);
 			on<MsgGetGodBeastData>(SocketCommands.GET_GODBEAST_DATA, (s, d) => s.send(SocketCommands.GET_GODBEAST_DATA, new MsgGetGodBeastResult { Result = "TRUE", GodBeast = _beasts(s.role) }));
 			on<MsgGetGodBeastEatData>(SocketCommands.GET_GODBEAST_EAT_DATA, _eatGems);
-			_onShop<MsgGetShopData>(SocketCommands.Get_SHOP_DATA, d => d.ShopId, (s, d) => _sendGhostShop(s));
-			_onShop<MsgShopBuyData>(SocketCommands.Get_SHOP_BUY_DATA, d => d.ShopId, _buyGhostShop);
-			_onShop<MsgShopRefreshData>(SocketCommands.GET_SHOP_REFRESH_DATA, d => d.ShopId, _refreshGhostShop);
 		}
 
 		private void _seedRoleGhost(Role r)
@@ -245,77 +236,6 @@ namespace GameServer
 				}
 			}
 			s.send(SocketCommands.GET_GODBEAST_EAT_DATA, new MsgGetGodBeastEatResult { Result = err == null ? "TRUE" : "FALSE", ResultMsg = err, GodBeast = type >= 1 && type <= 4 ? _beast(r, type) : null });
-		}
-
-		// ---- the soul-jade shop (shop 6) ----
-		/// <summary>Handles shop GHOST_SHOP of request cmd here; other shops go on to the handler registered before, if any.</summary>
-		private void _onShop<T>(int cmd, Func<T, int> shopId, Action<Session, T> handler)
-		{
-			Action<Session, MemoryStream> other;
-			m_handlers.TryGetValue(cmd, out other);
-			m_handlers[cmd] = (s, body) =>
-			{
-				T d = (T)new GameProtocols().Deserialize(new MemoryStream(body.ToArray()), null, typeof(T));
-				if (shopId(d) == GHOST_SHOP || other == null) handler(s, d);
-				else other(s, new MemoryStream(body.ToArray()));
-			};
-		}
-
-		/// <summary>The shop's goods: the CSellItem of each CSellGroup that the CShop records of the shop name.</summary>
-		private List<Hashtable> _ghostShopGoods()
-		{
-			List<Hashtable> goods = new List<Hashtable>();
-			foreach (Hashtable shop in table("CShop").Values)
-				if (num(shop, "shopId") == GHOST_SHOP)
-					for (int k = 1; k <= 7; k++)
-						foreach (Hashtable x in table("CSellItem").Values)
-							if (num(shop, "sellGroupId" + k) > 0 && num(x, "groupId") == num(record("CSellGroup", num(shop, "sellGroupId" + k)), "itemGroupId")) goods.Add(x);
-			goods.Sort((a, b) => num(a, "id") - num(b, "id"));
-			return goods;
-		}
-
-		private void _sendGhostShop(Session s)
-		{
-			MsgGetShopResult res = new MsgGetShopResult { Result = "TRUE", ShopId = GHOST_SHOP, RefreshCounts = s.role.ghostShopRefreshes, CanUseRefesh = Math.Max(0, 10 - s.role.ghostShopRefreshes), ShopItems = new StructShopItems() };
-			foreach (Hashtable x in _ghostShopGoods())
-				res.ShopItems.ShopItems.Add(new StructShopItemInfo
-				{
-					Id = num(x, "id"), ItemTempletId = num(x, "itemTempletId"), ItemQuailty = num(x, "itemQuailty"), Level = num(x, "itemLevel"), MoneyType = num(x, "moneyType"),
-					Price = num(x, "price"), Rebate = num(x, "rebate"), ItemType = num(x, "itemType"), Counts = num(x, "count"), RemainCounts = s.role.ghostShopBought.Contains(num(x, "id")) ? 0 : 1
-				});
-			s.send(SocketCommands.Get_SHOP_DATA, res);
-		}
-
-		private void _buyGhostShop(Session s, MsgShopBuyData d)
-		{
-			Role r = s.role;
-			Hashtable x = _ghostShopGoods().Find(g => num(g, "id") == d.ShopItemId);
-			string err = x == null ? "商品不存在" : r.ghostShopBought.Contains(d.ShopItemId) ? "该商品已售完" : r.petSoul < num(x, "price") ? "魂玉不足"
-				: r.items.Count >= r.packSize ? "背包已满" : null;
-			if (err == null)
-			{
-				addPetSoul(s, r, -num(x, "price"));
-				give(s, r, num(x, "itemTempletId"), num(x, "count"));
-				r.ghostShopBought.Add(d.ShopItemId);
-			}
-			s.send(SocketCommands.Get_SHOP_BUY_DATA, new MsgShopBuyResult { Result = err == null ? "TRUE" : "FALSE", ShopId = GHOST_SHOP, ResultMsg = err });
-		}
-
-		/// <summary>Restocks the shop for the soul jade CSystemExpend 35 asks at this refresh count.</summary>
-		private void _refreshGhostShop(Session s, MsgShopRefreshData d)
-		{
-			Role r = s.role;
-			Hashtable e = record("CSystemExpend", 35);
-			int n = r.ghostShopRefreshes + 1, cost = n > num(e, "expendAddStartTimes") && num(e, "expendAddBaseTime") > 0
-				? num(e, "expendValue1") + ((n - num(e, "expendAddStartTimes")) / num(e, "expendAddBaseTime") + 1) * num(e, "expendAddBase1") : num(e, "expendValue1");
-			string err = r.ghostShopRefreshes >= 10 ? "今日刷新次数已用完" : r.petSoul < cost ? "魂玉不足" : null;
-			if (err == null)
-			{
-				addPetSoul(s, r, -cost);
-				r.ghostShopRefreshes++;
-				r.ghostShopBought.Clear();
-			}
-			s.send(SocketCommands.GET_SHOP_REFRESH_DATA, new MsgShopRefreshResult { Result = err == null ? "TRUE" : "FALSE", ShopId = GHOST_SHOP, ResultMsg = err });
 		}
 	}
 }

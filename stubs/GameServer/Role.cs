@@ -29,9 +29,6 @@ namespace GameServer
 			on<MsgGetWingInfoData>(6000, (s, d) => s.send(6000, new MsgGetWingInfoResult { Result = "TRUE", WingInfo = _wing(s.role) }));
 			on<MsgTeaseWingData>(6001, _teaseWing);
 			on<MsgSetWingSkinData>(6002, _setWingSkin);
-			// the bag's contents, that the team's equipment lists read: unless the bag module answers it
-			if (!m_handlers.ContainsKey(SocketCommands.BAG_INFO))
-				on<MsgPackItemInfoData>(SocketCommands.BAG_INFO, (s, d) => s.send(SocketCommands.BAG_INFO, new MsgPackItemInfoResult { PackSize = s.role.packSize, ItemInfo = s.role.items }));
 		}
 
 		private void _seedRoleRole(Role r)
