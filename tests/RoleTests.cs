@@ -16,10 +16,9 @@ namespace Tests
 			{
 				run.Do("click bnRole");
 				Assert.Contains("RoleWindow", run.screen);
-				Assert.Contains("label txtLv: LV.30", run.screen);
-				Assert.Contains("物攻:[-]140", run.screen);
+				Assert.Contains("label txtLv: LV.35", run.screen);
+				Assert.Contains("[04cddf]生命:[-]2300\\n[04cddf]物攻:[-]160", run.screen);
 				Assert.Contains("sprite spriteIcon: default_weapon", run.screen);
-				Assert.Contains("label txtLock: 35级开启", run.screen);
 			}
 		}
 
@@ -29,14 +28,15 @@ namespace Tests
 			using (GameRun run = GameRun.InMainCity("role21"))
 			{
 				run.Do("click bnRole", "click equip#2");
-				Assert.Contains("青铜头盔", run.screen);
-				run.Do("click item/bnUse", "frames 10");
-				Assert.Contains("魔防:[-]72", run.screen);
-				Assert.Contains("sprite spriteIcon: 100102", run.screen);
-				Assert.Contains("[00FF00]魔防  +2[-]", run.screen);
+				Assert.Contains("[ffffff]青铜头盔[-]", run.screen);
+				Assert.Contains("魔防:[-]80", run.screen);
+				string toast = BattleTests.Toast(run, "click item/bnUse");
+				Assert.Contains("魔防:[-]90", run.screen);
+				Assert.Contains("sprite spriteIcon: 101002", run.screen);
+				Assert.Contains("[00FF00]魔防  +10[-]", toast);
 				Role r = _role(run, "role21");
-				Assert.Equal(100102, r.worn[0].Single().ItemTempletId);
-				Assert.DoesNotContain(r.items, i => i.ItemTempletId == 100102);
+				Assert.Equal(101002, r.worn[0].Single().ItemTempletId);
+				Assert.DoesNotContain(r.items, i => i.ItemTempletId == 101002);
 			}
 		}
 
@@ -62,8 +62,8 @@ namespace Tests
 				Assert.Contains("RoleSelectedGhostWindow", run.screen);
 				run.Do("click item/bnAttack", "frames 10");
 				Assert.Contains("sprite icon: pet1001", run.screen);
-				run.Do("click role2/addFlag", "click item#1/bnAttack", "frames 10");
-				Assert.Contains("同类型的元神已经上阵！", run.screen);
+				run.Do("click role2/addFlag");
+				Assert.Contains("同类型的元神已经上阵！", BattleTests.Toast(run, "click item#1/bnAttack"));
 				Assert.Equal(1, _role(run, "role24").pets.Count(p => p.FightFlg == 1));
 			}
 		}
@@ -75,12 +75,12 @@ namespace Tests
 			{
 				Role r = _role(run, "role25");
 				run.Do("click bnRole", "click bnDeploy", "frames 10");
-				Assert.Contains("上阵人数：1/3", run.screen);
+				Assert.Contains("上阵人数：1/4", run.screen);
 				Assert.Equal(1, r.matrix[0]);
 				run.Do("click pos1", "frames 20", "click RoleFightMatrixWindow(Clone)/bnCloseWindow", "frames 10");
 				Assert.Equal(2, r.matrix[0]);
 				run.Do("click bnDeploy", "frames 10");
-				Assert.Contains("上阵人数：1/3", run.screen);
+				Assert.Contains("上阵人数：1/4", run.screen);
 			}
 		}
 
@@ -101,15 +101,11 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("role27"))
 			{
-				run.Do("click bnRole", "click bnWing");
-				Assert.Contains("开放等级：32级", run.screen);
 				Role r = _role(run, "role27");
-				run.server.addExp(run.server.sessionOf(r), r, run.server.maxExp(r) * 3);
-				run.Do("frames 10", "click bnWing", "frames 10");
+				run.Do("click bnRole", "click bnWing", "frames 10");
 				Assert.Contains("label txtWingExp: Lv.10  0/120", run.screen);
-				run.Do("click bnNormal", "frames 10");
+				Assert.Contains("获得经验：5", BattleTests.Toast(run, "click bnNormal"));
 				Assert.Contains("label txtWingExp: Lv.10  5/120", run.screen);
-				Assert.Contains("获得经验：5", run.screen);
 				run.Do("click bnAdvanced", "frames 10");
 				Assert.Contains("label txtWingExp: Lv.10  55/120", run.screen);
 				Assert.Equal(9, run.server.count(r, 500002));
@@ -122,8 +118,7 @@ namespace Tests
 			using (GameRun run = GameRun.InMainCity("role28"))
 			{
 				Role r = _role(run, "role28");
-				run.server.addExp(run.server.sessionOf(r), r, run.server.maxExp(r) * 3);
-				run.Do("frames 10", "click bnRole", "click bnWing", "frames 10", "click bnList");
+				run.Do("click bnRole", "click bnWing", "frames 10", "click bnList");
 				Assert.Contains("翅膀20级解锁", run.screen);
 				run.Do("click item", "frames 10", "click WingListWindow(Clone)/bnCloseWindow");
 				Assert.Contains("天使之翼\\n战斗中伤害+5%", run.screen);
