@@ -41,6 +41,22 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ATakenOffPieceGoesBackToTheBag()
+		{
+			using (GameRun run = GameRun.InMainCity("role22"))
+			{
+				run.Do("click bnRole", "click equip#2", "click item/bnUse", "frames 10", "click equip#2");
+				Assert.Contains("EquipmentInfoWindow", run.screen);
+				run.Do("click bnUnwear", "frames 10");
+				Assert.Contains("魔防:[-]80", run.screen);
+				Assert.Contains("sprite spriteIcon: default_hat", run.screen);
+				Role r = _role(run, "role22");
+				Assert.Empty(r.worn[0]);
+				Assert.Contains(r.items, i => i.ItemTempletId == 101002);
+			}
+		}
+
+		[Fact]
 		public void TheDetailsShowTheRankTableAndSkills()
 		{
 			using (GameRun run = GameRun.InMainCity("role23"))
