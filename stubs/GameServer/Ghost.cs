@@ -57,9 +57,11 @@ namespace GameServer
 		}
 
 		/// <summary>Deploys a ghost into slot 1-3 (open at levels 1/15/35); the ghost there leaves; one ghost per template.</summary>
-		private void _setFight(Session s, MsgSetFightPetData d)
+		private void _setFight(Session s, MsgSetFightPetData d) { _setFight(s, d, s.role); }
+
+		/// <returns>whether the ghost was deployed (the reply goes to s when given)</returns>
+		private bool _setFight(Session s, MsgSetFightPetData d, Role r)
 		{
-			Role r = s.role;
 			StructPetFightFlg pet = r.pets.Find(p => p.PetId == d.PetId);
 			int[] open = { 0, 1, 15, 35 };
 			bool ok = pet != null && d.FightFlg == 1 && d.FightIndex >= 1 && d.FightIndex <= 3 && r.level >= open[d.FightIndex]
@@ -71,8 +73,10 @@ namespace GameServer
 				pet.FightFlg = 1;
 				pet.FightIndex = d.FightIndex;
 			}
+			if (s == null) return ok;
 			s.send(SocketCommands.SET_GHOST_FIGHT, new MsgSetFightPetResult { Result = ok ? "TRUE" : "FALSE" });
 			if (ok) _pushPower(s, r);
+			return ok;
 		}
 
 		/// <summary>Decomposes idle ghosts into soul jade (resolveGetPetSoul each); what they wore goes to the bag.</summary>

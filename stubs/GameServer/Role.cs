@@ -218,19 +218,33 @@ namespace GameServer
 			return res;
 		}
 
+		/// <summary>Sets the formation; a ghost placed from the formation window (not yet deployed) is deployed into its FightIndex
+		/// (slot 1-3, open at levels 1/15/35), the ghost there leaving it.</summary>
 		private void _setMatrix(Session s, MsgSetFightMatrixData d)
 		{
 			Role r = s.role;
+			int[] open = { 0, 1, 15, 35 };
 			Dictionary<int, int> m = new Dictionary<int, int>();
+			List<StructMatrix> deploy = new List<StructMatrix>();
 			foreach (StructMatrix x in d.MatrixInfo)
 			{
 				int f = x.RoleId == r.id ? 0 : x.RoleId;
-				if ((f == 0 || r.pets.Exists(p => p.PetId == f && p.FightFlg == 1)) && x.MatrixPosition >= 1 && x.MatrixPosition <= 6 && !m.ContainsValue(x.MatrixPosition))
+				StructPetFightFlg pet = r.pets.Find(p => p.PetId == f);
+				bool joins = pet != null && pet.FightFlg == 0 && x.FightIndex >= 1 && x.FightIndex <= 3 && r.level >= open[x.FightIndex]
+					&& !r.pets.Exists(p => p.FightFlg == 1 && p.FightIndex != x.FightIndex && p.PetTemletId == pet.PetTemletId);
+				if ((f == 0 || joins || (pet != null && pet.FightFlg == 1)) && x.MatrixPosition >= 1 && x.MatrixPosition <= 6 && !m.ContainsValue(x.MatrixPosition))
 					m[f] = x.MatrixPosition;
+				if (joins) deploy.Add(x);
 			}
 			bool ok = m.ContainsKey(0) && m.Count == d.MatrixInfo.Count;
-			if (ok) r.matrix = m;
+			if (ok)
+			{
+				foreach (StructMatrix x in deploy)
+					_setFight(null, new MsgSetFightPetData { FightFlg = 1, FightIndex = x.FightIndex, PetId = x.RoleId }, r);
+				r.matrix = m;
+			}
 			s.send(SocketCommands.SET_GHOST_MATRIX, new MsgSetFightMatrixResult { Result = ok ? "TRUE" : "FALSE", ResultMsg = ok ? null : "阵型设置有误" });
+			if (ok && deploy.Count > 0) _pushPower(s, r);
 		}
 
 		/// <summary>The wing; its skins are those CWingTemplete unlocks up to its level.</summary>

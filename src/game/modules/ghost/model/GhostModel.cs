@@ -72,6 +72,7 @@ namespace game.modules.ghost.model
 			if (data.Result == "TRUE")
 			{
 				m_mainModel.cyLevel = data.CyLevel;
+				mvcCharge.fetchModel<RoleModel>().requestRoleEquips();
 				sendCommand<GhostUpgradeBackCommand>(data);
 			}
 			else PopUpTextManager.getInstance().add(data.ResultMsg);
