@@ -96,7 +96,7 @@ namespace Tests
 				run.Do("click pos1", "frames 20", "click RoleFightMatrixWindow(Clone)/bnCloseWindow", "frames 10");
 				Assert.Equal(2, r.matrix[0]);
 				run.Do("click bnDeploy", "frames 10");
-				Assert.Contains("上阵人数：1/4", run.screen);
+				Assert.Contains("label txtFightCount: 上阵人数：1/4\n  label Label: 添加\n  sprite spAvatar: iconQuality5", run.screen);
 			}
 		}
 
