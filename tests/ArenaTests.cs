@@ -3,77 +3,32 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The arena (jobs 59-65): PalaistraWindow, its challenges and purchases, the top ten, another role's team.</summary>
+	/// <summary>Jobs 59-65: the arena's status and opponents, challenges, buying tries, the top ten, another player's team,
+	/// the rank rewards and the point shop.</summary>
 	public class ArenaTests
 	{
-		private static Role _role(GameRun run, string name)
+		/// <summary>The role of the account, placed at rank 11: just below the seed's ten computer opponents.</summary>
+		private static Role _eleventh(GameRun run, string account)
 		{
-			return run.server.roleByName(name);
-		}
-
-		/// <summary>A returning player, past the tutorial (whose first step holds the battles), logged into the main city.</summary>
-		private static GameRun _veteran(string account, string name)
-		{
-			GameRun run = new GameRun();
-			Role r = run.server.newRole(name, 1, 1, 0);
-			r.helpId = 999999;
-			run.server.accounts[account] = new Account { userId = r.id, name = account, password = "pw123", role = r };
-			run.Do("click bnOK", "type txtName " + account, "type txtPass pw123", "click LoginWindow/bnOK");
-			Assert.Contains("MainView", run.screen);
-			return run;
-		}
-
-		/// <summary>Types a line whose pop-up text (two seconds of game time, 60 frames) is read: at 15 ms a frame the
-		/// host settles in about 30 frames, where at the tests' 5 ms it may take the whole two seconds.</summary>
-		private static string _popUp(GameRun run, string line)
-		{
-			System.AppDomain domain = (System.AppDomain)typeof(GameRun).GetField("m_domain", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(run);
-			FrameRate rate = (FrameRate)domain.CreateInstanceAndUnwrap(typeof(FrameRate).Assembly.FullName, typeof(FrameRate).FullName);
-			rate.set(15);
-			try { return run.Do(line); }
-			finally { rate.set(5); }
-		}
-
-		public class FrameRate : System.MarshalByRefObject
-		{
-			public void set(double ms) { Host.Program.FrameMs = ms; }
-		}
-
-		/// <summary>Runs frames until the condition holds (at most about a minute).</summary>
-		private static void _until(GameRun run, System.Func<bool> done)
-		{
-			for (int i = 0; i < 200 && !done(); i++) run.Do("frames 60");
-		}
-
-		[Fact]
-		public void AWinOverABetterRankSwapsRanksSpendsATryAndGivesPoints()
-		{
-			using (GameRun run = _veteran("arena60", "竞技辛"))
+			Role r = BattleTests.RoleOf(run, account);
+			lock (run.server)
 			{
-				Role r = _role(run, "竞技辛");
-				string s = run.Do("click bnArena", "frames 120", "click palaistraCell#3/juedou", "frames 5");
-				Assert.Contains("下一场挑战竞技场对手:【余沧海】", s);
-				_until(run, () => r.arenaTimes < 5);
-				_until(run, () => run.screen.Contains("竞技点"));
-				Assert.Contains("获得胜利", run.screen);
-				Assert.Contains("你获得[FFFF00]20竞技点", run.screen);
-				s = run.Do("click bnArena", "frames 5", "click shoudongshuaxin", "frames 120");
-				Assert.Contains("paiming: 10", s);
-				Assert.Contains("挑战剩余次数：4", s);
-				Assert.Contains("rongyuzhi: 520", s);
-				Assert.Contains("LV.40 岳灵珊", s);
-				Assert.Equal(11, run.server.arenaRank(run.server.arenaRole(90010)));
+				run.server.arenaRanks.Remove(r);
+				run.server.arenaRanks.Insert(10, r);
 			}
+			return r;
 		}
 
 		[Fact]
 		public void TheArenaShowsRankTriesRewardAndTheOpponentsAbove()
 		{
-			using (GameRun run = GameRun.InMainCity("arena59", "竞技甲"))
+			using (GameRun run = BattleTests.Enter("ar59"))
 			{
+				Role r = _eleventh(run, "ar59");
 				string s = run.Do("click bnArena", "frames 120");
 				Assert.Contains("paiming: 11", s);
-				Assert.Contains("LV30 竞技甲", s);
+				Assert.Contains("LV" + r.level + " ar59", s);
+				Assert.Contains("rongyuzhi: 500", s);
 				Assert.Contains("挑战剩余次数：5", s);
 				Assert.Contains("银币:10000 元宝:20 竞技点:100", s);
 				Assert.Contains("每日21点发放奖励", s);
@@ -84,81 +39,69 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheTopTenListsTheBestRanksAndOneOfThemCanBeInspected()
+		public void AWinOverABetterRankSwapsRanksSpendsATryAndGivesPoints()
 		{
-			using (GameRun run = GameRun.InMainCity("arena62", "竞技乙"))
+			using (GameRun run = BattleTests.Enter("ar60"))
 			{
-				string s = run.Do("click bnArena", "frames 5", "click shiqiangzhanshen", "frames 5");
-				Assert.Contains("PalaistraListWindow", s);
-				Assert.Contains("LV.60独孤求败", s);
-				Assert.Contains("排名：10", s);
-				Assert.Contains("com_DiYiMing", s);
-				s = run.Do("click paihangbangCell#0/icon", "frames 5");
-				Assert.Contains("ArenaRoleWindow", s);
-				Assert.Contains("独孤求败", s);
-				Assert.Contains("LV.60", s);
-				Assert.Contains("spriteIcon: 111000", s);
-				Assert.Contains("Lv.10", s);
-				Assert.Contains("spriteWeapon: w_1_10", s);
-			}
-		}
-
-		[Fact]
-		public void AnOpponentOfTheArenaCanBeInspected()
-		{
-			using (GameRun run = GameRun.InMainCity("arena63", "竞技丙"))
-			{
-				string s = run.Do("click bnArena", "frames 120", "click palaistraCell#3/icon", "frames 5");
-				Assert.Contains("ArenaRoleWindow", s);
-				Assert.Contains("余沧海", s);
-				Assert.Contains("LV.22", s);
-				Assert.Contains("spriteIcon: 110100", s);
+				Role r = _eleventh(run, "ar60");
+				Assert.Contains("下一场挑战竞技场对手:【余沧海】", run.Do("click bnArena", "frames 120", "click palaistraCell#3/juedou"));
+				BattleTests.UntilServer(run, () => r.arenaTimes == 4);
+				BattleTests.Until(run, "你获得[FFFF00]20竞技点");
+				Assert.Contains("获得胜利", run.screen);
+				string s = run.Do("click bnArena", "frames 5", "click shoudongshuaxin", "frames 120");
+				Assert.Contains("paiming: 10", s);
+				Assert.Contains("挑战剩余次数：4", s);
+				Assert.Contains("rongyuzhi: 520", s);
+				Assert.Contains("LV.40 岳灵珊", s);
+				Assert.Equal(11, run.server.arenaRank(run.server.arenaRole(90010)));
 			}
 		}
 
 		[Fact]
 		public void WithNoTriesLeftAChallengeIsRefusedAndNoFightStarts()
 		{
-			using (GameRun run = GameRun.InMainCity("arena0", "竞技丁"))
+			using (GameRun run = BattleTests.Enter("ar60no", r => r.arenaTimes = 0))
 			{
-				_role(run, "竞技丁").arenaTimes = 0;
-				string s = run.Do("click bnArena", "frames 120");
-				Assert.Contains("挑战剩余次数：0", s);
-				s = _popUp(run, "click palaistraCell#3/juedou");
+				Role r = _eleventh(run, "ar60no");
+				Assert.Contains("挑战剩余次数：0", run.Do("click bnArena", "frames 120"));
+				string s = BattleTests.Toast(run, "click palaistraCell#3/juedou");
 				Assert.Contains("你的战斗次数已用完！", s);
 				Assert.DoesNotContain("BattleWindow", s);
-				Assert.Equal(11, run.server.arenaRank(_role(run, "竞技丁")));
+				Assert.Equal("", run.Model("game.modules.battle.model.BattleModel", "nextMapTip"));
+				Assert.Equal(11, run.server.arenaRank(r));
 			}
 		}
-			[Fact]
+
+		[Fact]
 		public void TriesAreBoughtWithYuanbao()
 		{
-			using (GameRun run = GameRun.InMainCity("arena61", "竞技戊"))
+			using (GameRun run = BattleTests.Enter("ar61"))
 			{
+				Role r = BattleTests.RoleOf(run, "ar61");
 				string s = run.Do("click bnArena", "frames 120", "click bnBuy", "frames 2");
-				Assert.Contains("购买次数将使用[ff9812]20元宝[-]你确定要使用吗？\n今日可购买次数：[ff9812]3[-]", s.Replace("\\n", "\n"));
+				Assert.Contains("购买次数将使用[ff9812]20元宝[-]你确定要使用吗？\\n今日可购买次数：[ff9812]3[-]", s);
 				s = run.Do("click bnOK", "frames 5");
 				Assert.Contains("挑战剩余次数：6", s);
-				Assert.Equal(4980, _role(run, "竞技戊").yuanBao);
+				Assert.Equal(4980, r.yuanBao);
 				Assert.Equal("4980", run.Model("game.modules.mainModule.model.MainModel", "yuanBao"));
+				Assert.Contains("购买次数将使用[ff9812]40元宝[-]", run.Do("click bnBuy", "frames 2"));
 			}
 		}
 
 		[Fact]
 		public void BuyingTriesIsRefusedPastTheVipLimitOrWithoutYuanbao()
 		{
-			using (GameRun run = GameRun.InMainCity("arena61no", "竞技己"))
+			using (GameRun run = BattleTests.Enter("ar61no", r => r.arenaBought = 3))
 			{
-				Role r = _role(run, "竞技己");
-				r.arenaBought = 3;
-				string s = run.Do("click bnArena", "frames 120");
-				s = _popUp(run, "click bnBuy");
+				Role r = BattleTests.RoleOf(run, "ar61no");
+				run.Do("click bnArena", "frames 120");
+				string s = BattleTests.Toast(run, "click bnBuy");
 				Assert.Contains("今日购买次数已经用完，请提升VIP等级", s);
 				Assert.DoesNotContain("ExpendGoldTipWindow", s);
 				r.arenaBought = 0;
 				r.yuanBao = 10;
 				run.Do("click shoudongshuaxin", "frames 5", "click bnBuy", "frames 2");
-				s = _popUp(run, "click bnOK");
+				s = BattleTests.Toast(run, "click bnOK");
 				Assert.Contains("元宝不足", s);
 				Assert.Contains("挑战剩余次数：5", s);
 				Assert.Equal(10, r.yuanBao);
@@ -166,17 +109,67 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheTopTenListsTheBestRanksAndOneOfThemCanBeInspected()
+		{
+			using (GameRun run = BattleTests.Enter("ar62"))
+			{
+				string s = run.Do("click bnArena", "frames 5", "click shiqiangzhanshen", "frames 5");
+				Assert.Contains("PalaistraListWindow", s);
+				Assert.Contains("LV.60独孤求败", s);
+				Assert.Contains("com_DiYiMing", s);
+				Assert.Contains("排名：10", s);
+				s = run.Do("click paihangbangCell#0/icon", "frames 5");
+				Assert.Contains("ArenaRoleWindow", s);
+				Assert.Contains("[e5761c]独孤求败[-]", s);
+				Assert.Contains("LV.60", s);
+				Assert.Contains("spriteWeapon: w_1_10", s);
+				Assert.Contains("spriteIcon: 111000", s);
+				Assert.Contains("Lv.10", s);
+			}
+		}
+
+		[Fact]
+		public void AnOpponentsTeamAndEquipmentCanBeInspected()
+		{
+			using (GameRun run = BattleTests.Enter("ar63"))
+			{
+				_eleventh(run, "ar63");
+				string s = run.Do("click bnArena", "frames 120", "click palaistraCell#3/icon", "frames 5");
+				Assert.Contains("ArenaRoleWindow", s);
+				Assert.Contains("余沧海", s);
+				Assert.Contains("LV.22", s);
+				Assert.Contains("txtPower: 2200", s);
+				Assert.Contains("spriteIcon: 110100", s);
+				Assert.Contains("尚无元神", s);
+			}
+		}
+
+		[Fact]
+		public void TheRankRewardsListEachRangeAndMarkTheOwn()
+		{
+			using (GameRun run = BattleTests.Enter("ar64"))
+			{
+				_eleventh(run, "ar64");
+				string s = run.Do("click bnArena", "frames 120", "click BtnAward", "frames 5");
+				Assert.Contains("PalaistraAwardWindow", s);
+				Assert.Contains("[00baff]第1名:[-]银币:50000 元宝:200 竞技点:500", s);
+				Assert.Contains("[3cc800]第11-100名:银币:10000", s);
+				Assert.Contains("每日21点发放奖励", s);
+			}
+		}
+
+		[Fact]
 		public void ArenaPointsBuyInThePointShop()
 		{
-			using (GameRun run = GameRun.InMainCity("arena65", "竞技庚"))
+			using (GameRun run = BattleTests.Enter("ar65"))
 			{
-				Role r = _role(run, "竞技庚");
+				Role r = BattleTests.RoleOf(run, "ar65");
 				int stones = run.server.count(r, 500004);
 				string s = run.Do("click bnArena", "frames 120", "click duihuanjiangli", "frames 5");
 				Assert.Contains("我的竞技点：500", s);
 				Assert.Contains("竞技点：100", s);
 				run.Do("click StoreCell#0/Buy", "frames 2");
-				s = _popUp(run, "click bnOK");
+				s = BattleTests.Toast(run, "click bnOK");
 				Assert.Contains("兑换奖励成功", s);
 				Assert.Contains("我的竞技点：400", s);
 				Assert.Equal(400, r.athleticPoint);
