@@ -120,7 +120,7 @@ namespace Tests
 				Assert.Contains("排名：10", s);
 				s = run.Do("click paihangbangCell#0/icon", "frames 5");
 				Assert.Contains("ArenaRoleWindow", s);
-				Assert.Contains("[e5761c]独孤求败[-]", s);
+				Assert.Contains("[e5761c]独孤求败(+1)[-]", s);
 				Assert.Contains("LV.60", s);
 				Assert.Contains("spriteWeapon: w_1_10", s);
 				Assert.Contains("spriteIcon: 111000", s);
@@ -138,7 +138,7 @@ namespace Tests
 				Assert.Contains("ArenaRoleWindow", s);
 				Assert.Contains("余沧海", s);
 				Assert.Contains("LV.22", s);
-				Assert.Contains("txtPower: 2200", s);
+				Assert.Contains("txtPower: 816", s);
 				Assert.Contains("spriteIcon: 110100", s);
 				Assert.Contains("尚无元神", s);
 			}

@@ -38,7 +38,7 @@ namespace GameServer
 			if (arenaRanks.Count == 0)
 				foreach (Hashtable o in seedList("arenaOpponents"))
 				{
-					Role bot = new Role { id = 90000 + arenaRanks.Count + 1, nickName = (string)o["name"], level = num(o, "level"), profession = num(o, "profession"), sex = num(o, "sex") };
+					Role bot = new Role { id = 90000 + arenaRanks.Count + 1, cyLevel = 1, nickName = (string)o["name"], level = num(o, "level"), profession = num(o, "profession"), sex = num(o, "sex") };
 					List<SturctItemInfo> worn = bot.worn[0] = new List<SturctItemInfo>();
 					foreach (object tid in (ArrayList)o["equips"] ?? new ArrayList())
 					{
@@ -80,7 +80,7 @@ namespace GameServer
 			return new StrucRoleAthleticRankingInfo
 			{
 				AthleticRanking = index + 1,
-				Enemy = new StructRoleSimpleInfo { Id = r.id, Level = r.level, RoleName = r.nickName, FightPower = fightPower(r), Profession = r.profession, Sex = r.sex }
+				Enemy = new StructRoleSimpleInfo { Id = r.id, Level = r.level, RoleName = r.nickName, FightPower = teamPower(r), Profession = r.profession, Sex = r.sex }
 			};
 		}
 
@@ -132,74 +132,35 @@ namespace GameServer
 			s.send(SocketCommands.ARENA_BUY_TIMES, res);
 		}
 
-		/// <summary>A fighter's attributes: its profession's per-level growth (CRoleUpgrade) times its level, plus its worn equipment's base values.</summary>
-		private void _arenaStats(object target, int profession, int level, List<SturctItemInfo> worn)
-		{
-			Hashtable up = record("CRoleUpgrade", profession);
-			Dictionary<string, int> v = new Dictionary<string, int>();
-			string[,] map = {
-				{ "Hp", "perLevelHp", "baseHpAdditional" }, { "Mp", "preLevelMp", "baseMpAdditional" },
-				{ "AttackMin", "perLevelAtkMin", "basePhysicalAttack" }, { "AttackMax", "perLevelAtkMax", "basePhysicalAttackMax" },
-				{ "McAttackMin", "perLevelMcAtkMin", "baseMagicAttack" }, { "McAttackMax", "perLevelMcAtkMax", "baseMagicAttackMax" },
-				{ "ScAttackMin", "perLevelScAtkMin", "baseScAttack" }, { "ScAttackMax", "perLevelScAtkMax", "baseScAttackMax" },
-				{ "AttackDefMin", "perLevelDefAtkMin", "basePhysicalDefense" }, { "AttackDefMax", "perLevelDefAtkMax", "basePhysicalDefenseMax" },
-				{ "McAttackDefMin", "perLevelDefMcAtkMin", "baseMagicDefense" }, { "McAttackDefMax", "perLevelDefMcAtkMax", "baseMagicDefenseMax" },
-				{ "Hit", "perLevelHit", "baseHitAdditional" }, { "Dodge", "perLevelDog", "baseDodgeAdditional" },
-				{ "Cri", "perLevelCri", "baseCritAdditional" }, { "Toughness", "perLevelTgs", "baseBlockAdditional" } };
-			for (int k = 0; k < map.GetLength(0); k++)
-			{
-				int n = num(up, map[k, 1]) * level;
-				foreach (SturctItemInfo it in worn ?? new List<SturctItemInfo>()) n += num(record("CEquipment", it.ItemTempletId), map[k, 2]);
-				target.GetType().GetProperty(map[k, 0]).SetValue(target, n, null);
-			}
-			target.GetType().GetProperty("FightSpeed").SetValue(target, num(up, "baseFightSpeed"), null);
-		}
-
-		private static List<SturctItemInfo> _worn(Role r, int fighter)
-		{
-			List<SturctItemInfo> l;
-			return r.worn.TryGetValue(fighter, out l) ? l : new List<SturctItemInfo>();
-		}
-
-		/// <summary>the role's deployed ghosts</summary>
-		private static List<StructPetFightFlg> _arenaPets(Role r) { return r.pets.FindAll(p => p.FightFlg == 1); }
-
+		/// <summary>Another role's team (OTHER_USER_INFO): the role and its deployed ghosts with their stats and worn
+		/// equipment (Role.cs's stats), god beasts and formation.</summary>
 		private void _arenaRoleDetail(Session s, MsgGetCharacterDetailedData d)
 		{
 			Role r = arenaRole(d.QueryId);
-			MsgGetCharacterDetailedResult res = new MsgGetCharacterDetailedResult { Result = "FALSE" };
-			if (r == null)
+			MsgGetCharacterDetailedResult res = new MsgGetCharacterDetailedResult { Result = r == null ? "FALSE" : "TRUE", ResultMsg = r == null ? "该玩家不存在" : null };
+			if (r != null)
 			{
-				res.ResultMsg = "该玩家不存在";
-				s.send(SocketCommands.OTHER_USER_INFO, res);
-				return;
-			}
-			StructAthleticRoleInfo role = new StructAthleticRoleInfo
-			{
-				Id = r.id, Sex = r.sex, Profession = r.profession, Level = r.level, RoleName = r.nickName, CyLevel = r.cyLevel,
-				FightPower = fightPower(r), WingSkin = r.wingSkin, GodBeast = new StructRoleGodBeast
+				StructAthleticRoleInfo role = new StructAthleticRoleInfo { Id = r.id, Sex = r.sex, Profession = r.profession, WingSkin = r.wingSkin, RoleEquipSkill = r.rageSkill, GodBeast = _beasts(r) };
+				_arenaCopy(stats(r, 0), role);
+				res.Enemy = new structFight { EnemyRole = role, MatrixInfo = _matrix(r).MatrixInfo };
+				foreach (StructPetFightFlg p in r.pets.FindAll(p => p.FightFlg == 1))
 				{
-					AzureDragon = new StructGodBeast { GodBeastType = 1 }, WhiteTiger = new StructGodBeast { GodBeastType = 2 },
-					VermilionBird = new StructGodBeast { GodBeastType = 3 }, BlackTortoise = new StructGodBeast { GodBeastType = 4 }
+					StructAthleticPetInfo pet = new StructAthleticPetInfo { PetTemletId = p.PetTemletId, RoleID = p.PetId, FightIndex = p.FightIndex };
+					_arenaCopy(stats(r, p.PetId), pet);
+					res.Enemy.EnemyPets.Add(pet);
 				}
-			};
-			_arenaStats(role, r.profession, r.level, _worn(r, 0));
-			role.EquipmentInfo.AddRange(_worn(r, 0));
-			res.Enemy = new structFight { EnemyRole = role };
-			foreach (StructPetFightFlg p in _arenaPets(r))
-			{
-				Hashtable t = record("CPetTemplate", p.PetTemletId);
-				StructAthleticPetInfo pet = new StructAthleticPetInfo
-				{
-					PetTemletId = p.PetTemletId, RoleID = p.PetId, FightIndex = p.FightIndex, Level = p.Level, CyLevel = p.CyLevel,
-					FightPower = p.FightPower, RoleName = t == null ? string.Empty : (string)t["name"]
-				};
-				_arenaStats(pet, num(t, "profession"), p.Level, _worn(r, p.PetId));
-				pet.EquipmentInfo.AddRange(_worn(r, p.PetId));
-				res.Enemy.EnemyPets.Add(pet);
 			}
-			res.Result = "TRUE";
 			s.send(SocketCommands.OTHER_USER_INFO, res);
+		}
+
+		/// <summary>Copies the stats (level, name, attributes, power, equipment) into the arena's record of the same fields.</summary>
+		private static void _arenaCopy(MsgGetPetInfoResult from, object to)
+		{
+			foreach (System.Reflection.PropertyInfo pi in to.GetType().GetProperties())
+			{
+				System.Reflection.PropertyInfo src = typeof(MsgGetPetInfoResult).GetProperty(pi.Name);
+				if (src != null && pi.CanWrite && src.PropertyType == pi.PropertyType) pi.SetValue(to, src.GetValue(from, null), null);
+			}
 		}
 
 		/// <summary>An arena fight (BATTLE_RESULT with FightType 3) of the role's team against RivalId's (Battle.cs's
