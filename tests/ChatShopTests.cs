@@ -27,6 +27,11 @@ namespace Tests
 			teltabex.mvc.MVCCharge.Instance.fetchModel<game.modules.platform.model.PlatformModel>().pay(cost, "60元宝");
 		}
 
+		/// <summary>Skips the tutorial as GuideBox's skipGuide does.</summary>
+		public void skipGuide() { teltabex.mvc.MVCCharge.Instance.fetchModel<game.modules.guide.model.GuideModel>().skipCurrent(); }
+
+		public string guideId() { return teltabex.mvc.MVCCharge.Instance.fetchModel<game.modules.guide.model.GuideModel>().triggeredId + ""; }
+
 		public override object InitializeLifetimeService() { return null; }
 	}
 
@@ -47,6 +52,11 @@ namespace Tests
 				run.Do("click worldType", "type txtInput 血盟的兄弟们", "click bnSend");
 				Assert.Contains("你还没有加入血盟", run.screen);
 				Assert.DoesNotContain("大家好", run.screen);
+				Role me = _role(run, "说话人");
+				me.guild = new Guild { id = 7, name = "测试盟" };
+				me.guild.members.Add(me);
+				run.Do("type txtInput 血盟的兄弟们", "click bnSend");
+				Assert.Contains("[66FFFF]说话人[-]：血盟的兄弟们", run.screen);
 			}
 		}
 
@@ -59,6 +69,9 @@ namespace Tests
 				run.Do("click bnChat", "click spListBG");
 				Assert.Contains("label txtName: 路人甲", run.screen);
 				Assert.Contains("sprite icon: daoshi_nvs", run.screen);
+				run.Do("click ui");
+				Assert.Contains("ArenaRoleWindow", run.screen);
+				Assert.Contains("路人甲(+1)", run.screen);
 			}
 		}
 

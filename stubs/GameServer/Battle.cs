@@ -58,7 +58,7 @@ namespace GameServer
 			on<MsgEventsData>(SocketCommands.BATTLE_EVENT_RECIVE, _battleEvent);
 		}
 
-		private static long _unixNow() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+		internal static long _unixNow() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
 
 		// ---- stage fights ----
 		private void _battle(Session s, MsgFightData d)
