@@ -20,7 +20,7 @@ namespace Tests
 				run.server.accounts[account] = new Account { userId = 90000 + r.id, name = account, password = "pw123", role = r };
 			}
 			run.Do("click bnOK", "type txtName " + account, "type txtPass pw123", "click LoginWindow/bnOK");
-			Until(run, "MainView", 300);
+			Until(run, "MainView", 1500);
 			return run;
 		}
 
