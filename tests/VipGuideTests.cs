@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using GameServer;
 using Xunit;
 
 namespace Tests
@@ -57,24 +58,32 @@ namespace Tests
 			}
 		}
 
+		/// <summary>A run of the game on the device whose PlayerPrefs live in file prefs (read as the game boots).</summary>
+		private static GameRun _onDevice(string prefs, Server server)
+		{
+			Environment.SetEnvironmentVariable("GAME_PREFS", prefs);
+			try { return new GameRun(server); }
+			finally { Environment.SetEnvironmentVariable("GAME_PREFS", null); }
+		}
+
 		[Fact]
 		public void MusicSwitchedOffIsKeptOverARestart()
 		{
 			string prefs = Path.GetTempFileName();
+			Server server = new Server(GameRun.Root);
+			server.Start(0, 0);
 			try
 			{
-				Environment.SetEnvironmentVariable("GAME_PREFS", prefs);
-				using (GameRun run = GameRun.InMainCity("set100", "设置者"))
+				using (GameRun run = _onDevice(prefs, server))
 				{
-					Environment.SetEnvironmentVariable("GAME_PREFS", null);
-					run.Do("click bnSetting");
+					run.Login("set100");
+					run.Do("type CreateRoleWindow/txtName 设置者", "click BnStart", "click bnSetting");
 					Assert.Contains("label lblBgmOn: 音乐开", run.screen);
 					run.Do("click sndBGM", "click cityTypeNight", "click bnSave");
 				}
-				Environment.SetEnvironmentVariable("GAME_PREFS", prefs);
-				using (GameRun run = GameRun.InMainCity("set100b", "重启者"))
+				using (GameRun run = _onDevice(prefs, server))
 				{
-					Environment.SetEnvironmentVariable("GAME_PREFS", null);
+					run.Login("set100");
 					run.Do("click bnSetting");
 					Assert.DoesNotContain("音乐开", run.screen);
 					Assert.Contains("label lblSeOn: 音效开", run.screen);
@@ -83,7 +92,7 @@ namespace Tests
 			}
 			finally
 			{
-				Environment.SetEnvironmentVariable("GAME_PREFS", null);
+				server.Stop();
 				File.Delete(prefs);
 			}
 		}
