@@ -27,11 +27,6 @@ namespace Tests
 			teltabex.mvc.MVCCharge.Instance.fetchModel<game.modules.platform.model.PlatformModel>().pay(cost, "60元宝");
 		}
 
-		/// <summary>Skips the tutorial as GuideBox's skipGuide does.</summary>
-		public void skipGuide() { teltabex.mvc.MVCCharge.Instance.fetchModel<game.modules.guide.model.GuideModel>().skipCurrent(); }
-
-		public string guideId() { return teltabex.mvc.MVCCharge.Instance.fetchModel<game.modules.guide.model.GuideModel>().triggeredId + ""; }
-
 		public override object InitializeLifetimeService() { return null; }
 	}
 

@@ -31,15 +31,33 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheTutorialStartsAtItsFirstStepAndItsProgressIsSavedOnTheServer()
+		public void TheTutorialAdvancesOnItsTargetAndItsProgressIsKeptOnTheServer()
 		{
-			using (GameRun run = GameRun.InMainCity("guide103", "新手"))
+			Server server = new Server(GameRun.Root);
+			server.Start(0, 0);
+			try
 			{
-				GameCalls calls = GameCalls.In(run);
-				Assert.Equal("0", calls.guideId());
-				calls.skipGuide();
-				run.Do("frames 5");
-				Assert.Equal(999999, run.server.roleByName("新手").helpId);
+				using (GameRun run = GameRun.InMainCity("guide103", "新手", server))
+				{
+					run.Do("click bnFight");
+					Assert.Contains("label txtContent: 点击鬼火，召唤元神助战", run.screen);
+					run.Do("click targetBtn");
+					Assert.Contains("label txtContent: 战斗胜利！点击继续挂机", run.screen);
+					Assert.Equal(1, server.roleByName("新手").helpId);
+					run.Do("click skipGuide");
+					Assert.Equal(999999, server.roleByName("新手").helpId);
+				}
+				using (GameRun run = new GameRun(server))
+				{
+					run.Login("guide103");
+					run.Do("click bnFight");
+					Assert.DoesNotContain("点击鬼火", run.screen);
+					Assert.Equal("999999", run.Model("game.modules.guide.model.GuideModel", "triggeredId"));
+				}
+			}
+			finally
+			{
+				server.Stop();
 			}
 		}
 

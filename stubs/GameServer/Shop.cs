@@ -34,7 +34,7 @@ namespace GameServer
 	public partial class Server
 	{
 		/// <summary>Currencies by money type: 0 yuanbao, 1 coin, 2 arena points, 3 smelt energy (熔铸值, the client asks for it
-		/// again after a forge purchase), 4 guild contribution (贡献值), 5 soul jade.</summary>
+		/// again after a forge purchase), 5 soul jade; the guild module adds 4 (贡献值).</summary>
 		public readonly Dictionary<int, Money> moneys = new Dictionary<int, Money>();
 		private readonly Random m_shopRandom = new Random();
 
@@ -48,7 +48,6 @@ namespace GameServer
 				if (s != null) s.send(SocketCommands.SYNC_ARENA_POINT, new MsgSyncAthleticPointResult { Result = "TRUE", AthleticPoint = r.athleticPoint });
 			} };
 			moneys[3] = new Money { name = "熔铸值", have = r => r.energy, add = (s, r, n) => r.energy += n };
-			moneys[4] = new Money { name = "贡献值", have = r => r.guildContribute, add = (s, r, n) => addContribution(r, n) };
 			moneys[5] = new Money { name = "魂玉", have = r => r.petSoul, add = addPetSoul };
 			on<MsgGetShopData>(SocketCommands.Get_SHOP_DATA, (s, d) => s.send(SocketCommands.Get_SHOP_DATA, shopResult(s.role, d.ShopId)));
 			on<MsgShopBuyData>(SocketCommands.Get_SHOP_BUY_DATA, _shopBuy);
