@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using GameServer;
 using game.service.data;
 using Xunit;
@@ -16,6 +17,19 @@ namespace Tests
 			private readonly double m_share;
 			public Dice(double share) { m_share = share; }
 			public override int Next(int n) { return (int)((n - 1) * m_share); }
+		}
+
+		/// <summary>Lives in the game's domain: sets how long the host settles after a line at most.</summary>
+		public class Settling : MarshalByRefObject
+		{
+			public void set(double seconds) { Host.Program.MaxSettle = seconds; }
+		}
+
+		/// <summary>A god piece's looping effect keeps the screen from ever settling: its tests wait 1.5 s after a line.</summary>
+		private static void ShortSettling(GameRun run)
+		{
+			AppDomain domain = (AppDomain)typeof(GameRun).GetField("m_domain", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(run);
+			((Settling)domain.CreateInstanceAndUnwrap(typeof(Settling).Assembly.FullName, typeof(Settling).FullName)).set(1.5);
 		}
 
 		private static SturctItemInfo Piece(GameRun run, int templateId)
@@ -154,6 +168,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("eqdevour"))
 			{
+				ShortSettling(run);
 				run.Do("click bnRole", "click equip#0");
 				Assert.Contains("神·属性等级：1", run.screen);
 				run.Do("click Button_Tunshi", "click bnAuto");
@@ -169,6 +184,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("eqinherit"))
 			{
+				ShortSettling(run);
 				run.Do("click bnRole", "click equip#0", "click Button_ChuanCheng", "click ItemCell_1", "click cell#0/mWCheckBox", "click Sure");
 				Assert.Contains("jinbiValue: 10000", run.screen);
 				int coin = BagTests.RoleOf(run).coin;

@@ -20,10 +20,10 @@ namespace GameServer
 	{
 		/// <summary>the dice of strengthening, blessing, smelting and the lottery: Next(n) in [0, n)</summary>
 		public Random luck = new Random();
-		/// <summary>CEquipment's base fields in the order EquipModel.GetEquipMainAttByTabel reads them, with the main attribute's type</summary>
+		/// <summary>CEquipment's base fields in the order EquipModel.GetEquipMainAttByTabel reads them, with the type the role's stats give each</summary>
 		private static readonly string[] MAIN_FIELDS = { "basePhysicalAttack", "baseMagicAttack", "baseScAttack", "basePhysicalDefense", "baseMagicDefense",
 			"baseHpAdditional", "baseMpAdditional", "baseHitAdditional", "baseCritAdditional", "baseBlockAdditional", "baseDodgeAdditional", "baseFightSpeed" };
-		private static readonly int[] MAIN_TYPES = { 3, 5, 7, 4, 6, 1, 2, 8, 10, 11, 9, 12 };
+		private static readonly int[] MAIN_TYPES = { 3, 7, 5, 4, 6, 1, 2, 8, 10, 11, 9, 12 };
 		/// <summary>强化石, given back for the strengthen levels of used-up pieces</summary>
 		private const int STONE = 500001;
 
