@@ -78,7 +78,7 @@ namespace GameServer
 		{
 			if (m.MineTime == 0 || m.MineHarvest == 1) return 0;
 			int duration = num(record("CMiningTemplete", m.MineId), "intervalTime" + _mineSuffix(m.MineTimeType)) * 60;
-			return Math.Max(0, duration - ((int)_now() - m.MineTime));
+			return Math.Max(0, duration - ((int)_unixNow() - m.MineTime));
 		}
 
 		private void _startMine(Session s, MsgStartMineData d)
@@ -93,7 +93,7 @@ namespace GameServer
 			else if (r.minersUse >= r.miners) res.ResultMsg = "没有足够的矿工";
 			else
 			{
-				m.MineTime = (int)_now();
+				m.MineTime = (int)_unixNow();
 				m.MineTimeType = d.MineTimeType;
 				m.MineHarvest = 0;
 				r.minersUse++;
