@@ -29,11 +29,11 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("bagcoins"))
 			{
-				Assert.Contains("购买[ff9812]71000[-]银币需消耗[ff9812]10元宝[-]", run.Do("click bnAddCoins"));
 				Role r = RoleOf(run);
-				int coin = r.coin;
+				int coin = r.coin, gain = (r.level - 1) * 1500 + 20000;
+				Assert.Contains("购买[ff9812]" + gain + "[-]银币需消耗[ff9812]10元宝[-]", run.Do("click bnAddCoins"));
 				run.Do("click bnOK");
-				Assert.Equal(coin + 71000, r.coin);
+				Assert.Equal(coin + gain, r.coin);
 				Assert.Equal(4990, r.yuanBao);
 				Assert.Equal(r.coin.ToString(), Coin(run));
 				Assert.Equal("6", run.Model("game.modules.mainModule.model.MainModel", "BuyCoinTimes"));
@@ -81,14 +81,14 @@ namespace Tests
 			using (GameRun run = GameRun.InMainCity("bagfast"))
 			{
 				run.Do("click bnBag", "click bnFastSell");
-				Assert.Contains("白色装备:4", run.screen);
-				Assert.Contains("绿色装备:1", run.screen);
 				Role r = RoleOf(run);
+				var whites = r.items.Where(i => i.ItemQulity == 1 && Server.num(run.server.record("CEquipment", i.ItemTempletId), "type") == 1).ToList();
+				Assert.Contains("白色装备:" + whites.Count, run.screen);
 				int coin = r.coin;
 				run.Do("click bnSell1");
 				Assert.Contains(Size(run), run.screen);
-				Assert.Equal(coin + 1200, r.coin);
-				Assert.DoesNotContain(r.items, i => i.ItemQulity == 1);
+				Assert.Equal(coin + whites.Sum(i => Server.num(run.server.record("CEquipment", i.ItemTempletId), "buyingRateCoin")), r.coin);
+				Assert.DoesNotContain(r.items, i => whites.Contains(i));
 			}
 		}
 

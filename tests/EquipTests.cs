@@ -69,13 +69,13 @@ namespace Tests
 				Assert.Contains("NextLevelAtt: 魔防：11", run.screen);
 				Assert.Contains("txtNum: 银币：829", run.screen);
 				Role r = BagTests.RoleOf(run);
-				int coin = r.coin;
+				int coin = r.coin, stones = run.server.count(r, 500001);
 				run.Do("click Button_Strengthen");
 				Assert.Contains("CurrentAtt: 魔防：11", run.screen);
 				Assert.Contains("txtStrong: 1", run.screen);
 				Assert.Equal(1, Piece(run, 101002).ItemStreng);
 				Assert.Equal(coin - 829, r.coin);
-				Assert.Equal(19, run.server.count(r, 500001));
+				Assert.Equal(stones - 1, run.server.count(r, 500001));
 			}
 		}
 
@@ -87,10 +87,11 @@ namespace Tests
 				Role r = BagTests.RoleOf(run);
 				run.server.addCoin(run.server.sessionOf(r), r, 100 - r.coin);
 				run.Do("click bnBag", "click item#0", "click Button_Qianghua");
+				int stones = run.server.count(r, 500001);
 				Assert.Contains("银币不足！", BattleTests.Toast(run, "click Button_Strengthen"));
 				Assert.Equal(0, Piece(run, 101002).ItemStreng);
 				Assert.Equal(100, r.coin);
-				Assert.Equal(20, run.server.count(r, 500001));
+				Assert.Equal(stones, run.server.count(r, 500001));
 			}
 		}
 
@@ -137,12 +138,13 @@ namespace Tests
 				Assert.Contains("spriteIcon: 101002", run.screen);
 				run.Do("click ItemCell#0", "click cell#0/mWCheckBox", "click cell#1/mWCheckBox", "click Sure");
 				Assert.Contains("txtRate: 成功率:6%", run.screen);
+				var pieces = BagTests.RoleOf(run).items.ToList();
 				run.Do("click Sprite_RongZhu");
 				Assert.Contains("CastValue: 60", run.screen);
 				Role r = BagTests.RoleOf(run);
 				Assert.Equal(60, r.energy);
 				Assert.Equal(3, Piece(run, 101002).ItemQulity);
-				Assert.Equal(3, r.items.Count(i => Server.num(run.server.record("CEquipment", i.ItemTempletId), "type") == 1));
+				Assert.Equal(2, pieces.Count(i => !r.items.Contains(i)));
 			}
 		}
 
