@@ -77,7 +77,6 @@ namespace Tests
 
 		public void Dispose()
 		{
-			try { m_driver.quit(); } catch (Exception) { }
 			AppDomain.Unload(m_domain);
 			if (m_bOwnServer) server.Stop();
 		}
@@ -122,11 +121,6 @@ namespace Tests
 			Type type = typeof(teltabex.mvc.MVCCharge).Assembly.GetType(typeName) ?? typeof(UnityEngine.Engine).Assembly.GetType(typeName);
 			FieldInfo fi = type.GetField(member);
 			return Convert.ToString(fi != null ? fi.GetValue(null) : type.GetProperty(member).GetValue(null, null));
-		}
-
-		public void quit()
-		{
-			UnityEngine.Engine.Quit();
 		}
 
 		public override object InitializeLifetimeService() { return null; }
