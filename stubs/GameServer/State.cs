@@ -64,7 +64,8 @@ namespace GameServer
 
 		public int maxExp(Role r) { return Math.Max(1, num(record("CRoleUpgradeExp", r.level), "exp")); }
 
-		public int fightPower(Role r) { return r.level * 100; }
+		/// <summary>the team's power: the role and its deployed ghosts (Role.cs)</summary>
+		public int fightPower(Role r) { return teamPower(r); }
 
 		public StructCharacterBase characterBase(Role r)
 		{
