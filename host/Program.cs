@@ -77,7 +77,8 @@ namespace Host
 
         /// <summary>Runs at least `frames` frames, then on until the screen has stayed the same for 10 frames, at least 0.3 s
         /// have passed, no WWW request is pending and the game's loading indicator (an active child of its LoadingLayer,
-        /// shown while it waits for the servers) is hidden; at most MaxSettle seconds.</summary>
+        /// shown while it waits for the servers) is hidden; at most MaxSettle seconds. Sprites are left out of the comparison:
+        /// animations change them every few frames.</summary>
         public static void Settle(int frames = 30)
         {
             var sw = Stopwatch.StartNew();
@@ -85,7 +86,7 @@ namespace Host
             for (int n = 1, same = 0; ; n++)
             {
                 Frame();
-                string s = Screen();
+                string s = Regex.Replace(Screen(), @"^ *sprite .*\n", "", RegexOptions.Multiline);
                 same = s == last ? same + 1 : 0;
                 last = s;
                 if (n >= frames && same >= 10 && sw.Elapsed.TotalSeconds >= 0.3 && Engine.PendingRequests == 0 && !Loading()) break;

@@ -70,11 +70,11 @@ namespace GameServer
 		public SturctItemInfo newItem(Role r, int templateId, int count)
 		{
 			Hashtable t = record("CEquipment", templateId);
-			return new SturctItemInfo
+			return equip(new SturctItemInfo
 			{
 				ItemId = ++r.lastItemId, ItemTempletId = templateId, ItemStack = count, ItemQulity = num(t, "baseQuality"),
 				Attribute = new StructEquipAttribute()
-			};
+			});
 		}
 
 		public int maxStack(int templateId) { return System.Math.Max(1, num(record("CEquipment", templateId), "maxstack")); }
