@@ -135,6 +135,7 @@ namespace GameServer
 				addCoin(s, r, -coins);
 				take(s, r, num(cost, "expendItemId"), stones);
 				res.Result = "TRUE";
+				taskEvent(r, TASK_STRENGTHEN, 1);
 				if (luck.Next(10000) < num(cost, "probSuccees") + num(cost, "probFaildAdd") * i.ItemStrengFailedTime)
 				{
 					res.StrengResult = 1;
