@@ -58,13 +58,15 @@ namespace GameServer
 			on<MsgGetGuildDinnerData>(SocketCommands.SOCIETY_GETGUILD_DINNER, (s, d) => s.send(SocketCommands.SOCIETY_GETGUILD_DINNER, _dinnerResult(s.role)));
 			on<MsgOpenGuildDinnerData>(SocketCommands.SOCIETY_OPENGUID_DINNER, _openDinner);
 			on<MsgJoinGuildDinnerData>(SocketCommands.SOCIETY_JOINGUILD_DINNER, _joinDinner);
+			guildOf = r => r.guild == null ? 0 : r.guild.id;
 			moneys[4] = new Money { name = "贡献值", have = r => r.guildContribute, add = (s, r, n) => addContribution(r, n) };
 			foreach (Hashtable sg in seedList("guilds"))
 			{
 				Guild g = null;
 				foreach (object name in (ArrayList)sg["members"])
 				{
-					Role m = newRole(name.ToString(), 1, 1, 1);
+					//computer members live in their guild only (not among the roles nor in the other modules' rankings)
+					Role m = new Role { id = 80001 + m_nLastGuildId * 10 + (g == null ? 0 : g.members.Count), nickName = name.ToString(), level = seed("level"), profession = 1, sex = 1 };
 					if (g == null) g = newGuild(m, sg["name"].ToString());
 					else _enterGuild(m, g);
 				}
