@@ -1,6 +1,6 @@
 // The stand-in game server's guilds (血盟): name, level, exp, notice, intro, members with jobs (0 member, 1 vice
 // master, 2 master), join requests, daily sign-ins, feasts and weekly tasks; the guild commands 5100-5119, the
-// contribution push 116 (and money type 4 of the shops: the guild shop sells for contribution) and the guild's weekly tasks (task commands 130/131 with RequestType 2). Computer guilds
+// contribution push 116 and the guild's weekly tasks (task commands 130/131 with RequestType 2). Computer guilds
 // come from seed.json's "guilds".
 using System;
 using System.Collections;
@@ -58,8 +58,6 @@ namespace GameServer
 			on<MsgGetGuildDinnerData>(SocketCommands.SOCIETY_GETGUILD_DINNER, (s, d) => s.send(SocketCommands.SOCIETY_GETGUILD_DINNER, _dinnerResult(s.role)));
 			on<MsgOpenGuildDinnerData>(SocketCommands.SOCIETY_OPENGUID_DINNER, _openDinner);
 			on<MsgJoinGuildDinnerData>(SocketCommands.SOCIETY_JOINGUILD_DINNER, _joinDinner);
-			guildOf = r => r.guild == null ? 0 : r.guild.id;
-			moneys[4] = new Money { name = "贡献值", have = r => r.guildContribute, add = (s, r, n) => addContribution(r, n) };
 			foreach (Hashtable sg in seedList("guilds"))
 			{
 				Guild g = null;
