@@ -7,6 +7,9 @@ namespace Tests
 	/// the rank rewards and the point shop.</summary>
 	public class ArenaTests
 	{
+		// Challenges need a player past the tutorial (BattleTests.Enter), whose first step holds the battles; the other
+		// tests take a new player, whose idle battles stay paused.
+
 		/// <summary>The role of the account, placed at rank 11: just below the seed's ten computer opponents.</summary>
 		private static Role _eleventh(GameRun run, string account)
 		{
@@ -22,12 +25,12 @@ namespace Tests
 		[Fact]
 		public void TheArenaShowsRankTriesRewardAndTheOpponentsAbove()
 		{
-			using (GameRun run = BattleTests.Enter("ar59"))
+			using (GameRun run = GameRun.InMainCity("ar59"))
 			{
 				Role r = _eleventh(run, "ar59");
 				string s = run.Do("click bnArena", "frames 120");
 				Assert.Contains("paiming: 11", s);
-				Assert.Contains("LV" + r.level + " ar59", s);
+				Assert.Contains("LV" + r.level + " ar59角色", s);
 				Assert.Contains("rongyuzhi: 500", s);
 				Assert.Contains("挑战剩余次数：5", s);
 				Assert.Contains("银币:10000 元宝:20 竞技点:100", s);
@@ -60,9 +63,10 @@ namespace Tests
 		[Fact]
 		public void WithNoTriesLeftAChallengeIsRefusedAndNoFightStarts()
 		{
-			using (GameRun run = BattleTests.Enter("ar60no", r => r.arenaTimes = 0))
+			using (GameRun run = GameRun.InMainCity("ar60no"))
 			{
 				Role r = _eleventh(run, "ar60no");
+				r.arenaTimes = 0;
 				Assert.Contains("挑战剩余次数：0", run.Do("click bnArena", "frames 120"));
 				string s = BattleTests.Toast(run, "click palaistraCell#3/juedou");
 				Assert.Contains("你的战斗次数已用完！", s);
@@ -75,7 +79,7 @@ namespace Tests
 		[Fact]
 		public void TriesAreBoughtWithYuanbao()
 		{
-			using (GameRun run = BattleTests.Enter("ar61"))
+			using (GameRun run = GameRun.InMainCity("ar61"))
 			{
 				Role r = BattleTests.RoleOf(run, "ar61");
 				string s = run.Do("click bnArena", "frames 120", "click bnBuy", "frames 2");
@@ -91,9 +95,10 @@ namespace Tests
 		[Fact]
 		public void BuyingTriesIsRefusedPastTheVipLimitOrWithoutYuanbao()
 		{
-			using (GameRun run = BattleTests.Enter("ar61no", r => r.arenaBought = 3))
+			using (GameRun run = GameRun.InMainCity("ar61no"))
 			{
 				Role r = BattleTests.RoleOf(run, "ar61no");
+				r.arenaBought = 3;
 				run.Do("click bnArena", "frames 120");
 				string s = BattleTests.Toast(run, "click bnBuy");
 				Assert.Contains("今日购买次数已经用完，请提升VIP等级", s);
@@ -111,7 +116,7 @@ namespace Tests
 		[Fact]
 		public void TheTopTenListsTheBestRanksAndOneOfThemCanBeInspected()
 		{
-			using (GameRun run = BattleTests.Enter("ar62"))
+			using (GameRun run = GameRun.InMainCity("ar62"))
 			{
 				string s = run.Do("click bnArena", "frames 5", "click shiqiangzhanshen", "frames 5");
 				Assert.Contains("PalaistraListWindow", s);
@@ -131,7 +136,7 @@ namespace Tests
 		[Fact]
 		public void AnOpponentsTeamAndEquipmentCanBeInspected()
 		{
-			using (GameRun run = BattleTests.Enter("ar63"))
+			using (GameRun run = GameRun.InMainCity("ar63"))
 			{
 				_eleventh(run, "ar63");
 				string s = run.Do("click bnArena", "frames 120", "click palaistraCell#3/icon", "frames 5");
@@ -147,7 +152,7 @@ namespace Tests
 		[Fact]
 		public void TheRankRewardsListEachRangeAndMarkTheOwn()
 		{
-			using (GameRun run = BattleTests.Enter("ar64"))
+			using (GameRun run = GameRun.InMainCity("ar64"))
 			{
 				_eleventh(run, "ar64");
 				string s = run.Do("click bnArena", "frames 120", "click BtnAward", "frames 5");
@@ -161,7 +166,7 @@ namespace Tests
 		[Fact]
 		public void ArenaPointsBuyInThePointShop()
 		{
-			using (GameRun run = BattleTests.Enter("ar65"))
+			using (GameRun run = GameRun.InMainCity("ar65"))
 			{
 				Role r = BattleTests.RoleOf(run, "ar65");
 				int stones = run.server.count(r, 500004);
