@@ -113,15 +113,11 @@ namespace GameServer
 		{
 			Role r = s.role;
 			_arenaNewDay(r);
+			// the price of the day's next purchase (CSystemExpend 41) through the shop's reckoning and payment
 			MsgBuyArenaSurplustimesResult res = new MsgBuyArenaSurplustimesResult { Result = "FALSE" };
-			int price = expendGold(41, r.arenaBought + 1);
-			if (r.arenaBought >= _arenaBuyLimit(r))
-				res.ResultMsg = "今日购买次数已经用完";
-			else if (r.yuanBao < price)
-				res.ResultMsg = "元宝不足";
-			else
+			res.ResultMsg = r.arenaBought >= _arenaBuyLimit(r) ? "今日购买次数已经用完" : pay(s, r, expend(41, r.arenaBought + 1));
+			if (res.ResultMsg == null)
 			{
-				addGold(s, r, -price);
 				r.arenaBought++;
 				r.arenaTimes++;
 				res.Result = "TRUE";
