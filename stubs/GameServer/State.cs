@@ -73,7 +73,7 @@ namespace GameServer
 			{
 				CharacterId = r.id, NickName = r.nickName, Profession = r.profession, Sex = r.sex, Level = r.level,
 				Exp = r.exp, MaxExp = maxExp(r), YuanBao = r.yuanBao, Coin = r.coin, VipLevel = r.vipLevel,
-				VipExp = r.vipExp, VipMaxExp = num(record("Cvip", r.vipLevel + 1), "exp"), PetSoul = r.petSoul,
+				VipExp = r.vipExp, VipMaxExp = num(record("Cvip", r.vipLevel + 1), "vipExp"), PetSoul = r.petSoul,
 				AthleticPoint = r.athleticPoint, CyLevel = r.cyLevel, FightPower = fightPower(r), WingSkin = r.wingSkin,
 				HelpId = r.helpId, GameLevel = r.gameLevel, GameMaxLevel = r.gameMaxLevel, FightBossTimes = r.fightBossTimes,
 				FastFightTimes = r.fastFightTimes, BuyCoinTimes = r.buyCoinTimes, PetFreeRxtractTime = r.petFreeExtractTime,
