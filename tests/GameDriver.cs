@@ -96,7 +96,7 @@ namespace Tests
 		{
 			Environment.SetEnvironmentVariable("GAME_CONFIG_HOST", configHost);
 			Environment.SetEnvironmentVariable("GAME_RESOURCES", Path.Combine(root, "Resources"));
-			Host.Program.FrameMs = 5;
+			Host.Program.FrameMs = 10;
 			Host.Program.MaxSettle = 20;
 			Host.Program.Boot();
 			return Host.Program.Screen();
