@@ -154,6 +154,7 @@ namespace GameServer
 				res.MineItemTempleteId = num(t, "dropItemTempId");
 				res.MineItemNums = num(t, "dropNumber" + n);
 				give(s, r, res.MineItemTempleteId, res.MineItemNums);
+				taskEvent(r, TASK_MINE, 1);
 				Hashtable loot = _mineLoot(num(t, "dropGroup" + n));
 				if (loot != null)
 				{
