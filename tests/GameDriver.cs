@@ -59,6 +59,13 @@ namespace Tests
 			return m_driver.staticMember(typeName, member);
 		}
 
+		/// <summary>Runs frames until the screen shows text (a busy machine may be slow to answer), at most about a minute.</summary>
+		public string WaitFor(string text)
+		{
+			for (int i = 0; i < 20 && !screen.Contains(text); i++) Do("frames 30");
+			return screen;
+		}
+
 		/// <summary>Closes the notice and logs in from the login window.</summary>
 		public string Login(string account, string password = "pw123")
 		{
@@ -70,7 +77,9 @@ namespace Tests
 		{
 			GameRun run = new GameRun(shared);
 			run.Login(account);
+			run.WaitFor("CreateRoleWindow");
 			run.Do("type CreateRoleWindow/txtName " + (roleName ?? account + "角色"), "click BnStart");
+			run.WaitFor("MainView");
 			Assert.Contains("MainView", run.screen);
 			return run;
 		}
