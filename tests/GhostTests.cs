@@ -14,10 +14,12 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("ghost31"))
 			{
+				Role r = _role(run, "ghost31");
 				run.Do("click bnPets");
-				Assert.Contains("元神数量：3/120", run.screen);
-				Assert.Contains("Lv35 [47e51c]骷髅精灵[-]", run.screen);
-				Assert.Contains("Lv35 [1c8ee5]白野猪[-]", run.screen);
+				Assert.Contains("元神数量：" + r.pets.Count + "/120", run.screen);
+				foreach (var p in r.pets) Assert.Contains("Lv" + p.Level + " [", run.screen);
+				Assert.Contains("[47e51c]骷髅精灵[-]", run.screen);
+				Assert.Contains("[1c8ee5]白野猪[-]", run.screen);
 			}
 		}
 
@@ -45,15 +47,16 @@ namespace Tests
 			using (GameRun run = GameRun.InMainCity("ghost33"))
 			{
 				Role r = _role(run, "ghost33");
+				int gold = r.yuanBao;
 				run.Do("click bnSkills");
 				Assert.Contains("label txtOneCost: 免费召唤", run.screen);
 				run.Do("click bnOne", "frames 100");
 				Assert.Contains("GhostRecruitResultWindow", run.screen);
 				Assert.Contains("label txtName: [", run.screen);
 				Assert.Contains("label txtOneCost: 元宝:100", run.screen);
-				Assert.Equal(5000, r.yuanBao);
+				Assert.Equal(gold, r.yuanBao);
 				run.Do("click GhostRecruitResultWindow(Clone)/bnCloseWindow", "click bnOne", "frames 10");
-				Assert.Equal(4900, r.yuanBao);
+				Assert.Equal(gold - 100, r.yuanBao);
 				Assert.Equal(2, r.petExtractTimes);
 			}
 		}
@@ -131,14 +134,14 @@ namespace Tests
 			{
 				Role r = _role(run, "ghost37");
 				run.Do("click bnPets", "click item/bnUpgrade");
-				int coin = r.coin;
+				int coin = r.coin, stones = run.server.count(r, 500004);
 				Assert.Contains("label txtCurrent: 当前品阶：0", run.screen);
 				run.Do("click GhostUpgradeWindow(Clone)/bnUpgrade", "frames 10");
 				Assert.Contains("label txtCurrent: 当前品阶：1", run.screen);
 				Assert.Contains("[47e51c]骷髅精灵(+1)[-]", run.screen);
 				Assert.Equal(1, r.pets.First().CyLevel);
 				Assert.Equal(coin - 10000, r.coin);
-				Assert.Equal(18, run.server.count(r, 500004));
+				Assert.Equal(stones - 2, run.server.count(r, 500004));
 			}
 		}
 

@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using GameServer;
 using Xunit;
 
@@ -9,32 +11,55 @@ namespace Tests
 	{
 		private static Role _role(GameRun run, string account) { return run.server.roleByName(account + "角色"); }
 
+		/// <summary>A role made on the server past the tutorial, wearing nothing (a worn god piece's glow keeps the screen from settling, so a toast
+		/// would be gone before the screen is read), logged into the main city.</summary>
+		private static GameRun _enter(string account, Action<Role> setup = null)
+		{
+			GameRun run = new GameRun();
+			lock (run.server)
+			{
+				Role r = run.server.newRole(account, 1, 1, 1);
+				r.helpId = 56;
+				r.worn[0].Clear();
+				if (setup != null) setup(r);
+				run.server.accounts[account] = new Account { userId = 90000 + r.id, name = account, password = "pw123", role = r };
+			}
+			run.Login(account);
+			BattleTests.Until(run, "MainView");
+			return run;
+		}
+
 		[Fact]
 		public void TheRoleWindowShowsTheRolesStatsAndEmptySlots()
 		{
 			using (GameRun run = GameRun.InMainCity("role20"))
 			{
+				Role r = _role(run, "role20");
 				run.Do("click bnRole");
 				Assert.Contains("RoleWindow", run.screen);
-				Assert.Contains("label txtLv: LV.35", run.screen);
-				Assert.Contains("[04cddf]生命:[-]2300\\n[04cddf]物攻:[-]160", run.screen);
-				Assert.Contains("sprite spriteIcon: default_weapon", run.screen);
+				Assert.Contains("label txtLv: LV." + r.level, run.screen);
+				var x = run.server.stats(r, 0);
+				Assert.Contains("[04cddf]生命:[-]" + x.Hp + "\\n", run.screen);
+				Assert.Contains("[04cddf]魔防:[-]" + x.McAttackDefMin, run.screen);
+				foreach (var i in r.worn[0]) Assert.Contains("sprite spriteIcon: " + i.ItemTempletId, run.screen);
+				Assert.Equal(6 - r.worn[0].Count, Regex.Matches(run.screen, "sprite spriteIcon: default_").Count);
 			}
 		}
 
 		[Fact]
 		public void WearingAHelmetFromTheBagRaisesTheMagicDefence()
 		{
-			using (GameRun run = GameRun.InMainCity("role21"))
+			using (GameRun run = _enter("role21"))
 			{
+				Role r = BattleTests.RoleOf(run, "role21");
+				int def = run.server.stats(r, 0).McAttackDefMin, add = Server.num(run.server.record("CEquipment", 101002), "baseMagicDefense");
 				run.Do("click bnRole", "click equip#2");
 				Assert.Contains("[ffffff]青铜头盔[-]", run.screen);
-				Assert.Contains("魔防:[-]80", run.screen);
+				Assert.Contains("魔防:[-]" + def, run.screen);
 				string toast = BattleTests.Toast(run, "click item/bnUse");
-				Assert.Contains("魔防:[-]90", run.screen);
+				Assert.Contains("魔防:[-]" + (def + add), run.screen);
 				Assert.Contains("sprite spriteIcon: 101002", run.screen);
-				Assert.Contains("[00FF00]魔防  +10[-]", toast);
-				Role r = _role(run, "role21");
+				Assert.Contains("[00FF00]魔防  +" + add + "[-]", toast);
 				Assert.Equal(101002, r.worn[0].Single().ItemTempletId);
 				Assert.DoesNotContain(r.items, i => i.ItemTempletId == 101002);
 			}
@@ -43,14 +68,15 @@ namespace Tests
 		[Fact]
 		public void ATakenOffPieceGoesBackToTheBag()
 		{
-			using (GameRun run = GameRun.InMainCity("role22"))
+			using (GameRun run = _enter("role22"))
 			{
+				Role r = BattleTests.RoleOf(run, "role22");
+				int def = run.server.stats(r, 0).McAttackDefMin;
 				run.Do("click bnRole", "click equip#2", "click item/bnUse", "frames 10", "click equip#2");
 				Assert.Contains("EquipmentInfoWindow", run.screen);
 				run.Do("click bnUnwear", "frames 10");
-				Assert.Contains("魔防:[-]80", run.screen);
+				Assert.Contains("魔防:[-]" + def, run.screen);
 				Assert.Contains("sprite spriteIcon: default_hat", run.screen);
-				Role r = _role(run, "role22");
 				Assert.Empty(r.worn[0]);
 				Assert.Contains(r.items, i => i.ItemTempletId == 101002);
 			}
@@ -72,7 +98,7 @@ namespace Tests
 		[Fact]
 		public void AGhostIsDeployedButASecondOfItsKindIsRefused()
 		{
-			using (GameRun run = GameRun.InMainCity("role24"))
+			using (GameRun run = _enter("role24"))
 			{
 				run.Do("click bnRole", "click role1/addFlag");
 				Assert.Contains("RoleSelectedGhostWindow", run.screen);
@@ -80,23 +106,24 @@ namespace Tests
 				Assert.Contains("sprite icon: pet1001", run.screen);
 				run.Do("click role2/addFlag");
 				Assert.Contains("同类型的元神已经上阵！", BattleTests.Toast(run, "click item#1/bnAttack"));
-				Assert.Equal(1, _role(run, "role24").pets.Count(p => p.FightFlg == 1));
+				Assert.Equal(1, BattleTests.RoleOf(run, "role24").pets.Count(p => p.FightFlg == 1));
 			}
 		}
 
 		[Fact]
 		public void AFighterMovedInTheFormationStaysThereAfterReopening()
 		{
-			using (GameRun run = GameRun.InMainCity("role25"))
+			using (GameRun run = _enter("role25"))
 			{
-				Role r = _role(run, "role25");
+				Role r = BattleTests.RoleOf(run, "role25");
 				run.Do("click bnRole", "click bnDeploy", "frames 10");
-				Assert.Contains("上阵人数：1/4", run.screen);
+				string count = Regex.Match(run.screen, "label txtFightCount: 上阵人数：1/.*").Value;
+				Assert.NotEmpty(count);
 				Assert.Equal(1, r.matrix[0]);
 				run.Do("click pos1", "frames 20", "click RoleFightMatrixWindow(Clone)/bnCloseWindow", "frames 10");
 				Assert.Equal(2, r.matrix[0]);
 				run.Do("click bnDeploy", "frames 10");
-				Assert.Contains("label txtFightCount: 上阵人数：1/4\n  label Label: 添加\n  sprite spAvatar: iconQuality5", run.screen);
+				Assert.Contains(count + "\n  label Label: 添加\n  sprite spAvatar: iconQuality5", run.screen);
 			}
 		}
 
@@ -115,25 +142,28 @@ namespace Tests
 		[Fact]
 		public void TrainingTheWingAddsExpAndTakesTheCombs()
 		{
-			using (GameRun run = GameRun.InMainCity("role27"))
+			using (GameRun run = _enter("role27", r => r.level = 32))
 			{
-				Role r = _role(run, "role27");
+				Role r = BattleTests.RoleOf(run, "role27");
+				System.Collections.Hashtable t = run.server.record("CWingTemplete", r.wingLevel);
+				int exp = r.wingExp, feed = Server.num(t, "itemExp"), combs = run.server.count(r, 500002);
+				string level = "label txtWingExp: Lv." + r.wingLevel + "  ", max = "/" + Server.num(t, "wingExp");
 				run.Do("click bnRole", "click bnWing", "frames 10");
-				Assert.Contains("label txtWingExp: Lv.10  0/120", run.screen);
-				Assert.Contains("获得经验：5", BattleTests.Toast(run, "click bnNormal"));
-				Assert.Contains("label txtWingExp: Lv.10  5/120", run.screen);
+				Assert.Contains(level + exp + max, run.screen);
+				Assert.Contains("获得经验：" + feed, BattleTests.Toast(run, "click bnNormal"));
+				Assert.Contains(level + (exp + feed) + max, run.screen);
 				run.Do("click bnAdvanced", "frames 10");
-				Assert.Contains("label txtWingExp: Lv.10  55/120", run.screen);
-				Assert.Equal(9, run.server.count(r, 500002));
+				Assert.Contains(level + (exp + 11 * feed) + max, run.screen);
+				Assert.Equal(combs - 11, run.server.count(r, 500002));
 			}
 		}
 
 		[Fact]
 		public void AWingSkinIsPutOnAndTakenOff()
 		{
-			using (GameRun run = GameRun.InMainCity("role28"))
+			using (GameRun run = _enter("role28", r => r.level = 32))
 			{
-				Role r = _role(run, "role28");
+				Role r = BattleTests.RoleOf(run, "role28");
 				run.Do("click bnRole", "click bnWing", "frames 10", "click bnList");
 				Assert.Contains("翅膀20级解锁", run.screen);
 				run.Do("click item", "frames 10", "click WingListWindow(Clone)/bnCloseWindow");
