@@ -59,6 +59,13 @@ namespace Tests
 			return m_driver.staticMember(typeName, member);
 		}
 
+		/// <summary>Runs frames until the screen shows text (a busy machine may be slow to answer), at most about a minute.</summary>
+		public string WaitFor(string text)
+		{
+			for (int i = 0; i < 20 && !screen.Contains(text); i++) Do("frames 30");
+			return screen;
+		}
+
 		/// <summary>Closes the notice and logs in from the login window.</summary>
 		public string Login(string account, string password = "pw123")
 		{
@@ -70,14 +77,15 @@ namespace Tests
 		{
 			GameRun run = new GameRun(shared);
 			run.Login(account);
+			run.WaitFor("CreateRoleWindow");
 			run.Do("type CreateRoleWindow/txtName " + (roleName ?? account + "角色"), "click BnStart");
+			run.WaitFor("MainView");
 			Assert.Contains("MainView", run.screen);
 			return run;
 		}
 
 		public void Dispose()
 		{
-			try { m_driver.quit(); } catch (Exception) { }
 			AppDomain.Unload(m_domain);
 			if (m_bOwnServer) server.Stop();
 		}
@@ -97,7 +105,7 @@ namespace Tests
 		{
 			Environment.SetEnvironmentVariable("GAME_CONFIG_HOST", configHost);
 			Environment.SetEnvironmentVariable("GAME_RESOURCES", Path.Combine(root, "Resources"));
-			Host.Program.FrameMs = 5;
+			Host.Program.FrameMs = 10;
 			Host.Program.MaxSettle = 20;
 			Host.Program.Boot();
 			return Host.Program.Screen();
@@ -122,11 +130,6 @@ namespace Tests
 			Type type = typeof(teltabex.mvc.MVCCharge).Assembly.GetType(typeName) ?? typeof(UnityEngine.Engine).Assembly.GetType(typeName);
 			FieldInfo fi = type.GetField(member);
 			return Convert.ToString(fi != null ? fi.GetValue(null) : type.GetProperty(member).GetValue(null, null));
-		}
-
-		public void quit()
-		{
-			UnityEngine.Engine.Quit();
 		}
 
 		public override object InitializeLifetimeService() { return null; }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using GameServer;
 using Xunit;
 
 namespace Tests
@@ -30,15 +31,33 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheTutorialStartsAtItsFirstStepAndItsProgressIsSavedOnTheServer()
+		public void TheTutorialAdvancesOnItsTargetAndItsProgressIsKeptOnTheServer()
 		{
-			using (GameRun run = GameRun.InMainCity("guide103", "新手"))
+			Server server = new Server(GameRun.Root);
+			server.Start(0, 0);
+			try
 			{
-				GameCalls calls = GameCalls.In(run);
-				Assert.Equal("0", calls.guideId());
-				calls.skipGuide();
-				run.Do("frames 5");
-				Assert.Equal(999999, run.server.roleByName("新手").helpId);
+				using (GameRun run = GameRun.InMainCity("guide103", "新手", server))
+				{
+					run.Do("click bnFight");
+					Assert.Contains("label txtContent: 点击鬼火，召唤元神助战", run.screen);
+					run.Do("click targetBtn");
+					Assert.Contains("label txtContent: 战斗胜利！点击继续挂机", run.screen);
+					Assert.Equal(1, server.roleByName("新手").helpId);
+					run.Do("click skipGuide");
+					Assert.Equal(999999, server.roleByName("新手").helpId);
+				}
+				using (GameRun run = new GameRun(server))
+				{
+					run.Login("guide103");
+					run.Do("click bnFight");
+					Assert.DoesNotContain("点击鬼火", run.screen);
+					Assert.Equal("999999", run.Model("game.modules.guide.model.GuideModel", "triggeredId"));
+				}
+			}
+			finally
+			{
+				server.Stop();
 			}
 		}
 
@@ -57,24 +76,32 @@ namespace Tests
 			}
 		}
 
+		/// <summary>A run of the game on the device whose PlayerPrefs live in file prefs (read as the game boots).</summary>
+		private static GameRun _onDevice(string prefs, Server server)
+		{
+			Environment.SetEnvironmentVariable("GAME_PREFS", prefs);
+			try { return new GameRun(server); }
+			finally { Environment.SetEnvironmentVariable("GAME_PREFS", null); }
+		}
+
 		[Fact]
 		public void MusicSwitchedOffIsKeptOverARestart()
 		{
 			string prefs = Path.GetTempFileName();
+			Server server = new Server(GameRun.Root);
+			server.Start(0, 0);
 			try
 			{
-				Environment.SetEnvironmentVariable("GAME_PREFS", prefs);
-				using (GameRun run = GameRun.InMainCity("set100", "设置者"))
+				using (GameRun run = _onDevice(prefs, server))
 				{
-					Environment.SetEnvironmentVariable("GAME_PREFS", null);
-					run.Do("click bnSetting");
+					run.Login("set100");
+					run.Do("type CreateRoleWindow/txtName 设置者", "click BnStart", "click bnSetting");
 					Assert.Contains("label lblBgmOn: 音乐开", run.screen);
 					run.Do("click sndBGM", "click cityTypeNight", "click bnSave");
 				}
-				Environment.SetEnvironmentVariable("GAME_PREFS", prefs);
-				using (GameRun run = GameRun.InMainCity("set100b", "重启者"))
+				using (GameRun run = _onDevice(prefs, server))
 				{
-					Environment.SetEnvironmentVariable("GAME_PREFS", null);
+					run.Login("set100");
 					run.Do("click bnSetting");
 					Assert.DoesNotContain("音乐开", run.screen);
 					Assert.Contains("label lblSeOn: 音效开", run.screen);
@@ -83,7 +110,7 @@ namespace Tests
 			}
 			finally
 			{
-				Environment.SetEnvironmentVariable("GAME_PREFS", null);
+				server.Stop();
 				File.Delete(prefs);
 			}
 		}

@@ -64,7 +64,8 @@ namespace GameServer
 
 		public int maxExp(Role r) { return Math.Max(1, num(record("CRoleUpgradeExp", r.level), "exp")); }
 
-		public int fightPower(Role r) { return r.level * 100; }
+		/// <summary>the team's power: the role and its deployed ghosts (Role.cs)</summary>
+		public int fightPower(Role r) { return teamPower(r); }
 
 		public StructCharacterBase characterBase(Role r)
 		{
@@ -72,7 +73,7 @@ namespace GameServer
 			{
 				CharacterId = r.id, NickName = r.nickName, Profession = r.profession, Sex = r.sex, Level = r.level,
 				Exp = r.exp, MaxExp = maxExp(r), YuanBao = r.yuanBao, Coin = r.coin, VipLevel = r.vipLevel,
-				VipExp = r.vipExp, VipMaxExp = num(record("Cvip", r.vipLevel + 1), "exp"), PetSoul = r.petSoul,
+				VipExp = r.vipExp, VipMaxExp = num(record("Cvip", r.vipLevel + 1), "vipExp"), PetSoul = r.petSoul,
 				AthleticPoint = r.athleticPoint, CyLevel = r.cyLevel, FightPower = fightPower(r), WingSkin = r.wingSkin,
 				HelpId = r.helpId, GameLevel = r.gameLevel, GameMaxLevel = r.gameMaxLevel, FightBossTimes = r.fightBossTimes,
 				FastFightTimes = r.fastFightTimes, BuyCoinTimes = r.buyCoinTimes, PetFreeRxtractTime = r.petFreeExtractTime,
