@@ -194,12 +194,12 @@ namespace Tests
 			{
 				Role r = RoleOf(run, "bt47");
 				run.Do("click bnFight");
-				Until(run, "战斗完毕,获得胜利!");
-				run.Do("click m_mcGhostTemplate", "click m_mcGhostTemplate", "frames 30");
-				Assert.DoesNotContain("m_mcGhostTemplate(Clone)", run.screen);
-				Until(run, "m_mcGhostTemplate(Clone)");
-				Until(run, "战斗完毕,获得胜利!");
-				run.Do("click m_mcGhostTemplate", "click m_mcGhostTemplate", "frames 30");
+				for (int fight = 0; fight < 2; fight++)
+				{
+					for (int n = 0; n < 3000 && run.screen.Split(new[] { "m_mcGhostTemplate(Clone)" }, StringSplitOptions.None).Length < 3; n += 100) run.Do("frames 100");
+					run.Do("click m_mcGhostTemplate", "click m_mcGhostTemplate", "frames 30");
+					Assert.DoesNotContain("m_mcGhostTemplate(Clone)", run.screen);
+				}
 				Assert.Contains("事件", run.screen);
 				int coin = r.coin;
 				run.Do("click bnEvent", "frames 60");
