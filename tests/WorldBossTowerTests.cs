@@ -82,7 +82,7 @@ namespace Tests
 				run.Do("click bnRanklist", "frames 30");
 				Assert.Contains("paiming: 排行：1", run.screen);
 				Assert.Contains("zhandouli: 伤害：" + RoleOf(run, "wb51").bossHurt, run.screen);
-				Assert.Contains("name: LV30 wb51", run.screen);
+				Assert.Contains("name: LV" + RoleOf(run, "wb51").level + " wb51", run.screen);
 			}
 		}
 
