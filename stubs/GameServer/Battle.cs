@@ -84,8 +84,10 @@ namespace GameServer
 				Hashtable map = record("CMap", boss ? d.BossGuanQia : r.gameLevel);
 				int party = boss ? num(map, "monsterBossPaety") : _rollParty(map);
 				res = stageFight(s, r, party, num(map, "dropOdds"), boss ? 2 : 1);
+				if (res.FResult == MsgFightResult.FightResult.TEAMA_WIN) taskEvent(r, TASK_STAGE, 1, num(map, "id"));
 				if (boss)
 				{
+					taskEvent(r, TASK_BOSS, 1);
 					r.fightBossTimes--;
 					int next = nextStage(d.BossGuanQia);
 					if (res.FResult == MsgFightResult.FightResult.TEAMA_WIN && d.BossGuanQia == r.gameMaxLevel && next > 0)

@@ -72,6 +72,7 @@ namespace GameServer
 					if (p.FightFlg == 1 && p.FightIndex == d.FightIndex) { p.FightFlg = 0; p.FightIndex = 0; }
 				pet.FightFlg = 1;
 				pet.FightIndex = d.FightIndex;
+				taskEvent(r, TASK_GHOST_FIGHT, 1);
 			}
 			if (s == null) return ok;
 			s.send(SocketCommands.SET_GHOST_FIGHT, new MsgSetFightPetResult { Result = ok ? "TRUE" : "FALSE" });
