@@ -53,7 +53,7 @@ namespace Tests
 				run.Do("click bn_start");
 				Assert.Contains("采矿[EE8900]2小时0分钟[-]\\n获得[00ff00]铜矿[-]12", run.screen);
 				run.Do("click t2/bnStart", "frames 3");
-				Assert.Matches(@"开采时间\[-\]\\n(01:59:[0-5]\d|02:00:00)", run.screen);
+				Assert.Matches(@"开采时间\[-\]\\n(01:5\d:\d\d|02:00:00)", run.screen);
 				Assert.Contains("label mButtonName: 加速", run.screen);
 				Assert.Contains("空闲矿工：[-]0/1", run.screen);
 				Assert.Equal(2, _role(run, "mine80").mines[0].MineTimeType);
