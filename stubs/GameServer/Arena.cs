@@ -171,6 +171,7 @@ namespace GameServer
 			MsgFightResult res = fight(r, team(rival), d.FightType);
 			bool win = res.FResult == MsgFightResult.FightResult.TEAMA_WIN;
 			r.arenaTimes--;
+			taskEvent(r, TASK_ARENA, 1);
 			res.AthleticPoint = seed(win ? "arenaWinPoint" : "arenaLosePoint");
 			moneys[2].add(s, r, res.AthleticPoint);
 			int mine = arenaRanks.IndexOf(r), theirs = arenaRanks.IndexOf(rival);

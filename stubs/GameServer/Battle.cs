@@ -60,13 +60,6 @@ namespace GameServer
 
 		internal static long _unixNow() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
 
-		/// <summary>The yuanbao of the n-th use (from 1) of a CSystemExpend system (expend's money type 0).</summary>
-		public int expendGold(int expendId, int n)
-		{
-			int gold;
-			return expend(expendId, n).TryGetValue(0, out gold) ? gold : 0;
-		}
-
 		// ---- stage fights ----
 		private void _battle(Session s, MsgFightData d)
 		{
