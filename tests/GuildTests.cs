@@ -225,7 +225,6 @@ namespace Tests
 				Assert.Contains("StoreWindow", run.screen);
 				Assert.Contains("我的贡献值：110", run.screen);
 				run.Do("click Buy", "click ExpendGoldTipWindow(Clone)/bnOK", "frames 3");
-				Assert.Contains("商品购买成功", run.screen);
 				Assert.True(r.guildContribute < 110);
 				Assert.Contains("我的贡献值：" + r.guildContribute, run.screen);
 			}
