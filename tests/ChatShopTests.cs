@@ -9,16 +9,13 @@ namespace Tests
 	/// <summary>The test's own calls in the game's AppDomain.</summary>
 	public class GameCalls : MarshalByRefObject
 	{
-		/// <summary>The calls into the run's game; frames of 10 ms, so that a 2 s pop-up text outlasts the host's settling.</summary>
+		/// <summary>The calls into the run's game.</summary>
 		public static GameCalls In(GameRun run)
 		{
 			AppDomain domain = (AppDomain)typeof(GameRun).GetField("m_domain", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(run);
 			GameCalls calls = (GameCalls)domain.CreateInstanceAndUnwrap(typeof(GameCalls).Assembly.FullName, typeof(GameCalls).FullName);
-			calls.frameMs(10);
 			return calls;
 		}
-
-		public void frameMs(double ms) { Host.Program.FrameMs = ms; }
 
 		/// <summary>Pays through the UC SDK stand-in, the player paying (or not).</summary>
 		public void pay(bool paid, float cost)

@@ -1,26 +1,9 @@
 using System;
-using System.Reflection;
 using GameServer;
 using Xunit;
 
 namespace Tests
 {
-	/// <summary>
-	/// A game in the main city whose frames take 10 ms: a toast (PopUpText) lasts 60 frames, and at the driver's 5 ms
-	/// a settle of 0.3 s runs about as many, so toasts could vanish before the screen is read.
-	/// </summary>
-	internal static class Toasts
-	{
-		public static GameRun InMainCity(string account)
-		{
-			GameRun run = GameRun.InMainCity(account);
-			((AppDomain)typeof(GameRun).GetField("m_domain", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(run)).DoCallBack(_slower);
-			return run;
-		}
-
-		private static void _slower() { Host.Program.FrameMs = 10; }
-	}
-
 	/// <summary>Guild (血盟), jobs 66-76: from the main city's bnSociaty.</summary>
 	public class GuildTests
 	{
@@ -30,7 +13,7 @@ namespace Tests
 		/// <summary>A new role in the main city that has created guild NAME and shows its panel.</summary>
 		private static GameRun _inOwnGuild(string account, string name)
 		{
-			GameRun run = Toasts.InMainCity(account);
+			GameRun run = GameRun.InMainCity(account);
 			run.Do("click bnSociaty", "click bnCreateSocity", "type inputName " + name, "click bnCreate", "frames 3");
 			return run;
 		}
@@ -40,7 +23,7 @@ namespace Tests
 		[Fact]
 		public void WithoutAGuildThePanelOffersToJoinOrCreate()
 		{
-			using (GameRun run = Toasts.InMainCity("guild66"))
+			using (GameRun run = GameRun.InMainCity("guild66"))
 			{
 				run.Do("click bnSociaty");
 				Assert.Contains("SociatyWindow", run.screen);
@@ -53,7 +36,7 @@ namespace Tests
 		[Fact]
 		public void FindingAGuildByIdAndApplyingShowsTheRequest()
 		{
-			using (GameRun run = Toasts.InMainCity("guild67"))
+			using (GameRun run = GameRun.InMainCity("guild67"))
 			{
 				Guild seeded = run.server.guilds[0];
 				run.Do("click bnSociaty", "click bnJoinSocity");
@@ -84,7 +67,7 @@ namespace Tests
 		[Fact]
 		public void ANameAlreadyTakenOrTooLittleYuanbaoIsRefused()
 		{
-			using (GameRun run = Toasts.InMainCity("guild68b"))
+			using (GameRun run = GameRun.InMainCity("guild68b"))
 			{
 				run.Do("click bnSociaty", "click bnCreateSocity", "type inputName 龙腾天下", "click bnCreate", "frames 3");
 				Assert.Contains("该血盟名称已存在", run.screen);
@@ -225,7 +208,7 @@ namespace Tests
 				Assert.Contains("StoreWindow", run.screen);
 				Assert.Contains("我的贡献值：110", run.screen);
 				run.Do("click Buy", "click ExpendGoldTipWindow(Clone)/bnOK", "frames 3");
-				Assert.True(r.guildContribute < 110);
+				BattleTests.UntilServer(run, () => r.guildContribute < 110);
 				Assert.Contains("我的贡献值：" + r.guildContribute, run.screen);
 			}
 		}

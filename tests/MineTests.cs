@@ -11,7 +11,7 @@ namespace Tests
 		/// <summary>A new role in the main city with the mine window open and one miner hired.</summary>
 		private static GameRun _withMiner(string account)
 		{
-			GameRun run = Toasts.InMainCity(account);
+			GameRun run = GameRun.InMainCity(account);
 			run.Do("click bnDigMine", "click zhaomu", "frames 3");
 			return run;
 		}
@@ -110,7 +110,7 @@ namespace Tests
 		[Fact]
 		public void ABombFromTheBagBlastsOutAnAward()
 		{
-			using (GameRun run = Toasts.InMainCity("mine83"))
+			using (GameRun run = GameRun.InMainCity("mine83"))
 			{
 				run.Do("click bnDigMine", "click baopo", "frames 3");
 				Assert.Contains("label mName: 大炸弹\n  label mCout: x0", run.screen);

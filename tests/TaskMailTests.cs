@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using GameServer;
 using Xunit;
 
@@ -9,26 +8,6 @@ namespace Tests
 	public class TaskMailTests
 	{
 		private static Role _role(GameRun run, string account) { return run.server.accounts[account].role; }
-
-		/// <summary>Types a line at the host's own 30 frames a second, so that a toast (2 s of game time) outlasts the settling.</summary>
-		private static string _toast(GameRun run, string line)
-		{
-			AppDomain domain = (AppDomain)typeof(GameRun).GetField("m_domain", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(run);
-			FramePace pace = (FramePace)domain.CreateInstanceAndUnwrap(typeof(FramePace).Assembly.FullName, typeof(FramePace).FullName);
-			double fast = pace.set(1000.0 / 30);
-			try { return run.Do(line); }
-			finally { pace.set(fast); }
-		}
-
-		public class FramePace : MarshalByRefObject
-		{
-			public double set(double ms)
-			{
-				double was = Host.Program.FrameMs;
-				Host.Program.FrameMs = ms;
-				return was;
-			}
-		}
 
 		[Fact]
 		public void TheActivitiesHubShowsItsButtonsWithRedDots()
@@ -51,7 +30,7 @@ namespace Tests
 			using (GameRun run = GameRun.InMainCity("cdkey"))
 			{
 				run.Do("click bnActivity", "click bnCDKey", "type txtContent VIP888");
-				_toast(run, "click bnOK");
+				BattleTests.Toast(run, "click bnOK");
 				Assert.Contains("领取成功，请打开邮件查收！", run.screen);
 				run.Do("click bnCloseWindow", "click bnCloseWindow", "click bnMail");
 				Assert.Contains("CDKey兑换奖励", run.screen);
@@ -65,13 +44,13 @@ namespace Tests
 			using (GameRun run = GameRun.InMainCity("cdkeyno"))
 			{
 				run.Do("click bnActivity", "click bnCDKey");
-				_toast(run, "click bnOK");
+				BattleTests.Toast(run, "click bnOK");
 				Assert.Contains("请输入CDKey", run.screen);
 				run.Do("type txtContent NOSUCHKEY");
-				_toast(run, "click bnOK");
+				BattleTests.Toast(run, "click bnOK");
 				Assert.Contains("CDKey无效", run.screen);
 				run.Do("type txtContent VIP888", "click bnOK");
-				_toast(run, "click bnOK");
+				BattleTests.Toast(run, "click bnOK");
 				Assert.Contains("该CDKey已经领取过了", run.screen);
 				Assert.Equal(2, _role(run, "cdkeyno").mails.Count);
 			}

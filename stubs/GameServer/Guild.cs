@@ -42,6 +42,7 @@ namespace GameServer
 
 		private void _registerGuild()
 		{
+			moneys[4] = new Money { name = "贡献值", have = r => r.guildContribute, add = (s, r, n) => addContribution(r, n) };
 			on<MsgGetGuildInfoData>(SocketCommands.GET_MY_SOCIETY, (s, d) => { _chainGuildTasks(); s.send(SocketCommands.GET_MY_SOCIETY, guildInfo(s.role)); });
 			on<MsgCreateGuildData>(SocketCommands.CREATE_SOCIETY, _createGuild);
 			on<MsgGetGuildMemberData>(SocketCommands.GET_SOCIETY_MEMBER_INFO, _guildMembers);
