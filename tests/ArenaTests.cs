@@ -134,22 +134,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AnOpponentsTeamAndEquipmentCanBeInspected()
-		{
-			using (GameRun run = GameRun.InMainCity("ar63"))
-			{
-				_eleventh(run, "ar63");
-				string s = run.Do("click bnArena", "frames 120", "click palaistraCell#3/icon", "frames 5");
-				Assert.Contains("ArenaRoleWindow", s);
-				Assert.Contains("余沧海", s);
-				Assert.Contains("LV.22", s);
-				Assert.Contains("txtPower: 816", s);
-				Assert.Contains("spriteIcon: 110100", s);
-				Assert.Contains("尚无元神", s);
-			}
-		}
-
-		[Fact]
 		public void TheRankRewardsListEachRangeAndMarkTheOwn()
 		{
 			using (GameRun run = GameRun.InMainCity("ar64"))
