@@ -14,7 +14,8 @@ namespace Tests
 		private static GameRun _inOwnGuild(string account, string name)
 		{
 			GameRun run = GameRun.InMainCity(account);
-			run.Do("click bnSociaty", "click bnCreateSocity", "type inputName " + name, "click bnCreate", "frames 3");
+			run.Do("click bnSociaty", "click bnCreateSocity", "type inputName " + name, "click bnCreate");
+			run.WaitFor("txtMembers");
 			return run;
 		}
 

@@ -33,7 +33,7 @@ namespace Tests
 		[Fact]
 		public void CheeringSpendsYuanbaoAndRaisesTheCount()
 		{
-			using (GameRun run = Enter("wb49", r => r.vipLevel = 2))
+			using (GameRun run = Enter("wb49"))
 			{
 				_join(run);
 				Assert.Contains("鼓舞：0%攻击", run.screen);
@@ -49,7 +49,7 @@ namespace Tests
 		[Fact]
 		public void CheeringPastTheLimitIsRefused()
 		{
-			using (GameRun run = Enter("wb49b", r => { r.vipLevel = 2; r.bossCheers = 10; }))
+			using (GameRun run = Enter("wb49b", r => r.bossCheers = 10))
 			{
 				_join(run);
 				Assert.Contains("鼓舞：100%攻击", run.screen);
@@ -61,7 +61,7 @@ namespace Tests
 		[Fact]
 		public void ReviveStartsTheNextBossFightAtOnce()
 		{
-			using (GameRun run = Enter("wb50", r => r.vipLevel = 2))
+			using (GameRun run = Enter("wb50"))
 			{
 				_join(run);
 				Until(run, "恢复中,还有");

@@ -51,6 +51,7 @@ namespace GameServer
 			r.yuanBao = seed("yuanBao");
 			r.coin = seed("coin");
 			r.vipLevel = seed("vipLevel");
+			r.vipExp = seed("vipExp");
 			r.petSoul = seed("petSoul");
 			r.gameLevel = r.gameMaxLevel = seed("gameLevel");
 			r.fightBossTimes = seed("fightBossTimes");
