@@ -68,8 +68,8 @@ namespace Tests
 				Role r = RoleOf(run);
 				int coin = r.coin;
 				run.Do("click bnSale");
+				BattleTests.UntilServer(run, () => !r.items.Any(i => i.ItemTempletId == 110100));
 				Assert.Contains(Size(run), run.screen);
-				Assert.DoesNotContain(r.items, i => i.ItemTempletId == 110100);
 				Assert.Equal(coin + 300, r.coin);
 				Assert.Equal(r.coin.ToString(), Coin(run));
 			}

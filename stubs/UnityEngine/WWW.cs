@@ -1,9 +1,10 @@
-// Stand-in for UnityEngine's WWW and WWWForm: real HTTP through System.Net on a background thread; done at a frame.
+// Stand-in for UnityEngine's WWW and WWWForm: real HTTP (1.0, over a socket) on a background thread; done at a frame.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
@@ -23,28 +24,33 @@ namespace UnityEngine
             this.url = url;
             var post = form == null ? null : form.data;
             lock (Engine.requests) Engine.requests.Add(this);
-            ThreadPool.QueueUserWorkItem(_ => Fetch(post));
+            new Thread(() => Fetch(post)) { IsBackground = true }.Start();
         }
 
+        // HTTP/1.0 over a blocking socket on a thread of its own, not System.Net on the thread pool: in the tests' long runs
+        // of game AppDomains a request on the pool at times never finished (the game stayed on its loading cover)
         void Fetch(byte[] post)
         {
             try
             {
-                var req = (HttpWebRequest)WebRequest.Create(url);
-                req.Proxy = null; req.Timeout = 20000;
-                if (post != null)
+                var uri = new Uri(url);
+                using (var client = new TcpClient(uri.Host, uri.Port))
                 {
-                    req.Method = "POST"; req.ContentType = "application/x-www-form-urlencoded";
-                    using (var s = req.GetRequestStream()) s.Write(post, 0, post.Length);
+                    client.ReceiveTimeout = client.SendTimeout = 20000;
+                    var s = client.GetStream();
+                    var head = Encoding.ASCII.GetBytes((post == null ? "GET " : "POST ") + uri.PathAndQuery + " HTTP/1.0\r\nHost: " + uri.Authority
+                        + (post == null ? "" : "\r\nContent-Type: application/x-www-form-urlencoded\r\nContent-Length: " + post.Length) + "\r\n\r\n");
+                    s.Write(head, 0, head.Length);
+                    if (post != null) s.Write(post, 0, post.Length);
+                    var ms = new MemoryStream();
+                    s.CopyTo(ms);
+                    var all = ms.ToArray();
+                    int end = 0;
+                    while (end + 3 < all.Length && !(all[end] == 13 && all[end + 1] == 10 && all[end + 2] == 13 && all[end + 3] == 10)) end++;
+                    var status = Encoding.ASCII.GetString(all, 0, end).Split('\r')[0].Split(new[] { ' ' }, 2);
+                    if (status.Length < 2 || !status[1].StartsWith("200")) err = status.Length < 2 ? "bad response" : status[1];
+                    else data = all.Skip(end + 4).ToArray();
                 }
-                using (var resp = req.GetResponse())
-                using (var s = resp.GetResponseStream())
-                using (var ms = new MemoryStream()) { s.CopyTo(ms); data = ms.ToArray(); }
-            }
-            catch (WebException e)
-            {
-                var r = e.Response as HttpWebResponse;
-                err = r != null ? (int)r.StatusCode + " " + r.StatusDescription : e.Message;
             }
             catch (Exception e) { err = e.Message; }
             ready = true;
