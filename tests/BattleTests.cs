@@ -19,7 +19,7 @@ namespace Tests
 				if (setup != null) setup(r);
 				run.server.accounts[account] = new Account { userId = 90000 + r.id, name = account, password = "pw123", role = r };
 			}
-			run.Do("click bnOK", "type txtName " + account, "type txtPass pw123", "click LoginWindow/bnOK");
+			run.Login(account);
 			Until(run, "MainView", 1500);
 			return run;
 		}

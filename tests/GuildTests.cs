@@ -19,8 +19,6 @@ namespace Tests
 			return run;
 		}
 
-		private static Role _role(GameRun run, string account) { return run.server.accounts[account].role; }
-
 		[Fact]
 		public void WithoutAGuildThePanelOffersToJoinOrCreate()
 		{
@@ -46,7 +44,7 @@ namespace Tests
 				Assert.Contains("请输入一个合法的ID", run.screen);
 				run.Do("type inputSearch " + seeded.id, "click bnSearch", "click c1/bnJoin", "frames 3");
 				Assert.Contains("申请公会成功", run.screen);
-				Assert.Contains(_role(run, "guild67"), seeded.requests);
+				Assert.Contains(BattleTests.RoleOf(run, "guild67"), seeded.requests);
 				run.Do("click bnJoinSocity");
 				Assert.Contains("已申请", run.screen);
 			}
@@ -72,7 +70,7 @@ namespace Tests
 			{
 				run.Do("click bnSociaty", "click bnCreateSocity", "type inputName 龙腾天下", "click bnCreate", "frames 3");
 				Assert.Contains("该血盟名称已存在", run.screen);
-				_role(run, "guild68b").yuanBao = 100;
+				BattleTests.RoleOf(run, "guild68b").yuanBao = 100;
 				run.Do("click bnCreateSocity", "type inputName 新盟", "click bnCreate", "frames 3");
 				Assert.Contains("元宝不足", run.screen);
 				Assert.Contains("你还没有加入血盟", run.screen);
@@ -98,7 +96,7 @@ namespace Tests
 			using (GameRun run = _inOwnGuild("guild70", "散伙盟"))
 			{
 				run.Do("click bnMembers");
-				Assert.Contains("lv" + _role(run, "guild70").level + " " + _role(run, "guild70").nickName, run.screen);
+				Assert.Contains("lv" + BattleTests.RoleOf(run, "guild70").level + " " + BattleTests.RoleOf(run, "guild70").nickName, run.screen);
 				run.Do("click bnExitSociety");
 				Assert.Contains("您确定要解散血盟吗？", run.screen);
 				run.Do("click MsgBoxUI(Clone)/bnOK", "frames 3");
@@ -113,7 +111,7 @@ namespace Tests
 			using (GameRun run = _inOwnGuild("guild70b", "踢人盟"))
 			{
 				Role other = run.server.newRole("路人甲", 1, 1, 1);
-				Assert.Null(run.server.applyGuild(other, _role(run, "guild70b").guild.id));
+				Assert.Null(run.server.applyGuild(other, BattleTests.RoleOf(run, "guild70b").guild.id));
 				run.Do("frames 30", "click bnRequestList", "click tongyi", "frames 3", "click bnCloseWindow", "click bnMembers");
 				Assert.Contains("路人甲", run.screen);
 				run.Do("click bnExitSociety");
@@ -130,14 +128,14 @@ namespace Tests
 			using (GameRun run = _inOwnGuild("guild71", "收人盟"))
 			{
 				Role other = run.server.newRole("路人乙", 1, 1, 1);
-				run.server.applyGuild(other, _role(run, "guild71").guild.id);
+				run.server.applyGuild(other, BattleTests.RoleOf(run, "guild71").guild.id);
 				run.Do("frames 30");
 				Assert.Contains("sprite new:", run.screen);
 				run.Do("click bnRequestList");
 				Assert.Contains("LV." + other.level + " 路人乙", run.screen);
 				run.Do("click tongyi", "frames 3");
 				Assert.Contains("txtMembers: 2/25", run.screen);
-				Assert.Equal(_role(run, "guild71").guild, other.guild);
+				Assert.Equal(BattleTests.RoleOf(run, "guild71").guild, other.guild);
 			}
 		}
 
@@ -148,7 +146,7 @@ namespace Tests
 			{
 				run.Do("click txtNotice", "type gonggao 今晚八点宴会", "type jianjie 欢迎加入", "click baocun", "frames 3");
 				Assert.Contains("txtNotice: 今晚八点宴会", run.screen);
-				Assert.Equal("欢迎加入", _role(run, "guild72").guild.intro);
+				Assert.Equal("欢迎加入", BattleTests.RoleOf(run, "guild72").guild.intro);
 			}
 		}
 
@@ -186,8 +184,8 @@ namespace Tests
 			using (GameRun run = _inOwnGuild("guild75", "任务盟"))
 			{
 				run.Do("click bnSignIn", "frames 3");
-				Assert.Equal(1, _role(run, "guild75").weekSigns);
-				_role(run, "guild75").weekSigns = 5;
+				Assert.Equal(1, BattleTests.RoleOf(run, "guild75").weekSigns);
+				BattleTests.RoleOf(run, "guild75").weekSigns = 5;
 				run.Do("click bnWeekTasks");
 				Assert.Contains("血盟签到：本周签到5次", run.screen);
 				Assert.Contains("进度\\n5/5", run.screen);
@@ -203,7 +201,7 @@ namespace Tests
 		{
 			using (GameRun run = _inOwnGuild("guild76", "商店盟"))
 			{
-				Role r = _role(run, "guild76");
+				Role r = BattleTests.RoleOf(run, "guild76");
 				r.guildContribute = 100;
 				run.Do("click bnSignIn", "frames 3", "click bnShop");
 				Assert.Contains("StoreWindow", run.screen);

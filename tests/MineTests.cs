@@ -16,8 +16,6 @@ namespace Tests
 			return run;
 		}
 
-		private static Role _role(GameRun run, string account) { return run.server.accounts[account].role; }
-
 		[Fact]
 		public void TheMineWindowShowsTheOpenMineAndTheNextLockedOne()
 		{
@@ -41,7 +39,7 @@ namespace Tests
 				Assert.Contains("空闲矿工：[-]1/1", run.screen);
 				run.Do("click zhaomu", "frames 3");
 				Assert.Contains("矿工招募数已经用完，请提升VIP等级", run.screen);
-				Assert.Equal(1, _role(run, "mine79").miners);
+				Assert.Equal(1, BattleTests.RoleOf(run, "mine79").miners);
 			}
 		}
 
@@ -56,7 +54,7 @@ namespace Tests
 				Assert.Matches(@"开采时间\[-\]\\n(01:5\d:\d\d|02:00:00)", run.screen);
 				Assert.Contains("label mButtonName: 加速", run.screen);
 				Assert.Contains("空闲矿工：[-]0/1", run.screen);
-				Assert.Equal(2, _role(run, "mine80").mines[0].MineTimeType);
+				Assert.Equal(2, BattleTests.RoleOf(run, "mine80").mines[0].MineTimeType);
 			}
 		}
 
@@ -80,14 +78,14 @@ namespace Tests
 			using (GameRun run = _withMiner("mine82"))
 			{
 				run.Do("click bn_start", "click t1/bnStart", "frames 3");
-				_role(run, "mine82").mines[0].MineTime -= 3600;
+				BattleTests.RoleOf(run, "mine82").mines[0].MineTime -= 3600;
 				run.Do("click putong", "frames 3", "click bn_shouhuo", "frames 3");
 				Assert.Contains("ExplodeMineAwardWindow", run.screen);
 				Assert.Contains("采矿收获", run.screen);
 				Assert.Contains("铜矿石  x5", run.screen);
 				Assert.Contains("LV.1  10/100", run.screen);
 				Assert.Contains("空闲矿工：[-]1/1", run.screen);
-				Assert.True(run.server.count(_role(run, "mine82"), 500020) >= 5);
+				Assert.True(run.server.count(BattleTests.RoleOf(run, "mine82"), 500020) >= 5);
 			}
 		}
 
@@ -97,13 +95,13 @@ namespace Tests
 			using (GameRun run = _withMiner("mine82b"))
 			{
 				run.Do("click bn_start", "click t1/bnStart", "frames 3");
-				_role(run, "mine82b").mines[0].MineTime -= 3600;
+				BattleTests.RoleOf(run, "mine82b").mines[0].MineTime -= 3600;
 				run.Do("click putong", "frames 3");
-				_role(run, "mine82b").mines[0].MineTime += 3600;
+				BattleTests.RoleOf(run, "mine82b").mines[0].MineTime += 3600;
 				run.Do("click bn_shouhuo", "frames 3");
 				Assert.Contains("矿还没有开采完成，请稍后再来", run.screen);
 				Assert.DoesNotContain("ExplodeMineAwardWindow", run.screen);
-				Assert.Equal(0, run.server.count(_role(run, "mine82b"), 500020));
+				Assert.Equal(0, run.server.count(BattleTests.RoleOf(run, "mine82b"), 500020));
 			}
 		}
 
@@ -120,7 +118,7 @@ namespace Tests
 				run.Do("click mbaopoList/item#1/mIcon", "frames 30");
 				Assert.Contains("ExplodeMineAwardWindow", run.screen);
 				Assert.Contains("爆矿收货", run.screen);
-				Assert.Equal(2, run.server.count(_role(run, "mine83"), 500007));
+				Assert.Equal(2, run.server.count(BattleTests.RoleOf(run, "mine83"), 500007));
 			}
 		}
 	}

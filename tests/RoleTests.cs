@@ -15,18 +15,7 @@ namespace Tests
 		/// would be gone before the screen is read), logged into the main city.</summary>
 		private static GameRun _enter(string account, Action<Role> setup = null)
 		{
-			GameRun run = new GameRun();
-			lock (run.server)
-			{
-				Role r = run.server.newRole(account, 1, 1, 1);
-				r.helpId = 56;
-				r.worn[0].Clear();
-				if (setup != null) setup(r);
-				run.server.accounts[account] = new Account { userId = 90000 + r.id, name = account, password = "pw123", role = r };
-			}
-			run.Login(account);
-			BattleTests.Until(run, "MainView");
-			return run;
+			return BattleTests.Enter(account, r => { r.worn[0].Clear(); if (setup != null) setup(r); });
 		}
 
 		[Fact]

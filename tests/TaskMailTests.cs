@@ -7,7 +7,6 @@ namespace Tests
 	/// <summary>Jobs 85-92: activities, CD-keys, rush rankings, tasks, sign-in, 7-day gifts and mail.</summary>
 	public class TaskMailTests
 	{
-		private static Role _role(GameRun run, string account) { return run.server.accounts[account].role; }
 
 		[Fact]
 		public void TheActivitiesHubShowsItsButtonsWithRedDots()
@@ -52,7 +51,7 @@ namespace Tests
 				run.Do("type txtContent VIP888", "click bnOK");
 				BattleTests.Toast(run, "click bnOK");
 				Assert.Contains("该CDKey已经领取过了", run.screen);
-				Assert.Equal(2, _role(run, "cdkeyno").mails.Count);
+				Assert.Equal(2, BattleTests.RoleOf(run, "cdkeyno").mails.Count);
 			}
 		}
 
@@ -63,7 +62,7 @@ namespace Tests
 			{
 				run.Do("click bnActivity", "click bnLevelRush");
 				Assert.Contains("LevelRushWindow", run.screen);
-				Assert.Contains("[ff9812]rush角色[-]\\n[1c8ee5]Lv." + _role(run, "rush").level + "[-]", run.screen);
+				Assert.Contains("[ff9812]rush角色[-]\\n[1c8ee5]Lv." + BattleTests.RoleOf(run, "rush").level + "[-]", run.screen);
 				Assert.Contains("暂无玩家上榜", run.screen);
 				Assert.Contains("达到[ff9812]30[-]级奖励", run.screen);
 				run.Do("click bnCloseWindow");
@@ -82,14 +81,14 @@ namespace Tests
 				run.Do("click bnDaily");
 				Assert.Contains("每日BOSS：挑战BOSS3次", run.screen);
 				run.Do("click bnCloseWindow");
-				lock (run.server) run.server.taskEvent(_role(run, "task"), Server.TASK_STAGE, 1, 5000101);
+				lock (run.server) run.server.taskEvent(BattleTests.RoleOf(run, "task"), Server.TASK_STAGE, 1, 5000101);
 				run.Do("click bnTask");
 				Assert.Contains("进度\\n1/1", run.screen);
-				int coin = _role(run, "task").coin;
+				int coin = BattleTests.RoleOf(run, "task").coin;
 				run.Do("click bnReceive");
 				Assert.Contains("初露锋芒：通关银杏山谷", run.screen);
 				Assert.Contains("进度\\n0/1", run.screen);
-				Assert.True(_role(run, "task").coin >= coin + 1000);
+				Assert.True(BattleTests.RoleOf(run, "task").coin >= coin + 1000);
 			}
 		}
 
@@ -98,7 +97,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("signin"))
 			{
-				int stones = run.server.count(_role(run, "signin"), 500001);
+				int stones = run.server.count(BattleTests.RoleOf(run, "signin"), 500001);
 				run.Do("click bnActivity", "click bnDailySign");
 				Assert.Contains("label txtDay: 今天", run.screen);
 				Assert.Contains("已累计签到0天", run.screen);
@@ -107,7 +106,7 @@ namespace Tests
 				Assert.Contains("已累计签到1天", run.screen);
 				run.Do("click bnCloseWindow");
 				Assert.DoesNotContain("tipDailySign", run.screen);
-				Assert.True(run.server.count(_role(run, "signin"), 500001) >= stones + 5);
+				Assert.True(run.server.count(BattleTests.RoleOf(run, "signin"), 500001) >= stones + 5);
 			}
 		}
 
@@ -121,7 +120,7 @@ namespace Tests
 				run.Do("click bnGet");
 				Assert.Contains("sprite spState: YiLingQu_123x34", run.screen);
 				Assert.DoesNotContain("lblGet", run.screen);
-				Assert.True(_role(run, "day7").coin >= 110000);
+				Assert.True(BattleTests.RoleOf(run, "day7").coin >= 110000);
 			}
 		}
 
@@ -132,16 +131,16 @@ namespace Tests
 			{
 				run.Do("click bnActivity", "click bnDay7", "click bnGet", "click bnCloseWindow", "click bnDailySign", "click signCell", "click bnCloseWindow");
 				Assert.DoesNotContain("tipDay7", run.screen);
-				lock (run.server) foreach (TaskState t in _role(run, "nextday").tasks.Values) t.day = DateTime.Today.AddDays(-1);
+				lock (run.server) foreach (TaskState t in BattleTests.RoleOf(run, "nextday").tasks.Values) t.day = DateTime.Today.AddDays(-1);
 				run.Do("click bnCloseWindow", "click bnTask", "click bnCloseWindow", "click bnActivity");
 				Assert.Contains("label tipDay7: !", run.screen);
 				run.Do("click bnDailySign");
 				Assert.Contains("已累计签到1天", run.screen);
 				Assert.Contains("label txtDay: 今天", run.screen);
-				int coin = _role(run, "nextday").coin;
+				int coin = BattleTests.RoleOf(run, "nextday").coin;
 				run.Do("click signCell#1");
 				Assert.Contains("已累计签到2天", run.screen);
-				Assert.True(_role(run, "nextday").coin >= coin + 10000);   // day 2: 5000, doubled from VIP 1
+				Assert.True(BattleTests.RoleOf(run, "nextday").coin >= coin + 10000);   // day 2: 5000, doubled from VIP 1
 			}
 		}
 
@@ -155,8 +154,8 @@ namespace Tests
 				Assert.Contains("欢迎来到龙腾世界", run.screen);
 				Assert.Contains("领取奖励", run.screen);
 				run.Do("click lingqujiangli");
-				Assert.Equal(5100, _role(run, "mail").yuanBao);
-				Assert.True(_role(run, "mail").coin >= 110000);
+				Assert.Equal(5100, BattleTests.RoleOf(run, "mail").yuanBao);
+				Assert.True(BattleTests.RoleOf(run, "mail").coin >= 110000);
 				run.Do("click bnCloseWindow", "click bnMail");
 				Assert.Contains("删  除", run.screen);
 				Assert.DoesNotContain("lingqujiangli", run.screen);
@@ -168,13 +167,13 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("maildel"))
 			{
-				lock (run.server) run.server.sendMail(_role(run, "maildel"), "系统", "维护公告", null);
+				lock (run.server) run.server.sendMail(BattleTests.RoleOf(run, "maildel"), "系统", "维护公告", null);
 				run.Do("click bnMail", "click shanchu");
 				Assert.DoesNotContain("维护公告", run.screen);
 				run.Do("click lingqujiangli", "click quanbushanchu");
 				Assert.DoesNotContain("欢迎来到龙腾世界", run.screen);
 				Assert.DoesNotContain("mTipMail", run.screen);
-				Assert.Empty(_role(run, "maildel").mails);
+				Assert.Empty(BattleTests.RoleOf(run, "maildel").mails);
 			}
 		}
 	}
