@@ -99,7 +99,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void LeavingTheWorldBossReturnsToIdleBattles()
+		public void LeavingTheWorldBossReturnsToIdleBattlesAndItCanBeJoinedAgain()
 		{
 			using (GameRun run = Enter("wb53", r => r.bossCheers = 3))
 			{
@@ -112,6 +112,9 @@ namespace Tests
 				Assert.Equal(0, r.bossCheers);
 				Until(run, "lbl: 快速战斗", 4000);
 				Assert.DoesNotContain("lblBoss", run.screen);
+				_join(run);
+				Assert.Contains("鼓舞：0%攻击", run.screen);
+				Assert.Contains("lbl: 退出", run.screen);
 			}
 		}
 
