@@ -63,14 +63,14 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("bagsell"))
 			{
+				Role r = RoleOf(run);
+				lock (run.server) r.sellWhite = 1;	// a white piece that an idle fight drops meanwhile is sold at once, out of the bag
 				run.Do("click bnBag", "click item#1");
 				Assert.Contains("Lv.1 木剑", run.screen);
-				Role r = RoleOf(run);
-				int coin = r.coin;
-				run.Do("click bnSale");
-				BattleTests.UntilServer(run, () => !r.items.Any(i => i.ItemTempletId == 110100));
+				int swords = r.items.Count(i => i.ItemTempletId == 110100);
+				Assert.Contains("物品出售，获得银币:300", BattleTests.Toast(run, "click bnSale"));
+				BattleTests.UntilServer(run, () => r.items.Count(i => i.ItemTempletId == 110100) == swords - 1);
 				Assert.Contains(Size(run), run.screen);
-				Assert.Equal(coin + 300, r.coin);
 				Assert.Equal(r.coin.ToString(), Coin(run));
 			}
 		}
