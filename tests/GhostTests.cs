@@ -7,14 +7,12 @@ namespace Tests
 	/// <summary>Ghosts and god beasts (jobs 31-39), from the main city's 元神, 祭坛 and 神兽 buttons.</summary>
 	public class GhostTests
 	{
-		private static Role _role(GameRun run, string account) { return run.server.roleByName(account + "角色"); }
-
 		[Fact]
 		public void TheGhostWindowListsTheSeededGhosts()
 		{
 			using (GameRun run = GameRun.InMainCity("ghost31"))
 			{
-				Role r = _role(run, "ghost31");
+				Role r = BattleTests.RoleOf(run, "ghost31");
 				run.Do("click bnPets");
 				Assert.Contains("元神数量：" + r.pets.Count + "/120", run.screen);
 				foreach (var p in r.pets) Assert.Contains("Lv" + p.Level + " [", run.screen);
@@ -28,7 +26,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("ghost32"))
 			{
-				Role r = _role(run, "ghost32");
+				Role r = BattleTests.RoleOf(run, "ghost32");
 				int soul = r.petSoul;
 				run.Do("click bnPets");
 				Assert.Contains("获得50魂玉", BattleTests.Toast(run, "click item#2/bnSell"));
@@ -46,7 +44,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("ghost33"))
 			{
-				Role r = _role(run, "ghost33");
+				Role r = BattleTests.RoleOf(run, "ghost33");
 				int gold = r.yuanBao;
 				run.Do("click bnSkills");
 				Assert.Contains("label txtOneCost: 免费召唤", run.screen);
@@ -66,7 +64,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("ghost34"))
 			{
-				Role r = _role(run, "ghost34");
+				Role r = BattleTests.RoleOf(run, "ghost34");
 				run.Do("click bnPets", "click bnExchange");
 				Assert.Contains("[00FF00]数量:10/10[-]", run.screen);
 				run.Do("click item/bnExchange", "frames 100");
@@ -112,7 +110,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("ghost36"))
 			{
-				Role r = _role(run, "ghost36");
+				Role r = BattleTests.RoleOf(run, "ghost36");
 				int soul = r.petSoul;
 				run.Do("click bnPets", "click bnShop", "frames 10");
 				Assert.Contains("[47e51c]骷髅精灵碎片[-]", run.screen);
@@ -132,7 +130,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("ghost37"))
 			{
-				Role r = _role(run, "ghost37");
+				Role r = BattleTests.RoleOf(run, "ghost37");
 				run.Do("click bnPets", "click item/bnUpgrade");
 				int coin = r.coin, stones = run.server.count(r, 500004);
 				Assert.Contains("label txtCurrent: 当前品阶：0", run.screen);
@@ -162,7 +160,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("ghost39"))
 			{
-				Role r = _role(run, "ghost39");
+				Role r = BattleTests.RoleOf(run, "ghost39");
 				run.Do("click bnGodMonster", "frames 10", "click beast0/icon");
 				Assert.Contains("请选择宝石，进行吞噬进阶！", BattleTests.Toast(run, "click tuishi"));
 				run.Do("click shuaixuan");

@@ -9,8 +9,6 @@ namespace Tests
 	/// <summary>Role, wing and skill (jobs 20-29), from the main city's 角色 button.</summary>
 	public class RoleTests
 	{
-		private static Role _role(GameRun run, string account) { return run.server.roleByName(account + "角色"); }
-
 		/// <summary>A role made on the server past the tutorial, wearing nothing (a worn god piece's glow keeps the screen from settling, so a toast
 		/// would be gone before the screen is read), logged into the main city.</summary>
 		private static GameRun _enter(string account, Action<Role> setup = null)
@@ -23,7 +21,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("role20"))
 			{
-				Role r = _role(run, "role20");
+				Role r = BattleTests.RoleOf(run, "role20");
 				run.Do("click bnRole");
 				Assert.Contains("RoleWindow", run.screen);
 				Assert.Contains("label txtLv: LV." + r.level, run.screen);
@@ -170,7 +168,7 @@ namespace Tests
 			using (GameRun run = GameRun.InMainCity("role29"))
 			{
 				run.Do("click bnRole", "click bnDetails", "click bnUse3", "frames 10");
-				Assert.Equal(1103, _role(run, "role29").rageSkill);
+				Assert.Equal(1103, BattleTests.RoleOf(run, "role29").rageSkill);
 				Assert.Equal(2, run.screen.Split(new[] { "label qita: 使用中" }, System.StringSplitOptions.None).Length - 1);
 			}
 		}

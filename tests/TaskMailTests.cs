@@ -7,7 +7,6 @@ namespace Tests
 	/// <summary>Jobs 85-92: activities, CD-keys, rush rankings, tasks, sign-in, 7-day gifts and mail.</summary>
 	public class TaskMailTests
 	{
-
 		[Fact]
 		public void TheActivitiesHubShowsItsButtonsWithRedDots()
 		{
