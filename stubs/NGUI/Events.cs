@@ -44,17 +44,13 @@ public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
     public delegate void BoolDelegate(GameObject go, bool state);
-    public delegate void VectorDelegate(GameObject go, Vector2 delta);
-    public VoidDelegate onClick, onDoubleClick, onSubmit;
+    public VoidDelegate onClick, onDoubleClick;
     public BoolDelegate onHover, onPress, onSelect;
-    public VectorDelegate onDrag;
     void OnClick() { if (onClick != null) onClick(gameObject); }
     void OnDoubleClick() { if (onDoubleClick != null) onDoubleClick(gameObject); }
-    void OnSubmit() { if (onSubmit != null) onSubmit(gameObject); }
     void OnHover(bool isOver) { if (onHover != null) onHover(gameObject, isOver); }
     void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
     void OnSelect(bool selected) { if (onSelect != null) onSelect(gameObject, selected); }
-    void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
     public static UIEventListener Get(GameObject go)
     {
         var l = go.GetComponent<UIEventListener>();

@@ -15,8 +15,6 @@ public abstract class UITweener : MonoBehaviour
     float mFactor, mStartTime;
     bool mForward = true, mStarted;
 
-    public float tweenFactor { get { return mFactor; } }
-
     void Update()
     {
         if (!mStarted) { mStarted = true; mStartTime = Time.time + delay; }

@@ -12,7 +12,6 @@ namespace game.modules.platform.model
 		public const string receiverName = "UCCallbackMessage";
 		public static bool paidForTest;
 		public static bool exitRequested;
-		public static string extendData;
 		private static string m_sid;
 
 		public static void initSDK(bool debugMode, int logLevel, int cpId, int gameId, int serverId, string serverName, bool enablePayHistory, bool enableLogout)
@@ -34,7 +33,7 @@ namespace game.modules.platform.model
 
 		public static void exitSDK() { exitRequested = true; }
 
-		public static void submitExtendData(string dataType, string json) { extendData = json; }
+		public static void submitExtendData(string dataType, string json) { }
 
 		public static void pay(bool allowContinuousPay, float amount, int serverId, string roleId, string roleName, string grade, string customInfo, string notifyUrl)
 		{

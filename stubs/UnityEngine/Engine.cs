@@ -19,8 +19,6 @@ namespace UnityEngine
         public static IList<GameObject> Roots { get { return roots.AsReadOnly(); } }
         /// <summary>WWW requests not yet delivered.</summary>
         public static int PendingRequests { get { lock (requests) return requests.Count; } }
-        /// <summary>Exceptions caught in game code so far (each also printed to stderr).</summary>
-        public static int ErrorCount;
 
         /// <summary>One frame: WWW results, Start, Update, LateUpdate, then input reset, end-of-frame destroys, time.</summary>
         public static void Tick(float deltaTime)
@@ -44,18 +42,7 @@ namespace UnityEngine
             Time.time += deltaTime; Time.frameCount++;
         }
 
-        /// <summary>Drops the whole scene and the engine's state (for a fresh game in the same process).</summary>
-        public static void Reset()
-        {
-            foreach (var r in roots.ToArray()) foreach (var g in Tree(r, true)) { g.m_destroyed = true; foreach (var c in g.comps) c.m_destroyed = true; }
-            roots.Clear(); pending.Clear();
-            lock (requests) requests.Clear();
-            Resources.Clear(); PlayerPrefs.DeleteAll(); Input.keys.Clear(); Input.mousePosition = Vector3.zero;
-            Time.time = 0; Time.frameCount = 0; Random.rng = new System.Random(); ErrorCount = 0;
-            UIToggle.list.Clear(); UIToggle.current = null; UITweener.current = null; UICamera.currentCamera = null;
-        }
-
-        /// <summary>Input.GetKey/GetKeyDown/GetKeyUp return true for this key during the next frame.</summary>
+        /// <summary>Input.GetKey returns true for this key during the next frame.</summary>
         public static void PressKey(KeyCode key) { Input.keys.Add(key); }
 
         /// <summary>Sends OnApplicationQuit to the active scene's scripts.</summary>
@@ -69,7 +56,6 @@ namespace UnityEngine
         public static void LogException(Exception e)
         {
             while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-            ErrorCount++;
             Console.Error.WriteLine("ERROR: " + e);
         }
 

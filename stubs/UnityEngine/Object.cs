@@ -11,7 +11,6 @@ namespace UnityEngine
         internal bool m_destroyed, m_dying, m_asset;
         string m_name = "";
         public virtual string name { get { return m_name; } set { m_name = value ?? ""; } }
-        public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
         public override bool Equals(object o) { return base.Equals(o); }
         public override int GetHashCode() { return base.GetHashCode(); }

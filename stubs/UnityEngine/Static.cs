@@ -19,8 +19,6 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return keys.Contains(key); }
         public static Vector3 mousePosition { get; internal set; }
     }
 
@@ -79,8 +77,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
         public static void SetInt(string key, int value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
-        public static bool HasKey(string key) { lock (prefs) return prefs.ContainsKey(key); }
-        public static void DeleteAll() { lock (prefs) { prefs.Clear(); Store(); } }
         public static void Save() { }
     }
 

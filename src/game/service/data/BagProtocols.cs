@@ -1,4 +1,4 @@
-// The game's protocol messages (protobuf-net contracts shared by the client and the stand-in server): bag.
+// 游戏协议消息（客户端与替身服务器共用）：背包
 using System.Collections.Generic;
 using ProtoBuf;
 

@@ -1,4 +1,4 @@
-// The game's protocol messages (protobuf-net contracts shared by the client and the stand-in server): worldbosstower.
+// 游戏协议消息（客户端与替身服务器共用）：世界BOSS与伏妖塔
 using System.Collections.Generic;
 using ProtoBuf;
 

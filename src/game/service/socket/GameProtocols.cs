@@ -1,4 +1,4 @@
-// Serializer of the game's protocol messages (game.service.data): hands on to protobuf-net's default model.
+// 游戏协议消息（game.service.data）的序列化：交给protobuf-net的默认模型
 using System;
 using System.IO;
 using ProtoBuf.Meta;
