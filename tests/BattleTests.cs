@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using GameServer;
 using Xunit;
 
@@ -30,8 +29,7 @@ namespace Tests
 		/// time, which the settling after a line outlasts at the tests' faster pace.</summary>
 		public static string Toast(GameRun run, string line)
 		{
-			AppDomain domain = (AppDomain)typeof(GameRun).GetField("m_domain", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(run);
-			Pace pace = (Pace)domain.CreateInstanceAndUnwrap(typeof(Pace).Assembly.FullName, typeof(Pace).FullName);
+			Pace pace = run.In<Pace>();
 			double fast = pace.set(1000.0 / 30);
 			try { return run.Do(line); }
 			finally { pace.set(fast); }

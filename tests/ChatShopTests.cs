@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using GameServer;
 using Xunit;
 
@@ -9,14 +8,6 @@ namespace Tests
 	/// <summary>The test's own calls in the game's AppDomain.</summary>
 	public class GameCalls : MarshalByRefObject
 	{
-		/// <summary>The calls into the run's game.</summary>
-		public static GameCalls In(GameRun run)
-		{
-			AppDomain domain = (AppDomain)typeof(GameRun).GetField("m_domain", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(run);
-			GameCalls calls = (GameCalls)domain.CreateInstanceAndUnwrap(typeof(GameCalls).Assembly.FullName, typeof(GameCalls).FullName);
-			return calls;
-		}
-
 		/// <summary>Pays through the UC SDK stand-in, the player paying (or not).</summary>
 		public void pay(bool paid, float cost)
 		{
@@ -36,7 +27,6 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("chat93", "说话人"))
 			{
-				GameCalls.In(run);
 				run.Do("click bnChat", "click bnSend");
 				Assert.Contains("请输入内容", run.screen);
 				run.Do("type txtInput 大家好", "click bnSend");
@@ -85,7 +75,6 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("shop96", "买家"))
 			{
-				GameCalls.In(run);
 				Role role = _role(run, "买家");
 				int stones = run.server.count(role, 500001);
 				run.Do("click bnShop", "click Buy");

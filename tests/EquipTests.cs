@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using GameServer;
 using game.service.data;
 using Xunit;
@@ -28,8 +27,7 @@ namespace Tests
 		/// <summary>A god piece's looping effect keeps the screen from ever settling: its tests wait 1.5 s after a line.</summary>
 		private static void ShortSettling(GameRun run)
 		{
-			AppDomain domain = (AppDomain)typeof(GameRun).GetField("m_domain", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(run);
-			((Settling)domain.CreateInstanceAndUnwrap(typeof(Settling).Assembly.FullName, typeof(Settling).FullName)).set(1.5);
+			run.In<Settling>().set(1.5);
 		}
 
 		private static SturctItemInfo Piece(GameRun run, int templateId)

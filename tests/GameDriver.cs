@@ -59,11 +59,17 @@ namespace Tests
 			return m_driver.staticMember(typeName, member);
 		}
 
-		/// <summary>Runs frames until the screen shows text (a busy machine may be slow to answer), at most about a minute.</summary>
+		/// <summary>Runs frames until the screen shows text (a busy machine may be slow to answer), at most 3000 as BattleTests.Until.</summary>
 		public string WaitFor(string text)
 		{
-			for (int i = 0; i < 20 && !screen.Contains(text); i++) Do("frames 30");
+			for (int n = 0; n < 3000 && !screen.Contains(text); n += 100) Do("frames 100");
 			return screen;
+		}
+
+		/// <summary>A new T made in the game's domain, to call into the game there.</summary>
+		public T In<T>() where T : MarshalByRefObject
+		{
+			return (T)m_domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName);
 		}
 
 		/// <summary>Closes the notice and logs in from the login window.</summary>

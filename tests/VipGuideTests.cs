@@ -12,7 +12,6 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("vip98", "贵宾"))
 			{
-				GameCalls.In(run);
 				run.Do("click bnAddvip");
 				Assert.Contains("label txtTitleLevel: VIP2特权", run.screen);
 				Assert.Contains("每日可购买银币9次", run.screen);
@@ -66,7 +65,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("pay105", "付款人"))
 			{
-				GameCalls calls = GameCalls.In(run);
+				GameCalls calls = run.In<GameCalls>();
 				calls.pay(false, 6f);
 				run.Do("frames 5");
 				Assert.DoesNotContain("支付完成", run.screen);
