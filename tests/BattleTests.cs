@@ -204,6 +204,9 @@ namespace Tests
 				int coin = r.coin;
 				run.Do("click bnEvent", "frames 60");
 				Assert.True(run.screen.Contains("获得一个宝藏") ? r.coin > coin : run.screen.Contains("获得了祝福") && r.eventBuff != null);
+				lock (run.server) if (r.eventBuff == null) r.eventBuff = new game.service.data.structBuff { BuffId = 101, BuffRound = 3 };	// a treasure came: the blessing of 3 fights
+				Until(run, "（2场）"); Until(run, "（1场）");
+				UntilServer(run, () => !run.screen.Contains("场）"));	// the count falls with each fight and the blessing goes at 0
 			}
 		}
 	}

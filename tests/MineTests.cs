@@ -69,6 +69,7 @@ namespace Tests
 				Assert.Contains("消耗元宝1", run.screen);
 				Assert.Equal("4999", run.Model(MAIN, "yuanBao"));
 				Assert.Contains("label mButtonName: 立刻收矿", run.screen);
+				Assert.Contains("开采完成", run.Do("frames 40"));	// the cell's timer sees the time run out, not a countdown
 			}
 		}
 

@@ -128,6 +128,7 @@ namespace GameServer
 					else if (num(b, "attType") == 4) f.def += f.def * num(b, "value") / 100;
 					else f.maxHp += f.maxHp * num(b, "value") / 100;
 				r.eventBuff.BuffRound--;
+				s.send(SocketCommands.BATTLE_EVENT_BUFF, new MsgEventsBuffResult { EventBuff = r.eventBuff });
 			}
 			MsgFightResult res = fight(mine, monsters(partyId), fightType);
 			r.fightCounts++;

@@ -119,7 +119,7 @@ namespace GameServer
 			{
 				addGold(s, r, -cost);
 				r.mineClearTimes--;
-				m.MineHarvest = 1;
+				m.MineTime -= _mineLeft(m);
 				res.Result = "TRUE";
 				res.ExpendGold = cost;
 			}
