@@ -76,7 +76,7 @@ namespace GameServer
 		/// <summary>Seconds left until the mine is done (0 when done or idle).</summary>
 		private int _mineLeft(StructMining m)
 		{
-			if (m.MineTime == 0 || m.MineHarvest == 1) return 0;
+			if (m.MineTime == 0) return 0;
 			int duration = num(record("CMiningTemplete", m.MineId), "intervalTime" + _mineSuffix(m.MineTimeType)) * 60;
 			return Math.Max(0, duration - ((int)_unixNow() - m.MineTime));
 		}
