@@ -83,7 +83,7 @@ namespace Tests
 			{
 				Role r = BattleTests.RoleOf(run, "ar61");
 				string s = run.Do("click bnArena", "frames 120", "click bnBuy", "frames 2");
-				Assert.Contains("购买次数将使用[ff9812]20元宝[-]你确定要使用吗？\\n今日可购买次数：[ff9812]4[-]", s);
+				Assert.Contains("购买次数将使用[ff9812]20元宝[-]你确定要使用吗？\\n今日可购买次数：[ff9812]2[-]", s);
 				s = run.Do("click bnOK", "frames 5");
 				Assert.Contains("挑战剩余次数：6", s);
 				Assert.Equal(4980, r.yuanBao);
@@ -98,7 +98,7 @@ namespace Tests
 			using (GameRun run = GameRun.InMainCity("ar61no"))
 			{
 				Role r = BattleTests.RoleOf(run, "ar61no");
-				r.arenaBought = 4;
+				r.arenaBought = 2;
 				run.Do("click bnArena", "frames 120");
 				string s = BattleTests.Toast(run, "click bnBuy");
 				Assert.Contains("今日购买次数已经用完，请提升VIP等级", s);

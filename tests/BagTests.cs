@@ -36,7 +36,7 @@ namespace Tests
 				Assert.Equal(coin + gain, r.coin);
 				Assert.Equal(4990, r.yuanBao);
 				Assert.Equal(r.coin.ToString(), Coin(run));
-				Assert.Equal("8", run.Model("game.modules.mainModule.model.MainModel", "BuyCoinTimes"));
+				Assert.Equal("4", run.Model("game.modules.mainModule.model.MainModel", "BuyCoinTimes"));
 			}
 		}
 
@@ -118,7 +118,7 @@ namespace Tests
 				run.Do("click bnAddCoins");
 				Assert.Contains("元宝不足", BattleTests.Toast(run, "click bnOK"));
 				Assert.Equal(coin, r.coin);
-				Assert.Equal("9", run.Model("game.modules.mainModule.model.MainModel", "BuyCoinTimes"));
+				Assert.Equal("5", run.Model("game.modules.mainModule.model.MainModel", "BuyCoinTimes"));
 				run.Do("click bnBag", "click bnExtBag", "click bnExt");
 				Assert.Contains("元宝不足，无法扩充背包", BattleTests.Toast(run, "click bnOK"));
 				Assert.Equal(60, r.packSize);

@@ -132,7 +132,7 @@ namespace Tests
 				Assert.Contains("快速战斗报告", run.screen);
 				Assert.Contains("在地图中战斗了[ff0000]240[-]次", run.screen);
 				Assert.Equal(4980, r.yuanBao);
-				Assert.Equal(3, r.fastFightTimes);
+				Assert.Equal(1, r.fastFightTimes);
 			}
 		}
 

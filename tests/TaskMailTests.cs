@@ -139,7 +139,7 @@ namespace Tests
 				int coin = BattleTests.RoleOf(run, "nextday").coin;
 				run.Do("click signCell#1");
 				Assert.Contains("已累计签到2天", run.screen);
-				Assert.True(BattleTests.RoleOf(run, "nextday").coin >= coin + 10000);   // day 2: 5000, doubled from VIP 1
+				Assert.True(BattleTests.RoleOf(run, "nextday").coin >= coin + 5000);   // day 2: 5000, doubled only from VIP 1
 			}
 		}
 

@@ -14,16 +14,15 @@ namespace Tests
 			{
 				GameCalls.In(run);
 				run.Do("click bnAddvip");
-				Assert.Contains("label txtTitleLevel: VIP2特权", run.screen);
-				Assert.Contains("每日可购买银币9次", run.screen);
+				Assert.Contains("label txtTitleLevel: VIP0特权", run.screen);
+				Assert.Contains("每日可购买银币5次", run.screen);
 				run.Do("click bnGetReward");
-				Assert.Contains("获得银币：30000", run.screen);
+				Assert.Contains("获得银币：10000", run.screen);
 				Assert.Contains("label Label: 已领取", run.screen);
-				Assert.Contains("获得元宝：100", run.screen);
 				run.Do("click bnRight");
-				Assert.Contains("label txtTitleLevel: VIP3特权", run.screen);
-				Assert.Contains("label txtCount: x40000", run.screen);
-				run.Do("click bnLeft", "click bnLeft", "click bnLeft");
+				Assert.Contains("label txtTitleLevel: VIP1特权", run.screen);
+				Assert.Contains("label txtCount: x20000", run.screen);
+				run.Do("click bnLeft");
 				Assert.Contains("label txtTitleLevel: VIP0特权", run.screen);
 				run.Do("click bnChong");
 				Assert.Contains("测试期间充值暂不开放", run.screen);

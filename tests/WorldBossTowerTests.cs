@@ -31,25 +31,22 @@ namespace Tests
 		}
 
 		[Fact]
-		public void CheeringSpendsYuanbaoAndRaisesTheCount()
+		public void CheeringIsRefusedBelowVip2()
 		{
 			using (GameRun run = Enter("wb49"))
 			{
 				_join(run);
 				Assert.Contains("鼓舞：0%攻击", run.screen);
-				run.Do("click bnBuff");
-				Assert.Contains("你确定要花费20个元宝鼓舞吗？", run.screen);
-				run.Do("click ExpendGoldTipWindow/bnOK");
-				Assert.Contains("鼓舞：10%攻击", run.screen);
-				Assert.Equal(4980, RoleOf(run, "wb49").yuanBao);
-				Assert.Equal(1, RoleOf(run, "wb49").bossCheers);
+				Assert.Contains("需要至少VIP2", Toast(run, "click bnBuff"));
+				Assert.Equal(5000, RoleOf(run, "wb49").yuanBao);
+				Assert.Equal(0, RoleOf(run, "wb49").bossCheers);
 			}
 		}
 
 		[Fact]
 		public void CheeringPastTheLimitIsRefused()
 		{
-			using (GameRun run = Enter("wb49b", r => r.bossCheers = 10))
+			using (GameRun run = Enter("wb49b", r => { r.vipLevel = 2; r.bossCheers = 10; }))
 			{
 				_join(run);
 				Assert.Contains("鼓舞：100%攻击", run.screen);
@@ -59,16 +56,14 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ReviveStartsTheNextBossFightAtOnce()
+		public void ReviveIsRefusedBelowVip2()
 		{
 			using (GameRun run = Enter("wb50"))
 			{
 				_join(run);
 				Until(run, "恢复中,还有");
-				int hp = run.server.worldBoss.hp;
-				run.Do("click bnRelive", "click ExpendGoldTipWindow/bnOK", "frames 10");
-				Assert.Equal(4980, RoleOf(run, "wb50").yuanBao);
-				Assert.True(run.server.worldBoss.hp < hp);
+				Assert.Contains("[ff0000]需要VIP2，请提升VIP等级[-]", Toast(run, "click bnRelive"));
+				Assert.Equal(5000, RoleOf(run, "wb50").yuanBao);
 			}
 		}
 

@@ -55,7 +55,7 @@ namespace GameServer
 			r.petSoul = seed("petSoul");
 			r.gameLevel = r.gameMaxLevel = seed("gameLevel");
 			r.fightBossTimes = seed("fightBossTimes");
-			r.fastFightTimes = seed("fastFightTimes");
+			r.fastFightTimes = num(record("Cvip", r.vipLevel), "fastFight");
 			r.cyLevel = 1;
 			roles[r.id] = r;
 			foreach (System.Reflection.MethodInfo mi in GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
