@@ -120,18 +120,19 @@ namespace Tests
 				Assert.Contains("sprite spState: YiLingQu_123x34", run.screen);
 				Assert.DoesNotContain("lblGet", run.screen);
 				Assert.True(BattleTests.RoleOf(run, "day7").coin >= 110000);
+				Assert.DoesNotContain("tipDay7", run.Do("click bnCloseWindow"));
 			}
 		}
 
 		[Fact]
-		public void SignInAndGiftsMoveOnADayLaterButNotTheSameDay()
+		public void SignInAndGiftsMoveOnADayLater()
 		{
 			using (GameRun run = GameRun.InMainCity("nextday"))
 			{
-				run.Do("click bnActivity", "click bnDay7", "click bnGet", "click bnCloseWindow", "click bnDailySign", "click signCell", "click bnCloseWindow");
-				Assert.DoesNotContain("tipDay7", run.screen);
-				lock (run.server) foreach (TaskState t in BattleTests.RoleOf(run, "nextday").tasks.Values) t.day = DateTime.Today.AddDays(-1);
-				run.Do("click bnCloseWindow", "click bnTask", "click bnCloseWindow", "click bnActivity");
+				lock (run.server)	// signed in and the first gift claimed yesterday
+					foreach (TaskState t in BattleTests.RoleOf(run, "nextday").tasks.Values)
+						if (Server.num(run.server.record("CTaskSub", t.mainId * 1000 + t.subId), "category") >= 2) { t.status = 2; t.day = DateTime.Today.AddDays(-1); }
+				run.Do("click bnActivity");
 				Assert.Contains("label tipDay7: !", run.screen);
 				run.Do("click bnDailySign");
 				Assert.Contains("已累计签到1天", run.screen);
