@@ -32,11 +32,12 @@ namespace Tests
 				Role r = RoleOf(run);
 				int coin = r.coin, gain = (r.level - 1) * 1500 + 20000;
 				Assert.Contains("购买[ff9812]" + gain + "[-]银币需消耗[ff9812]10元宝[-]", run.Do("click bnAddCoins"));
-				run.Do("click bnOK");
+				run.Do("click Toggle", "click bnOK");
 				Assert.Equal(coin + gain, r.coin);
 				Assert.Equal(4990, r.yuanBao);
 				Assert.Equal(r.coin.ToString(), Coin(run));
 				Assert.Equal("8", run.Model("game.modules.mainModule.model.MainModel", "BuyCoinTimes"));
+				Assert.DoesNotContain("com_gou", run.Do("click bnBag", "click bnExtBag", "click bnExt"));	// the tick was the coins' only
 			}
 		}
 
@@ -80,15 +81,20 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("bagfast"))
 			{
-				run.Do("click bnBag", "click bnFastSell");
+				run.Do("click bnBag");
 				Role r = RoleOf(run);
-				var whites = r.items.Where(i => i.ItemQulity == 1 && Server.num(run.server.record("CEquipment", i.ItemTempletId), "type") == 1).ToList();
-				Assert.Contains("白色装备:" + whites.Count, run.screen);
-				int coin = r.coin;
-				run.Do("click bnSell1");
-				Assert.Contains(Size(run), run.screen);
-				Assert.Equal(coin + whites.Sum(i => Server.num(run.server.record("CEquipment", i.ItemTempletId), "buyingRateCoin")), r.coin);
-				Assert.DoesNotContain(r.items, i => whites.Contains(i));
+				for (int n = 0; n < 2; n++)	// again in the same login on a sword given after the first sale
+				{
+					run.Do("frames 10", "click bnFastSell");
+					var whites = r.items.Where(i => i.ItemQulity == 1 && Server.num(run.server.record("CEquipment", i.ItemTempletId), "type") == 1).ToList();
+					Assert.Contains("白色装备:" + whites.Count, run.screen);
+					int coin = r.coin;
+					run.Do("click bnSell1");
+					Assert.Contains(Size(run), run.screen);
+					Assert.Equal(coin + whites.Sum(i => Server.num(run.server.record("CEquipment", i.ItemTempletId), "buyingRateCoin")), r.coin);
+					Assert.DoesNotContain(r.items, i => whites.Contains(i));
+					lock (run.server) run.server.give(run.server.sessionOf(r), r, 110100, 1);
+				}
 			}
 		}
 

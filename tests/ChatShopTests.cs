@@ -88,7 +88,7 @@ namespace Tests
 				GameCalls.In(run);
 				Role role = _role(run, "买家");
 				int stones = run.server.count(role, 500001);
-				run.Do("click bnShop", "click Buy");
+				run.Do("click bnBag", "click tabItem", "click BagUI(Clone)/bnCloseWindow", "click bnHome", "click bnShop", "click Buy");
 				Assert.Contains("你确定要消耗20元宝，购买", run.screen);
 				run.Do("click bnOK");
 				Assert.Contains("商品购买成功", run.screen);
@@ -99,6 +99,8 @@ namespace Tests
 				run.Do("click StoreCell#1/Buy", "click bnOK");
 				Assert.Contains("元宝不足", run.screen);
 				Assert.Equal(40, role.yuanBao);
+				run.Do("click StoreWindow(Clone)/bnCloseWindow", "click bnBag", "click tabItem");	// opened again, the bag shows the purchase
+				Assert.Contains("强化石\n  label txtNum: x" + (stones + 10), run.screen);
 			}
 		}
 

@@ -125,6 +125,11 @@ namespace Tests
 				Assert.Contains("txtValue0: 当前值： [47e51c]" + value + "%[-]", run.screen);
 				Assert.Contains("lblbnActive1: 激活", run.screen);
 				Assert.Equal(coin - 10000, BagTests.RoleOf(run).coin);
+				ShortSettling(run);	// a second piece in the same login, the worn god weapon: its own slots
+				run.Do("click EquipBlessWindow(Clone)/bnCloseWindow", "click EquipmentInfoWindow(Clone)/bnCloseWindow");
+				run.Do("click bnRole", "click equip#0", "click Button_Xilian", "click bnActive0");
+				Assert.Equal(coin - 20000, BagTests.RoleOf(run).coin);
+				Assert.InRange(Piece(run, 111000).ItemWishValues[0], 1, 5);
 			}
 		}
 

@@ -92,8 +92,11 @@ namespace Tests
 				run.Do("click item/bnAttack", "frames 10");
 				Assert.Contains("sprite icon: pet1001", run.screen);
 				run.Do("click role2/addFlag");
-				Assert.Contains("同类型的元神已经上阵！", BattleTests.Toast(run, "click item#1/bnAttack"));
+				Assert.Equal(1, Regex.Matches(BattleTests.Toast(run, "click item#1/bnAttack"), "同类型的元神已经上阵！").Count);
 				Assert.Equal(1, BattleTests.RoleOf(run, "role24").pets.Count(p => p.FightFlg == 1));
+				run.Do("click item#2/bnAttack", "frames 10");
+				Assert.Contains("sprite icon: pet1002", run.screen);
+				Assert.Equal(2, BattleTests.RoleOf(run, "role24").pets.Count(p => p.FightFlg == 1));
 			}
 		}
 

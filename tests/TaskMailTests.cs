@@ -1,5 +1,6 @@
 using System;
 using GameServer;
+using game.service.data;
 using Xunit;
 
 namespace Tests
@@ -149,14 +150,15 @@ namespace Tests
 			using (GameRun run = GameRun.InMainCity("mail"))
 			{
 				Assert.Contains("sprite mTipMail", run.screen);
+				lock (run.server) run.server.sendMail(BattleTests.RoleOf(run, "mail"), "系统", "补偿", new StructMailContain { Gold = 50 });
 				run.Do("click bnMail");
 				Assert.Contains("欢迎来到龙腾世界", run.screen);
 				Assert.Contains("领取奖励", run.screen);
 				run.Do("click lingqujiangli");
-				Assert.Equal(5100, BattleTests.RoleOf(run, "mail").yuanBao);
-				Assert.True(BattleTests.RoleOf(run, "mail").coin >= 110000);
-				run.Do("click bnCloseWindow", "click bnMail");
 				Assert.Contains("删  除", run.screen);
+				run.Do("click lingqujiangli");	// the other mail, in the same window
+				Assert.Equal(5150, BattleTests.RoleOf(run, "mail").yuanBao);
+				Assert.True(BattleTests.RoleOf(run, "mail").coin >= 110000);
 				Assert.DoesNotContain("lingqujiangli", run.screen);
 			}
 		}

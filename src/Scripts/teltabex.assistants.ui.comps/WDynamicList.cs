@@ -60,7 +60,7 @@ namespace teltabex.assistants.ui.comps
 			if (m_items == null)
 				return;
 			int n = ar == null ? 0 : ar.Length;
-			while (m_items.Count > n)
+			while (m_items.Count > 0)
 			{
 				WListItem it = m_items[m_items.Count - 1];
 				m_items.RemoveAt(m_items.Count - 1);
