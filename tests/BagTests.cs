@@ -7,15 +7,10 @@ namespace Tests
 	/// <summary>Jobs 5-9: buying silver coins, the bag, an item's tip, selling, quick-selling and expanding the bag.</summary>
 	public class BagTests
 	{
-		internal static Role RoleOf(GameRun run)
-		{
-			return run.server.online.Single().role;
-		}
-
 		/// <summary>The bag's size line as the server's bag reads (idle battles may drop pieces meanwhile).</summary>
 		private static string Size(GameRun run)
 		{
-			Role r = RoleOf(run);
+			Role r = BattleTests.RoleOf(run);
 			return "txtSize: " + r.items.Count(i => Server.num(run.server.record("CEquipment", i.ItemTempletId), "type") == 1) + "/" + r.packSize;
 		}
 
@@ -29,7 +24,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("bagcoins"))
 			{
-				Role r = RoleOf(run);
+				Role r = BattleTests.RoleOf(run);
 				int coin = r.coin, gain = (r.level - 1) * 1500 + 20000;
 				Assert.Contains("购买[ff9812]" + gain + "[-]银币需消耗[ff9812]10元宝[-]", run.Do("click bnAddCoins"));
 				run.Do("click Toggle", "click bnOK");
@@ -64,7 +59,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("bagsell"))
 			{
-				Role r = RoleOf(run);
+				Role r = BattleTests.RoleOf(run);
 				lock (run.server) r.sellWhite = 1;	// a white piece that an idle fight drops meanwhile is sold at once, out of the bag
 				run.Do("click bnBag", "click item#1");
 				Assert.Contains("Lv.1 木剑", run.screen);
@@ -82,7 +77,7 @@ namespace Tests
 			using (GameRun run = GameRun.InMainCity("bagfast"))
 			{
 				run.Do("click bnBag");
-				Role r = RoleOf(run);
+				Role r = BattleTests.RoleOf(run);
 				for (int n = 0; n < 2; n++)	// again in the same login on a sword given after the first sale
 				{
 					run.Do("frames 10", "click bnFastSell");
@@ -109,7 +104,7 @@ namespace Tests
 				run.Do("click bnOK");
 				Assert.Contains("txtCrtSize: 70", run.screen);
 				Assert.Contains(Size(run), run.screen);
-				Assert.Equal(4900, RoleOf(run).yuanBao);
+				Assert.Equal(4900, BattleTests.RoleOf(run).yuanBao);
 			}
 		}
 
@@ -118,7 +113,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("bagpoor"))
 			{
-				Role r = RoleOf(run);
+				Role r = BattleTests.RoleOf(run);
 				r.yuanBao = 5;
 				int coin = r.coin;
 				run.Do("click bnAddCoins");

@@ -23,7 +23,7 @@ namespace Tests
 			return run;
 		}
 
-		public static Role RoleOf(GameRun run, string account) { return run.server.accounts[account].role; }
+		public static Role RoleOf(GameRun run, string account = null) { return run.server.accounts[account ?? run.account].role; }
 
 		/// <summary>Types a line at the host's own pace of 30 frames a second: a toast (PopUpTextManager) lasts 2 s of game
 		/// time, which the settling after a line outlasts at the tests' faster pace.</summary>

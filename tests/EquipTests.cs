@@ -32,7 +32,7 @@ namespace Tests
 
 		private static SturctItemInfo Piece(GameRun run, int templateId)
 		{
-			Role r = BagTests.RoleOf(run);
+			Role r = BattleTests.RoleOf(run);
 			return run.server.findItem(r, r.items.Concat(r.worn.Values.SelectMany(l => l)).First(i => i.ItemTempletId == templateId).ItemId);
 		}
 
@@ -40,7 +40,7 @@ namespace Tests
 		private static void Change(GameRun run, SturctItemInfo piece, Action<SturctItemInfo> change)
 		{
 			change(piece);
-			run.server.sync(run.server.sessionOf(BagTests.RoleOf(run)), new MsgSysPackChangeResult { ItemInfos = { piece } });
+			run.server.sync(run.server.sessionOf(BattleTests.RoleOf(run)), new MsgSysPackChangeResult { ItemInfos = { piece } });
 			run.Do("frames 10");
 		}
 
@@ -66,7 +66,7 @@ namespace Tests
 				run.Do("click bnBag", "click item#0", "click Button_Qianghua");
 				Assert.Contains("NextLevelAtt: 魔防：11", run.screen);
 				Assert.Contains("txtNum: 银币：829", run.screen);
-				Role r = BagTests.RoleOf(run);
+				Role r = BattleTests.RoleOf(run);
 				int coin = r.coin, stones = run.server.count(r, 500001);
 				run.Do("click Button_Strengthen");
 				Assert.Contains("CurrentAtt: 魔防：11", run.screen);
@@ -82,7 +82,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("eqpoor"))
 			{
-				Role r = BagTests.RoleOf(run);
+				Role r = BattleTests.RoleOf(run);
 				run.server.addCoin(run.server.sessionOf(r), r, 100 - r.coin);
 				run.Do("click bnBag", "click item#0", "click Button_Qianghua");
 				int stones = run.server.count(r, 500001);
@@ -116,17 +116,17 @@ namespace Tests
 			{
 				run.Do("click bnBag", "click item#0", "click Button_Xilian");
 				Assert.Contains("txtValue0: 当前值： [FF0000]未激活[-]", run.screen);
-				int coin = BagTests.RoleOf(run).coin;
+				int coin = BattleTests.RoleOf(run).coin;
 				run.Do("click bnActive0");
 				int value = Piece(run, 101002).ItemWishValues[0];
 				Assert.InRange(value, 1, 5);
 				Assert.Contains("txtValue0: 当前值： [47e51c]" + value + "%[-]", run.screen);
 				Assert.Contains("lblbnActive1: 激活", run.screen);
-				Assert.Equal(coin - 10000, BagTests.RoleOf(run).coin);
+				Assert.Equal(coin - 10000, BattleTests.RoleOf(run).coin);
 				ShortSettling(run);	// a second piece in the same login, the worn god weapon: its own slots
 				run.Do("click EquipBlessWindow(Clone)/bnCloseWindow", "click EquipmentInfoWindow(Clone)/bnCloseWindow");
 				run.Do("click bnRole", "click equip#0", "click Button_Xilian", "click bnActive0");
-				Assert.Equal(coin - 20000, BagTests.RoleOf(run).coin);
+				Assert.Equal(coin - 20000, BattleTests.RoleOf(run).coin);
 				Assert.InRange(Piece(run, 111000).ItemWishValues[0], 1, 5);
 			}
 		}
@@ -141,10 +141,10 @@ namespace Tests
 				Assert.Contains("spriteIcon: 101002", run.screen);
 				run.Do("click ItemCell#0", "click cell#0/mWCheckBox", "click cell#1/mWCheckBox", "click Sure");
 				Assert.Contains("txtRate: 成功率:6%", run.screen);
-				var pieces = BagTests.RoleOf(run).items.ToList();
+				var pieces = BattleTests.RoleOf(run).items.ToList();
 				run.Do("click Sprite_RongZhu");
 				Assert.Contains("CastValue: 60", run.screen);
-				Role r = BagTests.RoleOf(run);
+				Role r = BattleTests.RoleOf(run);
 				Assert.Equal(60, r.energy);
 				Assert.Equal(3, Piece(run, 101002).ItemQulity);
 				Assert.Equal(2, pieces.Count(i => !r.items.Contains(i)));
@@ -156,7 +156,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("eqlottery"))
 			{
-				Role r = BagTests.RoleOf(run);
+				Role r = BattleTests.RoleOf(run);
 				r.energy = 50;
 				run.server.luck = new Dice(0);
 				run.Do("click bnSmelt", "click shenqiduihuan");
@@ -180,7 +180,7 @@ namespace Tests
 				Assert.Contains("txtExpDesc: 5/20", run.screen);
 				run.Do("click bnStart");
 				Assert.Equal(5, Piece(run, 111000).Attribute.GodProperty.Exp);
-				Assert.Equal(2, run.server.count(BagTests.RoleOf(run), 500071));
+				Assert.Equal(2, run.server.count(BattleTests.RoleOf(run), 500071));
 			}
 		}
 
@@ -192,12 +192,12 @@ namespace Tests
 				ShortSettling(run);
 				run.Do("click bnRole", "click equip#0", "click Button_ChuanCheng", "click ItemCell_1", "click cell#0/mWCheckBox", "click Sure");
 				Assert.Contains("jinbiValue: 10000", run.screen);
-				int coin = BagTests.RoleOf(run).coin;
+				int coin = BattleTests.RoleOf(run).coin;
 				run.Do("click Button_inherit");
 				Assert.DoesNotContain("lblButton_inherit", run.screen);
 				Assert.Equal(0, Piece(run, 111000).ItemGodFlg);
 				Assert.Equal(1, Piece(run, 110100).ItemGodFlg);
-				Assert.Equal(coin - 10000, BagTests.RoleOf(run).coin);
+				Assert.Equal(coin - 10000, BattleTests.RoleOf(run).coin);
 			}
 		}
 
@@ -209,11 +209,11 @@ namespace Tests
 				Change(run, Piece(run, 101002), p => run.server.strengthenTo(p, 2));
 				run.Do("click bnBag", "click item#0", "click Button_QHCC", "click ItemCell_1", "click cell#0/mWCheckBox", "click Sure");
 				Assert.Contains("jinbiValue: 银币：10000", run.screen);
-				int coin = BagTests.RoleOf(run).coin;
+				int coin = BattleTests.RoleOf(run).coin;
 				run.Do("click Button_inherit");
 				Assert.Equal(0, Piece(run, 101002).ItemStreng);
 				Assert.Equal(2, Piece(run, 100102).ItemStreng);
-				Assert.Equal(coin - 10000, BagTests.RoleOf(run).coin);
+				Assert.Equal(coin - 10000, BattleTests.RoleOf(run).coin);
 			}
 		}
 	}

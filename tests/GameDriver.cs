@@ -21,6 +21,8 @@ namespace Tests
 		private readonly GameDriver m_driver;
 		private readonly bool m_bOwnServer;
 		public string screen;
+		/// <summary>The account last logged in.</summary>
+		public string account;
 
 		/// <param name="shared">a running server to play on; a new one (stopped with this run) by default</param>
 		/// <param name="configHost">the config address the game is pointed at; the server's by default</param>
@@ -75,6 +77,7 @@ namespace Tests
 		/// <summary>Closes the notice and logs in from the login window.</summary>
 		public string Login(string account, string password = "pw123")
 		{
+			this.account = account;
 			return Do("click bnOK", "type txtName " + account, "type txtPass " + password, "click LoginWindow/bnOK");
 		}
 
