@@ -51,7 +51,7 @@ namespace Tests
 				BattleTests.UntilServer(run, () => r.arenaTimes == 4);
 				BattleTests.Until(run, "你获得[FFFF00]20竞技点");
 				Assert.Contains("获得胜利", run.screen);
-				string s = run.Do("click bnArena", "frames 5", "click shoudongshuaxin", "frames 120");
+				string s = run.Do("click bnArena", "frames 120");
 				Assert.Contains("paiming: 10", s);
 				Assert.Contains("挑战剩余次数：4", s);
 				Assert.Contains("rongyuzhi: 520", s);
@@ -130,6 +130,10 @@ namespace Tests
 				Assert.Contains("spriteWeapon: w_1_10", s);
 				Assert.Contains("spriteIcon: 111000", s);
 				Assert.Contains("Lv.10", s);
+				s = run.Do("click ArenaRoleWindow/bnCloseWindow", "click paihangbangCell#1/icon", "frames 5");
+				Assert.Contains("东方不败(+1)", s);
+				Assert.Contains("spriteWeapon: w_3_10", s);
+				Assert.DoesNotContain("独孤求败(+1)", s);
 			}
 		}
 
@@ -138,12 +142,16 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("ar64"))
 			{
-				_eleventh(run, "ar64");
+				Role r = _eleventh(run, "ar64");
 				string s = run.Do("click bnArena", "frames 120", "click BtnAward", "frames 5");
 				Assert.Contains("PalaistraAwardWindow", s);
 				Assert.Contains("[00baff]第1名:[-]银币:50000 元宝:200 竞技点:500", s);
 				Assert.Contains("[3cc800]第11-100名:银币:10000", s);
 				Assert.Contains("每日21点发放奖励", s);
+				lock (run.server) { run.server.arenaRanks.Remove(r); run.server.arenaRanks.Insert(4, r); }
+				s = run.Do("click PalaistraAwardWindow/bnCloseWindow", "click shoudongshuaxin", "frames 5", "click BtnAward", "frames 5");
+				Assert.Contains("[3cc800]第4-10名:银币:20000", s);
+				Assert.DoesNotContain("[3cc800]第11-100名", s);
 			}
 		}
 

@@ -86,6 +86,11 @@ namespace Tests
 				Assert.Contains("LV.1  10/100", run.screen);
 				Assert.Contains("空闲矿工：[-]1/1", run.screen);
 				Assert.True(run.server.count(BattleTests.RoleOf(run, "mine82"), 500020) >= 5);
+				run.Do("click sure", "click bn_start", "click t2/bnStart", "frames 3");
+				BattleTests.RoleOf(run, "mine82").mines[0].MineTime -= 7200;
+				run.Do("click putong", "frames 3", "click bn_shouhuo", "frames 3");
+				Assert.Contains("铜矿石  x12", run.screen);
+				Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(run.screen, "sprite mAwardItem").Count);
 			}
 		}
 
@@ -119,6 +124,12 @@ namespace Tests
 				Assert.Contains("ExplodeMineAwardWindow", run.screen);
 				Assert.Contains("爆矿收货", run.screen);
 				Assert.Equal(2, run.server.count(BattleTests.RoleOf(run, "mine83"), 500007));
+				Role r = BattleTests.RoleOf(run, "mine83");
+				int[] ores = { 500020, 500021, 500022 }, had = System.Array.ConvertAll(ores, id => run.server.count(r, id));
+				run.Do("click sure", "click DigMineWindow/bnCloseWindow", "click bnDigMine", "click baopo", "frames 3", "click mbaopoList/item#1/mIcon", "frames 30");
+				int got = 0;
+				for (int i = 0; i < ores.Length; i++) if (run.server.count(r, ores[i]) > had[i]) got++;
+				Assert.Equal(got, System.Text.RegularExpressions.Regex.Matches(run.screen, "sprite mAwardItem").Count);
 			}
 		}
 	}

@@ -95,6 +95,8 @@ namespace Tests
 				Assert.Contains("txtTitle: 伤害奖励", run.screen);
 				Assert.Contains("[00baff]第1名:[-]银币:100000 元宝:300 精华洗炼石：2", run.screen);
 				Assert.Contains("[00baff]击杀奖励：[-]银币:50000 元宝:100 万能碎片：1", run.screen);
+				run.Do("click PalaistraAwardWindow/bnCloseWindow", "click bnReward");
+				Assert.Single(System.Text.RegularExpressions.Regex.Matches(run.screen, "击杀奖励"));
 			}
 		}
 
