@@ -62,7 +62,7 @@ namespace Tests
 				Assert.Contains("点击鬼火，召唤元神助战", run.screen);
 				Assert.Contains("txtName: Lv.1 稻草人", run.screen);
 				run.Do("click targetBtn");
-				Assert.Contains("战斗胜利！点击继续挂机", run.screen);
+				Until(run, "战斗胜利！点击继续挂机");
 				run.Do("click modal");
 				Until(run, "战斗完毕,获得胜利!");
 				Assert.Contains("你获得[FFFF00]50银币[-]", run.screen);

@@ -42,23 +42,46 @@ namespace Tests
 					run.Do("click bnFight");
 					Assert.Contains("label txtContent: 点击鬼火，召唤元神助战", run.screen);
 					run.Do("click targetBtn");
-					Assert.Contains("label txtContent: 战斗胜利！点击继续挂机", run.screen);
-					Assert.Equal(1, server.roleByName("新手").helpId);
-					run.Do("click skipGuide");
-					Assert.Equal(999999, server.roleByName("新手").helpId);
+					Assert.DoesNotContain("战斗胜利", run.screen);
+					_follow(run, 1, 9);
 				}
 				using (GameRun run = new GameRun(server))
 				{
 					run.Login("guide103");
-					run.Do("click bnFight");
-					Assert.DoesNotContain("点击鬼火", run.screen);
-					Assert.Equal("999999", run.Model("game.modules.guide.model.GuideModel", "triggeredId"));
+					BattleTests.Until(run, "label txtContent: 点击战斗，返回挂机");
+					_follow(run, 9, 27);
+					Assert.Contains("RoleFightMatrixWindow", run.screen);
+					Assert.DoesNotContain("引导中", run.screen);
+					Assert.Equal("False", run.Model("game.modules.guide.model.GuideModel", "isGuiding"));
+				}
+				using (GameRun run = GameRun.InMainCity("skip103", "跳过者", server))
+				{
+					run.Do("click bnFight", "click skipGuide");
+					Assert.Equal(999999, server.roleByName("跳过者").helpId);
+					Assert.DoesNotContain("引导中", run.screen);
 				}
 			}
 			finally
 			{
 				server.Stop();
 			}
+		}
+
+		/// <summary>Taps each tutorial step's target (or its tip) as shown, from step done to step last; the server keeps each
+		/// step as it is done (step 1 excepted: before the first win a restart shows the ghost fire again).</summary>
+		private static void _follow(GameRun run, int done, int last)
+		{
+			for (int n = 0; n < 300 && done < last; n++)
+			{
+				if (!run.screen.Contains("lblSkip"))
+				{
+					run.Do("frames 60");
+					continue;
+				}
+				run.Do(run.screen.Contains("sprite arrow") ? "click targetBtn" : "click modal");
+				Assert.Equal(++done, run.server.roleByName("新手").helpId);
+			}
+			Assert.Equal(last, done);
 		}
 
 		[Fact]
