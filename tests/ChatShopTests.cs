@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using GameServer;
 using Xunit;
 
@@ -20,8 +19,6 @@ namespace Tests
 
 	public class ChatShopTests
 	{
-		private static Role _role(GameRun run, string name) { return run.server.roles.Values.First(r => r.nickName == name); }
-
 		[Fact]
 		public void AWorldLineIsListedAndAnEmptyOrGuildlessLineIsRefused()
 		{
@@ -34,7 +31,7 @@ namespace Tests
 				run.Do("click worldType", "type txtInput 血盟的兄弟们", "click bnSend");
 				Assert.Contains("你还没有加入血盟", run.screen);
 				Assert.DoesNotContain("大家好", run.screen);
-				Role me = _role(run, "说话人");
+				Role me = BattleTests.RoleOf(run);
 				me.guild = new Guild { id = 7, name = "测试盟" };
 				me.guild.members.Add(me);
 				run.Do("type txtInput 血盟的兄弟们", "click bnSend");
@@ -75,7 +72,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.InMainCity("shop96", "买家"))
 			{
-				Role role = _role(run, "买家");
+				Role role = BattleTests.RoleOf(run);
 				int stones = run.server.count(role, 500001);
 				run.Do("click bnBag", "click tabItem", "click BagUI(Clone)/bnCloseWindow", "click bnHome", "click bnShop", "click Buy");
 				Assert.Contains("你确定要消耗20元宝，购买", run.screen);
@@ -107,7 +104,7 @@ namespace Tests
 				Assert.Contains("你确定要消耗[ff9812]20元宝[-]刷新商店吗", run.screen);
 				run.Do("click bnOK");
 				Assert.Contains("label txtYuanBao: 4960", run.screen);
-				Assert.Equal(1, _role(run, "刷新者").shops[1].refreshCounts);
+				Assert.Equal(1, BattleTests.RoleOf(run).shops[1].refreshCounts);
 			}
 		}
 	}
