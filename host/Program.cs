@@ -171,7 +171,7 @@ namespace Host
                 if (run.Any(l => l.Value.StartsWith("label ")))
                 {
                     var head = run[0].Key;
-                    while (run.Any(l => !Under(l.Key, head))) head = head.transform.parent.gameObject;
+                    while (run.Any(l => !Under(l.Key, head)) && head.transform.parent != null) head = head.transform.parent.gameObject;
                     sb.Append("== ").Append(head.name).Append('\n');
                     foreach (var l in run) sb.Append("  ").Append(l.Value).Append('\n');
                 }
