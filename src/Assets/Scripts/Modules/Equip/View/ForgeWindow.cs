@@ -151,7 +151,7 @@ namespace game.modules.equip.view {
 				}
 				string strAdd=string.Empty;
 				if(attribute.AdditionAttribute.Count==0)
-					strAdd = "无附加属性";
+					strgod += "无附加属性";
 				else
 				{
 					foreach (var item in attribute.AdditionAttribute) {
