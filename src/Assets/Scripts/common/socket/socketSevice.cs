@@ -196,13 +196,24 @@ namespace game.service.socket
                 _closeSocket();
                 return;
             }
+            Socket socket = m_socket;
             while(true)
             {
-                if (m_socket.Available > 0)
+                try
                 {
-                    byte[] arrBytesTemp = new byte[m_socket.Available];
-                    m_socket.Receive(arrBytesTemp);
+                    if (!socket.Poll(-1, SelectMode.SelectRead) || socket.Available == 0)
+                        return;
+                    byte[] arrBytesTemp = new byte[socket.Available];
+                    socket.Receive(arrBytesTemp);
                     _parsePackage(arrBytesTemp);
+                }
+                catch (SocketException)
+                {
+                    return;
+                }
+                catch (ObjectDisposedException)
+                {
+                    return;
                 }
             }
         }
