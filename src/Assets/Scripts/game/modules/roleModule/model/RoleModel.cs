@@ -275,6 +275,12 @@ namespace game.modules.roleModule.model
 
             m_arUnoccupiedFightIndex = new List<int>() { 1, 2, 3 };
 
+            for (int i = 1; i < allRolesInfo.Length; i++)
+            {
+                allRolesInfo[i] = null;
+            }
+            checkBetterEquips();
+
             foreach (StructPetFightFlg a in res.PetFightFlgs)
             {
                 allGhostsOnPetID.Add(a.PetId, a);
