@@ -28,6 +28,10 @@ namespace game.modules.store.views
                     {
                         mRememberKeylist.Add(mdata.rememberkey);
                     }
+                    else
+                    {
+                        mRememberKeylist.Remove(mdata.rememberkey);
+                    }
                 };
             }
         }
