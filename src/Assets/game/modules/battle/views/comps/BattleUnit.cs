@@ -461,7 +461,7 @@ namespace game.modules.battle.views.comps
                         monsterDB = mvcCharge.fetchModel<CMonsterDBModel>();
                     }
                     CMonsterVO vov = monsterDB.getCMonsterVO(id);
-                    if (vov.isBoss != 0)
+                    if (vov != null && vov.isBoss != 0)
                     {
                         float s = 1.1f; scaleY = s; scaleX = s;
                         UILabel txtName = getChildComponentByName<UILabel>("txtName");
@@ -536,10 +536,14 @@ namespace game.modules.battle.views.comps
 
         public void calcBuffsValue(List<game.service.data.StructTiggerBuff> list)
         {
+            if (buffDB == null)
+            {
+                buffDB = mvcCharge.fetchModel<CbuffDBModel>();
+            }
             foreach (var data in list)
             {                
                 CbuffVO vo = buffDB.getCbuffVO(data.BUFFId);
-                if (vo.buffShowType == 4)
+                if (vo == null || vo.buffShowType == 4)
                 {
                     continue;
                 }
