@@ -211,6 +211,7 @@ namespace game.modules.roleModule.view
 				nexDes = "神魂阶级已达最高";
 			}else{
 				nexDes = "[ff0000]神兽培养总等级达到"+cShenHunVO.nextMinLevel+"[-][ffd200]";
+				Nextjie = cShenHunDBModel.getCShenHunVO(cShenHunVO.nextMinLevel).stage;
 				List<CAddAttibuteGroupVO> cAddAttibuteGroupVOList = mGodMonsterModel.GetAddAttibuteGroupList(nextgId);
 				foreach(CAddAttibuteGroupVO vo in cAddAttibuteGroupVOList)
 				{
