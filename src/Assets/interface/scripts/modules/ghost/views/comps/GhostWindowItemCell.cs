@@ -43,9 +43,11 @@ namespace game.modules.ghost.views.comps
             if (this.info.FightFlg == 0)
             {
                 this.spFighting.gameObject.SetActive(false);
+                this.bnSell.visible = true;
             }
             else
             {
+                this.spFighting.gameObject.SetActive(true);
                 this.bnSell.visible = false;
             }
             this.spType.spriteName = "prof_flag_" + this._petVo.profession;
