@@ -488,9 +488,9 @@ namespace teltabex.display
             m_dicCallBacks = new Dictionary<int, Dictionary<WClipDelegate, FrameFunCell>>();
 
             m_nIndex = -1;
-            string startNum = System.Text.RegularExpressions.Regex.Replace(startSprite, "[^\\d]*", string.Empty);
+            string startNum = System.Text.RegularExpressions.Regex.Match(startSprite, "\\d+$").Value;
             int nStartNum = int.Parse(startNum);
-            startNum = System.Text.RegularExpressions.Regex.Replace(endSprite, "[^\\d]*", string.Empty);
+            startNum = System.Text.RegularExpressions.Regex.Match(endSprite, "\\d+$").Value;
             int nEndNum = int.Parse(startNum);
 
             startNum = nEndNum.ToString();
