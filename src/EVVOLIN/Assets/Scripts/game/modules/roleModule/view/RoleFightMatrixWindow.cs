@@ -130,7 +130,7 @@ namespace game.modules.roleModule.view
                     }
                     else
                     {
-                        m_lastFightIndex += 1;
+                        m_lastFightIndex = unoccupied.Find(i => !getAllMatrix().Exists(m => m.FightIndex == i));
                     }
                 }
                 RoleSelectedGhostDataVO dataVO = new RoleSelectedGhostDataVO();
