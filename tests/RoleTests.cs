@@ -172,7 +172,7 @@ namespace Tests
 			{
 				run.Do("click bnRole", "click bnDetails", "click bnUse3", "frames 10");
 				Assert.Equal(1103, BattleTests.RoleOf(run, "role29").rageSkill);
-				Assert.Equal(2, run.screen.Split(new[] { "label qita: 使用中" }, System.StringSplitOptions.None).Length - 1);
+				Assert.Equal(1, run.screen.Split(new[] { "label qita: 使用中" }, System.StringSplitOptions.None).Length - 1);
 			}
 		}
 	}

@@ -190,7 +190,7 @@ namespace game.modules.roleModule.view
                 CUserCyVO jueseVo;
                 for (int i = 1; i < 12; i++)
                 {
-                    jueseVo = (CUserCyVO)pDBModel.getCUserCyVO(_mainModel.roleInfo.Profession * 10000 + i);
+                    jueseVo = (CUserCyVO)pDBModel.getCUserCyVO(info.Profession * 10000 + i);
                     if (info.CyLevel < i)
                     {
                         txt += string.Format("[aaaaaa]{0}品：{1}[-]\n", i, jueseVo.upgradeDescription);
@@ -250,6 +250,7 @@ namespace game.modules.roleModule.view
                     else
                     {
                         getChildByName("list/skill2/bnUse2").visible = !info.isOtherUser;
+                        getChildByName("list/skill2/qita").visible = false;
                     }
                     txt = "[00ccfc]" + skillVo.skillName + "(怒)：[-]";
                     txt += skillVo.description;
@@ -271,6 +272,7 @@ namespace game.modules.roleModule.view
                     else
                     {
                         getChildByName("list/skill3/bnUse3").visible = !info.isOtherUser;
+                        getChildByName("list/skill3/qita").visible = false;
                     }
                     txt = "[00ccfc]" + skillVo.skillName + "(怒)：[-]";
                     txt += skillVo.description;
@@ -293,6 +295,7 @@ namespace game.modules.roleModule.view
                     else
                     {
                         getChildByName("list/skill4/bnUse4").visible = !info.isOtherUser;
+                        getChildByName("list/skill4/qita").visible = false;
                     }
                     txt = "[00ccfc]" + skillVo.skillName + "(怒)：[-]";
                     txt += skillVo.description;
