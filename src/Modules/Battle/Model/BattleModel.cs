@@ -308,6 +308,8 @@ namespace game.modules.battle.model
                 {
                     // 战斗信息异常
                     PopUpTextManager.getInstance().add("战场数据出错:" + result.ResultInfo);
+                    m_nextMap = null;
+                    nextMapTip = null;
                     
                 }
                 //请求正常战斗
