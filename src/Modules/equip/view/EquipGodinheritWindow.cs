@@ -197,6 +197,8 @@ namespace game.modules.equip.view
                 else
                 {
                     this.mItemCell_0.showGodEffect(false);
+                    this.mAtt.text = string.Empty;
+                    this.mXingxing.Count = 0;
                 }
                 this.mItemCell_0.setStrong(mFrom.info.ItemStreng.ToString());
             }
@@ -265,6 +267,9 @@ namespace game.modules.equip.view
             {
                 BagItemVO formData = param as BagItemVO;
                 this.mFormData = formData;
+                this.mToData = null;
+                this.getChildComponentByName<UISprite>("Button_inherit").gameObject.SetActive(true);
+                ((Component) this.mItemCell_1).GetComponent<BoxCollider>().enabled = true;
                 this.RefreshEquipCell(this.mFormData, this.mToData);
             }
         }
