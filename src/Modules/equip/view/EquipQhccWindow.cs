@@ -331,6 +331,7 @@ namespace game.modules.equip.view
             {
                 this.IntiUI();
             }
+            this.mEquipModel = base.mvcCharge.fetchModel<EquipModel>();
             mEquipModel.addDataBinding(_onCCBack, "strengInherit");
             BagItemVO formData = param as BagItemVO;
             this.mFormData = formData;
