@@ -103,7 +103,7 @@ namespace Tests
 				run.Do("click bnBag", "click item#0", "click Button_Qianghua");
 				Assert.Contains("成功率：93%", run.screen);
 				Assert.Contains("强化失败！", BattleTests.Toast(run, "click Button_Strengthen"));
-				Assert.Contains("成功率：105%", run.screen);
+				Assert.Contains("成功率：98%", run.screen);
 				Assert.Equal(3, Piece(run, 101002).ItemStreng);
 				Assert.Equal(1, Piece(run, 101002).ItemStrengFailedTime);
 			}

@@ -151,7 +151,7 @@ namespace game.modules.equip.view
             var info = CurrentLevelInfo.info ;
             info.ItemStrengFailedTime += 1 ;
             var strengthenExpendDBModel = mvcCharge.fetchModel <CStrengthenExpendDBModel> () ;
-            var expendVo = strengthenExpendDBModel.getCStrengthenExpendVO (info.ItemStreng) ;
+            var expendVo = strengthenExpendDBModel.getCStrengthenExpendVO (StrenLevel) ;
             getChildComponentByName <UILabel> ("txtSuccess").text = "成功率：" + 
                 ((expendVo.probFaildAdd * info.ItemStrengFailedTime + expendVo.probSuccees) / 100) + "%" ;
         }
