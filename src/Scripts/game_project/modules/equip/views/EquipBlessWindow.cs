@@ -249,6 +249,8 @@ namespace game.modules.equip.view
 
                 totalWishValue += value;
 
+                this.getChildByName("item" + i + "/spPerfect").visible = false;
+
                 switch (i)
                 {
                     case 0:
@@ -274,6 +276,8 @@ namespace game.modules.equip.view
                         {
                             activeIndex = 0;
                             txtValue0.text = "当前值： [FF0000]未激活[-]";
+                            this.getChildByName("item0/bnActive0").visible = true;
+                            this.getChildByName("item0/txtCost").visible = true;
                         }
 
                         break;
