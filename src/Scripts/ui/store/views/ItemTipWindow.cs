@@ -155,6 +155,8 @@ namespace game.modules.store.views
 
                     if (mStructShopItemInfo.RemainCounts != 0)
                     {
+                        xiaohaoObj.SetActive(true);
+                        getChildComponentByName<UISprite>("Buy").gameObject.SetActive(true);
                         if (mStructShopItemInfo.MoneyType == 0)
                         {
                             MoneyIcon.spriteName = "com_YuanBao";
