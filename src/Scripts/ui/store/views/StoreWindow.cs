@@ -64,6 +64,7 @@ namespace game.modules.store.views
 
         private void _onYuanBao(object objData)
         {
+            if ((int)dataFromShow == 2 || (int)dataFromShow == 5) return;
             m_ownCurrency = _mainModel.yuanBao;
             getChildComponentByName<UILabel>("Tip").text = "我的元宝：" + Utils.getShortNumber(m_ownCurrency);
         }
