@@ -17,6 +17,7 @@ namespace teltabex.mvc
 		public Boolean disposeOnHide;
 		protected	Boolean		m_bShow;
 		private		System.Object m_objDataFromShow;
+		private		Boolean		m_bScreenLocked;
 		private static List<WWindow> m_winsOnShow;
 		public WWindow()
         {
@@ -43,6 +44,7 @@ namespace teltabex.mvc
             base.Awake();
 			// 锁定屏幕
 			LockLayer.Instance.lockScreen();
+			m_bScreenLocked = true;
         }
 
 		protected override void Start() {
@@ -53,6 +55,9 @@ namespace teltabex.mvc
 		}
 
 		private void _unlockScreen(System.Object objParam) {
+			if (!m_bScreenLocked)
+				return;
+			m_bScreenLocked = false;
 			LockLayer.Instance.unlockScreen();
 		}
 
@@ -112,6 +117,7 @@ namespace teltabex.mvc
         {
 			_removeWin(this);
 			base.dispose();
+			_unlockScreen(null);
 			m_objDataFromShow = null;
 			if (m_bShow && hideAllParticlesWhenShow) {
 				WParticle.addHideCount(-1);
