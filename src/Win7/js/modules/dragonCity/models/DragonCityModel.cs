@@ -71,9 +71,9 @@ namespace game.modules.dragonCity.models
         private void _onGetedTeamMember(SocketReceivedCommandCell cell) 
         {
             DragonCityMember = cell.getData<MsgRefreshTeamMemberResult>();
-            fightMemberIds = null;
             if (DragonCityMember.Result == "TRUE")
             {
+                fightMemberIds = new List<int>();
                 updateBinding("DragonCityMember");
             }
             else
