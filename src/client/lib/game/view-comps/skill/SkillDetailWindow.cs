@@ -28,7 +28,7 @@ namespace game.modules.skillModule.views{
             for (int i = 0; i < strSkillDefEffect.Length; i++)
             {
                 int lv = int.Parse(strSkillDefEffect[i++]);
-                if (lv > vo.cCurrentLevelVO.skillLevel)
+                if (vo.cCurrentLevelVO == null || lv > vo.cCurrentLevelVO.skillLevel)
                 {
                     desc += "[999999]" + lv + "级：";
                     desc += strSkillDefEffect[i] + "[-]";
