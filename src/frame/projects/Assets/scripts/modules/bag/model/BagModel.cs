@@ -399,9 +399,10 @@ namespace game.modules.bag.model{
 
 		private int _sortOnPower(BagItemVO it1,BagItemVO it2){
 			if(it1.info.ItemFightPower>it2.info.ItemFightPower)return -1;
-			if(it1.info.ItemFightPower==it2.info.ItemFightPower)
-				if(it1.info.ItemQulity>it2.info.ItemQulity)return -1;
-			return 1;
+			if(it1.info.ItemFightPower<it2.info.ItemFightPower)return 1;
+			if(it1.info.ItemQulity>it2.info.ItemQulity)return -1;
+			if(it1.info.ItemQulity<it2.info.ItemQulity)return 1;
+			return 0;
 		}
 
 		/*得到背包数量限制的装备*/
