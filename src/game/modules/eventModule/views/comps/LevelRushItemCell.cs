@@ -208,6 +208,11 @@ namespace game.modules.eventModule.views.comps
 		
 		private void _setItemData(ItemCell item, Day7RewardVO rvo)
 		{
+			item.gameObject.SetActive(rvo.cvo != null);
+			if (rvo.cvo == null)
+			{
+				return;
+			}
 			item.setIcon(rvo.cvo.icon);
 			item.setQuality(rvo.qulity);
 			item.setStrongVisible(false);
