@@ -159,7 +159,7 @@ namespace game.modules.skillModule.views {
             {
                 if (item.getData().skill.SkillId == skills[i].SkillId)
                 {
-                    ids.Insert(i - 1, skills[i].SkillId);
+                    ids.Insert(i > 0 ? i - 1 : 0, skills[i].SkillId);
                     continue;
                 }
                 ids.Add(skills[i].SkillId);
