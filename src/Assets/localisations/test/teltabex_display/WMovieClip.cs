@@ -167,7 +167,7 @@ namespace teltabex.display
         protected virtual void _createSprites()
         {
             sprite = gameObject.GetComponent<UISprite>();
-            if (sprite == null) return;
+            if (sprite == null || clips == null) return;
 
             m_dicClips = new Dictionary<string, WClip>();
             foreach (WClip clip in clips)

@@ -55,7 +55,7 @@ namespace game.common.components
 
         private static DynamicEffect _createEffect(string atlasUrl, SubmitWClips funGetClips, object objParam=null)
         {
-            WMovieClip effectMC = WMovieClip.CreateWMovieClip(atlasUrl, funGetClips(objParam), null);
+            WMovieClip effectMC = WMovieClip.CreateWMovieClip(atlasUrl, funGetClips != null ? funGetClips(objParam) : null, null);
 
             GameObject effectGO = new GameObject();
             DynamicEffect dynEffect = effectGO.AddComponent<DynamicEffect>();
