@@ -30,7 +30,7 @@ namespace game.modules.ghost.views
 			CMapDBModel mapDB = mvcCharge.fetchModel<CMapDBModel>();
 			int maxLevel = mvcCharge.fetchModel<MainModel>().roleInfo.GameMaxLevel;
 			List<GhostDropGuanQiaVO> list = new List<GhostDropGuanQiaVO>();
-			foreach (string id in cpet.dropFromGuanQi.Split(','))
+			foreach (string id in cpet.dropFromGuanQi.Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries))
 			{
 				GhostDropGuanQiaVO vo = new GhostDropGuanQiaVO();
 				vo.cmap = mapDB.getCMapVO(int.Parse(id));
