@@ -70,6 +70,10 @@ namespace game.modules.ghost.views
                     vdata.rememberkey = ExpendGoldTipWindow.DataType.Ghost_Story_refresh;
                     this.sendCommand<OpenWindowCommand>(new WindowVO("ExpendGoldTipWindow", vdata));
                 }
+                else
+                {
+                    m_storeModel.request_MsgShopRefreshData(6);
+                }
 				break;				
 			case "bnAltar":
 				_showAltar();
@@ -96,7 +100,7 @@ namespace game.modules.ghost.views
 			Dictionary<int , int> dic = m_storeModel .GetExpendDic (35,param .RefreshCounts+1);
             canUseRefresh = param.CanUseRefesh;
             m_currentExpendNum = 0;
-            if (dic.Count > 0)
+            if (dic.Count > 0 && param.CanUseFreeRefesh <= 0)
             {
                 m_currentExpendNum = dic[5];
                 txtFreeTime.text = "魂玉:" + m_currentExpendNum;
