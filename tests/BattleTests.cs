@@ -119,6 +119,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ABossChallengeTheServerRefusesFallsBackToTheStageFights()
+		{
+			using (GameRun run = Enter("bt42c"))
+			{
+				Role r = RoleOf(run, "bt42c");
+				lock (run.server) r.fightBossTimes = 0;
+				run.Do("click bnFight", "click bnMap", "click bnFightBoss");
+				Assert.Contains("下一场挑战BOSS", run.screen);
+				int coin = r.coin;
+				UntilServer(run, () => r.coin > coin);
+				Assert.Equal("", run.Model("game.modules.battle.model.BattleModel", "nextMapTip"));
+			}
+		}
+
+		[Fact]
 		public void FastFightSpendsYuanbaoAndShowsTheReport()
 		{
 			using (GameRun run = Enter("bt43"))
