@@ -202,6 +202,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AfterInheritingTheSourceShowsNoGodAttribute()
+		{
+			using (GameRun run = GameRun.InMainCity("eqinherit2"))
+			{
+				ShortSettling(run);
+				run.Do("click bnRole", "click equip#0", "click Button_ChuanCheng", "click ItemCell_1", "click cell#0/mWCheckBox", "click Sure");
+				Assert.Contains("Att: 神.属性", run.screen);
+				run.Do("click Button_inherit");
+				Assert.DoesNotContain("Att: 神.属性", run.screen);
+			}
+		}
+
+		[Fact]
 		public void TransferringMovesTheStrengthenLevelsToAnotherHelmet()
 		{
 			using (GameRun run = GameRun.InMainCity("eqtransfer"))
