@@ -126,6 +126,23 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheSoulJadeShopsFreeRefreshIsUsedWithoutAskingForSoulJade()
+		{
+			using (GameRun run = GameRun.InMainCity("ghost3a"))
+			{
+				Role r = BattleTests.RoleOf(run, "ghost3a");
+				int soul = r.petSoul;
+				run.Do("click bnPets", "click bnShop", "frames 10");
+				Assert.Contains("label txtFreeTime: 免费刷新次数:1", run.screen);
+				run.Do("click bnRefresh", "frames 10");
+				Assert.DoesNotContain("ExpendGoldTipWindow", run.screen);
+				Assert.Equal(1, r.shops[6].freeUsed);
+				Assert.Equal(soul, r.petSoul);
+				Assert.Contains("label txtFreeTime: 魂玉:100", run.screen);
+			}
+		}
+
+		[Fact]
 		public void AGhostsRankIsRaisedForSilverAndStones()
 		{
 			using (GameRun run = GameRun.InMainCity("ghost37"))
