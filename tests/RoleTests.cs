@@ -118,6 +118,18 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TwoGhostsAddedInTheFormationTakeTheTwoFreeSlots()
+		{
+			using (GameRun run = _enter("role2a", r => { r.pets[2].FightFlg = 1; r.pets[2].FightIndex = 2; r.pets.Add(new game.service.data.StructPetFightFlg { PetId = ++r.lastPetId, PetTemletId = 1003, Level = r.level, Quailty = 3 }); }))
+			{
+				run.Do("click bnRole", "click bnDeploy", "frames 10", "click pos3", "click item/bnAttack", "click pos4", "click item#3/bnAttack");
+				run.Do("click RoleFightMatrixWindow(Clone)/bnCloseWindow", "frames 10");
+				Role r = BattleTests.RoleOf(run, "role2a");
+				Assert.Equal("1,2,3", string.Join(",", r.pets.Where(p => p.FightFlg == 1).Select(p => p.FightIndex).OrderBy(i => i)));
+			}
+		}
+
+		[Fact]
 		public void TheSoulButtonsShowTheNextQiangHunAndShenHunStages()
 		{
 			using (GameRun run = GameRun.InMainCity("role26"))
