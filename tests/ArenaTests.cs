@@ -173,5 +173,20 @@ namespace Tests
 				Assert.Equal(stones + 5, run.server.count(r, 500004));
 			}
 		}
+
+		[Fact]
+		public void GoldComingInLeavesThePointShopOnArenaPoints()
+		{
+			using (GameRun run = GameRun.InMainCity("ar66"))
+			{
+				Role r = BattleTests.RoleOf(run, "ar66");
+				run.Do("click bnArena", "frames 120", "click duihuanjiangli", "frames 5");
+				lock (run.server) run.server.addGold(run.server.sessionOf(r), r, 100);
+				string s = run.Do("frames 5");
+				Assert.Equal("5100", run.Model("game.modules.mainModule.model.MainModel", "yuanBao"));
+				Assert.Contains("我的竞技点：500", s);
+				Assert.DoesNotContain("我的元宝", s);
+			}
+		}
 	}
 }
