@@ -107,5 +107,18 @@ namespace Tests
 				Assert.Equal(1, BattleTests.RoleOf(run).shops[1].refreshCounts);
 			}
 		}
+
+		[Fact]
+		public void UntickingDontAskAgainKeepsAskingBeforeSpendingGold()
+		{
+			using (GameRun run = GameRun.InMainCity("shop98", "反悔者"))
+			{
+				run.Do("click bnShop", "click Buy", "click ExpendGoldTipWindow(Clone)/Toggle", "click ExpendGoldTipWindow(Clone)/Toggle", "click bnOK");
+				Assert.Contains("label txtYuanBao: 4980", run.screen);
+				run.Do("click StoreCell#1/Buy");
+				Assert.Contains("ExpendGoldTipWindow", run.screen);
+				Assert.Contains("label txtYuanBao: 4980", run.screen);
+			}
+		}
 	}
 }
