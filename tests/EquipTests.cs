@@ -103,7 +103,7 @@ namespace Tests
 				run.Do("click bnBag", "click item#0", "click Button_Qianghua");
 				Assert.Contains("成功率：93%", run.screen);
 				Assert.Contains("强化失败！", BattleTests.Toast(run, "click Button_Strengthen"));
-				Assert.Contains("成功率：105%", run.screen);
+				Assert.Contains("成功率：98%", run.screen);
 				Assert.Equal(3, Piece(run, 101002).ItemStreng);
 				Assert.Equal(1, Piece(run, 101002).ItemStrengFailedTime);
 			}
@@ -198,6 +198,19 @@ namespace Tests
 				Assert.Equal(0, Piece(run, 111000).ItemGodFlg);
 				Assert.Equal(1, Piece(run, 110100).ItemGodFlg);
 				Assert.Equal(coin - 10000, BattleTests.RoleOf(run).coin);
+			}
+		}
+
+		[Fact]
+		public void AfterInheritingTheSourceShowsNoGodAttribute()
+		{
+			using (GameRun run = GameRun.InMainCity("eqinherit2"))
+			{
+				ShortSettling(run);
+				run.Do("click bnRole", "click equip#0", "click Button_ChuanCheng", "click ItemCell_1", "click cell#0/mWCheckBox", "click Sure");
+				Assert.Contains("Att: 神.属性", run.screen);
+				run.Do("click Button_inherit");
+				Assert.DoesNotContain("Att: 神.属性", run.screen);
 			}
 		}
 

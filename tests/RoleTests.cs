@@ -118,6 +118,18 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TwoGhostsAddedInTheFormationTakeTheTwoFreeSlots()
+		{
+			using (GameRun run = _enter("role2a", r => { r.pets[2].FightFlg = 1; r.pets[2].FightIndex = 2; r.pets.Add(new game.service.data.StructPetFightFlg { PetId = ++r.lastPetId, PetTemletId = 1003, Level = r.level, Quailty = 3 }); }))
+			{
+				run.Do("click bnRole", "click bnDeploy", "frames 10", "click pos3", "click item/bnAttack", "click pos4", "click item#3/bnAttack");
+				run.Do("click RoleFightMatrixWindow(Clone)/bnCloseWindow", "frames 10");
+				Role r = BattleTests.RoleOf(run, "role2a");
+				Assert.Equal("1,2,3", string.Join(",", r.pets.Where(p => p.FightFlg == 1).Select(p => p.FightIndex).OrderBy(i => i)));
+			}
+		}
+
+		[Fact]
 		public void TheSoulButtonsShowTheNextQiangHunAndShenHunStages()
 		{
 			using (GameRun run = GameRun.InMainCity("role26"))
@@ -172,7 +184,7 @@ namespace Tests
 			{
 				run.Do("click bnRole", "click bnDetails", "click bnUse3", "frames 10");
 				Assert.Equal(1103, BattleTests.RoleOf(run, "role29").rageSkill);
-				Assert.Equal(2, run.screen.Split(new[] { "label qita: 使用中" }, System.StringSplitOptions.None).Length - 1);
+				Assert.Equal(1, run.screen.Split(new[] { "label qita: 使用中" }, System.StringSplitOptions.None).Length - 1);
 			}
 		}
 	}
