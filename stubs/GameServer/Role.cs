@@ -26,9 +26,9 @@ namespace GameServer
 			on<MsgUnLoadEquipData>(SocketCommands.UNDRESS_EQUIP, _undress);
 			on<MsgGetFightMatrixData>(SocketCommands.GET_GHOST_MATRIX, (s, d) => s.send(SocketCommands.GET_GHOST_MATRIX, _matrix(s.role)));
 			on<MsgSetFightMatrixData>(SocketCommands.SET_GHOST_MATRIX, _setMatrix);
-			on<MsgGetWingInfoData>(6000, (s, d) => s.send(6000, new MsgGetWingInfoResult { Result = "TRUE", WingInfo = _wing(s.role) }));
-			on<MsgTeaseWingData>(6001, _teaseWing);
-			on<MsgSetWingSkinData>(6002, _setWingSkin);
+			on<MsgGetWingInfoData>(SocketCommands.WING_GET_INFO, (s, d) => s.send(SocketCommands.WING_GET_INFO, new MsgGetWingInfoResult { Result = "TRUE", WingInfo = _wing(s.role) }));
+			on<MsgTeaseWingData>(SocketCommands.WING_TEASE, _teaseWing);
+			on<MsgSetWingSkinData>(SocketCommands.WING_SET_SKIN, _setWingSkin);
 		}
 
 		private void _seedRoleRole(Role r)
@@ -273,14 +273,14 @@ namespace GameServer
 				}
 				if (r.wingLevel >= num(t, "maxLevel")) r.wingExp = 0;
 			}
-			s.send(6001, new MsgTeaseWingResult { Result = err == null ? "TRUE" : "FALSE", ResultMsg = err, WingInfo = _wing(r) });
+			s.send(SocketCommands.WING_TEASE, new MsgTeaseWingResult { Result = err == null ? "TRUE" : "FALSE", ResultMsg = err, WingInfo = _wing(r) });
 		}
 
 		private void _setWingSkin(Session s, MsgSetWingSkinData d)
 		{
 			bool ok = d.WingSkinId == 0 || _wing(s.role).WingSkins.Contains(d.WingSkinId);
 			if (ok) s.role.wingSkin = d.WingSkinId;
-			s.send(6002, new MsgSetWingSkinResult { Result = ok ? "TRUE" : "FALSE", WingSkinId = s.role.wingSkin, ResultMsg = ok ? null : "该翅膀尚未解锁" });
+			s.send(SocketCommands.WING_SET_SKIN, new MsgSetWingSkinResult { Result = ok ? "TRUE" : "FALSE", WingSkinId = s.role.wingSkin, ResultMsg = ok ? null : "该翅膀尚未解锁" });
 		}
 	}
 }
