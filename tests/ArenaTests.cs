@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Jobs 59-65: the arena's status and opponents, challenges, buying tries, the top ten, another player's team,
+	/// <summary>The arena's status and opponents, challenges, buying tries, the top ten, another player's team,
 	/// the rank rewards and the point shop.</summary>
 	public class ArenaTests
 	{

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Jobs 5-9: buying silver coins, the bag, an item's tip, selling, quick-selling and expanding the bag.</summary>
+	/// <summary>Buying silver coins, the bag, an item's tip, selling, quick-selling and expanding the bag.</summary>
 	public class BagTests
 	{
 		/// <summary>The bag's size line as the server's bag reads (idle battles may drop pieces meanwhile).</summary>

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Jobs 40-47: idle battles, stages, boss challenges, fast fight, offline report, auto-sell, statistics, events.</summary>
+	/// <summary>Idle battles, stages, boss challenges, fast fight, offline report, auto-sell, statistics, events.</summary>
 	public class BattleTests
 	{
 		/// <summary>A role made on the server past the tutorial (whose guides pause the idle battles), logged into the main city.</summary>

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Jobs 10-18: an equipment piece's hub, strengthening, blessing, smelting, the god-item lottery, devouring,
+	/// <summary>An equipment piece's hub, strengthening, blessing, smelting, the god-item lottery, devouring,
 	/// inheriting a god attribute and transferring strengthen levels.</summary>
 	public class EquipTests
 	{

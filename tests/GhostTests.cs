@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Ghosts and god beasts (jobs 31-39), from the main city's 元神, 祭坛 and 神兽 buttons.</summary>
+	/// <summary>Ghosts and god beasts, from the main city's 元神, 祭坛 and 神兽 buttons.</summary>
 	public class GhostTests
 	{
 		[Fact]

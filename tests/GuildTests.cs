@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Guild (血盟), jobs 66-76: from the main city's bnSociaty.</summary>
+	/// <summary>Guild (血盟): from the main city's bnSociaty.</summary>
 	public class GuildTests
 	{
 		private const string MAIN = "game.modules.mainModule.model.MainModel";

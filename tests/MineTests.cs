@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Dig mine (采矿), jobs 78-83: from the main city's bnDigMine.</summary>
+	/// <summary>Dig mine (采矿): from the main city's bnDigMine.</summary>
 	public class MineTests
 	{
 		private const string MAIN = "game.modules.mainModule.model.MainModel";

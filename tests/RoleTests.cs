@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Role, wing and skill (jobs 20-29), from the main city's 角色 button.</summary>
+	/// <summary>Role, wing and skill, from the main city's 角色 button.</summary>
 	public class RoleTests
 	{
 		/// <summary>A role made on the server past the tutorial, wearing nothing (a worn god piece's glow keeps the screen from settling, so a toast

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Jobs 85-92: activities, CD-keys, rush rankings, tasks, sign-in, 7-day gifts and mail.</summary>
+	/// <summary>Activities, CD-keys, rush rankings, tasks, sign-in, 7-day gifts and mail.</summary>
 	public class TaskMailTests
 	{
 		[Fact]

@@ -4,7 +4,7 @@ using static Tests.BattleTests;
 
 namespace Tests
 {
-	/// <summary>Jobs 48-53 (world boss) and 54-58 (hero tower, open from level 35). The world boss window of CWorldEvents 1
+	/// <summary>The world boss and the hero tower (open from level 35). The world boss window of CWorldEvents 1
 	/// is open all day but the last minute.</summary>
 	public class WorldBossTowerTests
 	{
