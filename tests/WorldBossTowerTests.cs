@@ -157,12 +157,12 @@ namespace Tests
 				Role r = RoleOf(run, "ht56");
 				run.Do("click bnOperation");
 				Assert.Contains("累积奖励", run.screen);
-				int coin = r.coin, exp = r.exp, items = run.server.count(r, 500004);
+				int coin = r.coin, exp = r.exp, items = run.server.count(r, Server.TOWER_REWARD_ITEM);
 				run.Do("click bnGetReward");
 				Assert.Contains("领取所有奖励后，将终止本次武神塔挑战", run.screen);
 				Assert.Contains("领取成功!!", Toast(run, "click MsgBoxUI/bnOK"));
 				Assert.True(r.coin >= coin + 3000 && r.exp >= exp + 1500);
-				Assert.Equal(items + 2, run.server.count(r, 500004));
+				Assert.Equal(items + 2, run.server.count(r, Server.TOWER_REWARD_ITEM));
 				Assert.Contains("已领取", run.screen);
 				Assert.Contains("请重置后使用此功能！", Toast(run, "click bnStart"));
 			}
