@@ -4,6 +4,7 @@ using game.modules.config.models;
 using game.modules.config.models.dbvo;
 using game.modules.mainModule.model;
 using game.modules.sociaty.commands;
+using game.modules.task.commands;
 using game.modules.task.models;
 using game.modules.task.models.vo;
 using game.service.data;
@@ -97,7 +98,7 @@ namespace game.modules.sociaty.model
             set
             {
                 m_sociatyTaskList = value;
-                hasTask = value != null && value.Exists(t => t.TaskData.TaskStatus == 1);
+                hasTask = value != null && value.Exists(t => t.TaskData.TaskStatus == TaskResultType.TASK_STATUS_WIN);
                 _updateNotice();
             }
         }
