@@ -15,10 +15,10 @@ namespace game.modules.roleModule.commands
         public override void execute(object param)
         {
             var model = mvcCharge.fetchModel<MainModel>();
-            int bbb = model.checkFunctionIsOpen(26);
-            if (bbb > 0)
+            int unlockLevel = model.checkFunctionIsOpen(26);
+            if (unlockLevel > 0)
             {
-                PopUpTextManager.getInstance().add("[FF2F2F]开放等级："+bbb+"级[-]");
+                PopUpTextManager.getInstance().add("[FF2F2F]开放等级："+unlockLevel+"级[-]");
             }
             else
             {
