@@ -65,8 +65,8 @@ namespace game.modules.sociaty.views
 				case "bnExitSociety":
 					
 					List<StructGuildMemberInfo> arrMem = md.MemberResult.Member;
-					StructGuildMemberInfo member = arrMem.Find((StructGuildMemberInfo aaa) => {
-						return aaa.CharacterId==mvcCharge.fetchModel<MainModel>().roleId;
+					StructGuildMemberInfo member = arrMem.Find((StructGuildMemberInfo info) => {
+						return info.CharacterId==mvcCharge.fetchModel<MainModel>().roleId;
 					});
 					
 					if(member.GuildJob == 2 && md.MemberResult.Member.Count>1)
