@@ -141,9 +141,9 @@ namespace game.modules.roleModule.model
             addSocketCallBack(SocketCommands.SKILL_UPGRADE, _onUpgradeSkill);
             addSocketCallBack(SocketCommands.UNDRESS_EQUIP, _onUndressEquip);
 
-            addSocketCallBack(6000, _onGetedWingInfo);
-            addSocketCallBack(6001, _onWingTeaseResult);
-            addSocketCallBack(6002, _onWingSetSkinResult);
+            addSocketCallBack(SocketCommands.WING_GET_INFO, _onGetedWingInfo);
+            addSocketCallBack(SocketCommands.WING_TEASE, _onWingTeaseResult);
+            addSocketCallBack(SocketCommands.WING_SET_SKIN, _onWingSetSkinResult);
 
             addSocketCallBack(SocketCommands.GET_GHOSTS_LIST, _onGhostsList);
             addSocketCallBack(SocketCommands.GET_GHOST_INFO, _onGhostInfo);
@@ -736,7 +736,7 @@ namespace game.modules.roleModule.model
         {
             MsgGetWingInfoData data = new MsgGetWingInfoData();
             data.CharacterId = _mainModel.roleInfo.CharacterId;
-            sendSocket(6000, data);
+            sendSocket(SocketCommands.WING_GET_INFO, data);
         }
 
         private void _onGetedWingInfo(SocketReceivedCommandCell cell)
@@ -762,7 +762,7 @@ namespace game.modules.roleModule.model
             MsgTeaseWingData data = new MsgTeaseWingData ();
             data.CharacterId = _mainModel.roleInfo.CharacterId;
             data.TeaseType = type;
-            sendSocket(6001, data);
+            sendSocket(SocketCommands.WING_TEASE, data);
             _bagModel.requestBagInfo();
         }
 
@@ -789,7 +789,7 @@ namespace game.modules.roleModule.model
             MsgSetWingSkinData data = new MsgSetWingSkinData();
             data.CharacterId = _mainModel.roleInfo.CharacterId;
             data.WingSkinId = skinId;
-            sendSocket(6002, data);
+            sendSocket(SocketCommands.WING_SET_SKIN, data);
         }
 
         private void _onWingSetSkinResult(SocketReceivedCommandCell cell)
