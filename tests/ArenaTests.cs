@@ -25,12 +25,12 @@ namespace Tests
 		[Fact]
 		public void TheArenaShowsRankTriesRewardAndTheOpponentsAbove()
 		{
-			using (GameRun run = GameRun.InMainCity("ar59"))
+			using (GameRun run = GameRun.InMainCity("ar1"))
 			{
-				Role r = _eleventh(run, "ar59");
+				Role r = _eleventh(run, "ar1");
 				string s = run.Do("click bnArena", "frames 120");
 				Assert.Contains("paiming: 11", s);
-				Assert.Contains("LV" + r.level + " ar59角色", s);
+				Assert.Contains("LV" + r.level + " ar1角色", s);
 				Assert.Contains("rongyuzhi: 500", s);
 				Assert.Contains("挑战剩余次数：5", s);
 				Assert.Contains("银币:10000 元宝:20 竞技点:100", s);
@@ -44,9 +44,9 @@ namespace Tests
 		[Fact]
 		public void AWinOverABetterRankSwapsRanksSpendsATryAndGivesPoints()
 		{
-			using (GameRun run = BattleTests.Enter("ar60"))
+			using (GameRun run = BattleTests.Enter("ar2"))
 			{
-				Role r = _eleventh(run, "ar60");
+				Role r = _eleventh(run, "ar2");
 				Assert.Contains("下一场挑战竞技场对手:【余沧海】", run.Do("click bnArena", "frames 120", "click palaistraCell#3/juedou"));
 				BattleTests.UntilServer(run, () => r.arenaTimes == 4);
 				BattleTests.Until(run, "你获得[FFFF00]20竞技点");
@@ -79,9 +79,9 @@ namespace Tests
 		[Fact]
 		public void TriesAreBoughtWithYuanbao()
 		{
-			using (GameRun run = GameRun.InMainCity("ar61"))
+			using (GameRun run = GameRun.InMainCity("ar3"))
 			{
-				Role r = BattleTests.RoleOf(run, "ar61");
+				Role r = BattleTests.RoleOf(run, "ar3");
 				string s = run.Do("click bnArena", "frames 120", "click bnBuy", "frames 2");
 				Assert.Contains("购买次数将使用[ff9812]20元宝[-]你确定要使用吗？\\n今日可购买次数：[ff9812]2[-]", s);
 				s = run.Do("click bnOK", "frames 5");
@@ -116,7 +116,7 @@ namespace Tests
 		[Fact]
 		public void TheTopTenListsTheBestRanksAndOneOfThemCanBeInspected()
 		{
-			using (GameRun run = GameRun.InMainCity("ar62"))
+			using (GameRun run = GameRun.InMainCity("ar4"))
 			{
 				string s = run.Do("click bnArena", "frames 5", "click shiqiangzhanshen", "frames 5");
 				Assert.Contains("PalaistraListWindow", s);
@@ -140,9 +140,9 @@ namespace Tests
 		[Fact]
 		public void TheRankRewardsListEachRangeAndMarkTheOwn()
 		{
-			using (GameRun run = GameRun.InMainCity("ar64"))
+			using (GameRun run = GameRun.InMainCity("ar5"))
 			{
-				Role r = _eleventh(run, "ar64");
+				Role r = _eleventh(run, "ar5");
 				string s = run.Do("click bnArena", "frames 120", "click BtnAward", "frames 5");
 				Assert.Contains("PalaistraAwardWindow", s);
 				Assert.Contains("[00baff]第1名:[-]银币:50000 元宝:200 竞技点:500", s);
@@ -158,9 +158,9 @@ namespace Tests
 		[Fact]
 		public void ArenaPointsBuyInThePointShop()
 		{
-			using (GameRun run = GameRun.InMainCity("ar65"))
+			using (GameRun run = GameRun.InMainCity("ar6"))
 			{
-				Role r = BattleTests.RoleOf(run, "ar65");
+				Role r = BattleTests.RoleOf(run, "ar6");
 				int stones = run.server.count(r, 500004);
 				string s = run.Do("click bnArena", "frames 120", "click duihuanjiangli", "frames 5");
 				Assert.Contains("我的竞技点：500", s);
@@ -177,9 +177,9 @@ namespace Tests
 		[Fact]
 		public void GoldComingInLeavesThePointShopOnArenaPoints()
 		{
-			using (GameRun run = GameRun.InMainCity("ar66"))
+			using (GameRun run = GameRun.InMainCity("ar7"))
 			{
-				Role r = BattleTests.RoleOf(run, "ar66");
+				Role r = BattleTests.RoleOf(run, "ar7");
 				run.Do("click bnArena", "frames 120", "click duihuanjiangli", "frames 5");
 				lock (run.server) run.server.addGold(run.server.sessionOf(r), r, 100);
 				string s = run.Do("frames 5");

@@ -53,9 +53,9 @@ namespace Tests
 		[Fact]
 		public void ANewPlayersIdleFightsPlayInTheBattleWindowAfterTheFirstGuideAndPayExpAndSilver()
 		{
-			using (GameRun run = GameRun.InMainCity("bt40"))
+			using (GameRun run = GameRun.InMainCity("bt1"))
 			{
-				Role r = RoleOf(run, "bt40");
+				Role r = RoleOf(run, "bt1");
 				run.Do("click bnFight");
 				Assert.Contains("点击鬼火，召唤元神助战", run.screen);
 				Assert.Contains("txtName: Lv.1 稻草人", run.screen);
@@ -72,13 +72,13 @@ namespace Tests
 		[Fact]
 		public void ChoosingAnOpenStageMakesTheNextFightUseIt()
 		{
-			using (GameRun run = Enter("bt41", r => r.gameMaxLevel = 5000102))
+			using (GameRun run = Enter("bt2", r => r.gameMaxLevel = 5000102))
 			{
 				run.Do("click bnFight", "click bnMap");
 				Assert.Contains("银杏山谷", run.screen);
 				run.Do("click mapItem#1");
 				Until(run, "下一场更换关卡:银杏山谷");
-				Assert.Equal(5000102, RoleOf(run, "bt41").gameLevel);
+				Assert.Equal(5000102, RoleOf(run, "bt2").gameLevel);
 				Until(run, "txtMapTitle: 银杏山谷");
 			}
 		}
@@ -86,9 +86,9 @@ namespace Tests
 		[Fact]
 		public void BeatingTheStageBossOpensTheNextStage()
 		{
-			using (GameRun run = Enter("bt42"))
+			using (GameRun run = Enter("bt3"))
 			{
-				Role r = RoleOf(run, "bt42");
+				Role r = RoleOf(run, "bt3");
 				run.Do("click bnFight", "click bnMap");
 				Assert.Contains("今日剩余boss挑战次数:5", run.screen);
 				run.Do("click bnFightBoss");
@@ -104,9 +104,9 @@ namespace Tests
 		[Fact]
 		public void ABossChallengeWithoutTriesNeedsATicket()
 		{
-			using (GameRun run = Enter("bt42b", r => r.fightBossTimes = 0))
+			using (GameRun run = Enter("bt4", r => r.fightBossTimes = 0))
 			{
-				Role r = RoleOf(run, "bt42b");
+				Role r = RoleOf(run, "bt4");
 				run.Do("click bnFight", "click bnMap", "click bnFightBoss");
 				Assert.Contains("是否使用BOSS挑战券", run.screen);
 				Assert.Contains("BOSS挑战券的数量不足", Toast(run, "click MsgBoxUI/bnOK"));
@@ -121,9 +121,9 @@ namespace Tests
 		[Fact]
 		public void ABossChallengeTheServerRefusesFallsBackToTheStageFights()
 		{
-			using (GameRun run = Enter("bt42c"))
+			using (GameRun run = Enter("bt5"))
 			{
-				Role r = RoleOf(run, "bt42c");
+				Role r = RoleOf(run, "bt5");
 				lock (run.server) r.fightBossTimes = 0;
 				run.Do("click bnFight", "click bnMap", "click bnFightBoss");
 				Assert.Contains("下一场挑战BOSS", run.screen);
@@ -136,9 +136,9 @@ namespace Tests
 		[Fact]
 		public void FastFightSpendsYuanbaoAndShowsTheReport()
 		{
-			using (GameRun run = Enter("bt43"))
+			using (GameRun run = Enter("bt6"))
 			{
-				Role r = RoleOf(run, "bt43");
+				Role r = RoleOf(run, "bt6");
 				run.Do("click bnFight", "click bnFast");
 				Assert.Contains("快速战斗2小时将消耗[ff9812]20元宝[-]", run.screen);
 				run.Do("click ExpendGoldTipWindow/bnOK");
@@ -152,34 +152,34 @@ namespace Tests
 		[Fact]
 		public void FastFightWithNoTimesLeftIsRefused()
 		{
-			using (GameRun run = Enter("bt43b", r => r.fastFightTimes = 0))
+			using (GameRun run = Enter("bt7", r => r.fastFightTimes = 0))
 			{
 				run.Do("click bnFight");
 				Assert.Contains("今日次数已经用完，请提升VIP等级", Toast(run, "click bnFast"));
-				Assert.Equal(5000, RoleOf(run, "bt43b").yuanBao);
+				Assert.Equal(5000, RoleOf(run, "bt7").yuanBao);
 			}
 		}
 
 		[Fact]
 		public void BackAfterAnHourOfflineTheOfflineReportShowsAtEntry()
 		{
-			using (GameRun run = Enter("bt44", r => r.lastOnline = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3600))
+			using (GameRun run = Enter("bt8", r => r.lastOnline = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3600))
 			{
 				Assert.Contains("离线战斗报告", run.screen);
 				Assert.Contains("本次离线战斗[ff0000]1[-]小时", run.screen);
 				Assert.Contains("在地图中战斗了[ff0000]120[-]次", run.screen);
-				Assert.True(RoleOf(run, "bt44").exp >= 120 * 20);
+				Assert.True(RoleOf(run, "bt8").exp >= 120 * 20);
 			}
 		}
 
 		[Fact]
 		public void AnAutoSellRuleIsSavedAndKept()
 		{
-			using (GameRun run = Enter("bt45"))
+			using (GameRun run = Enter("bt9"))
 			{
 				run.Do("click bnFight", "click bnSetting", "click check1");
 				Assert.Contains("保存成功！", Toast(run, "click bnSave"));
-				Role r = RoleOf(run, "bt45");
+				Role r = RoleOf(run, "bt9");
 				Assert.Equal(1, r.sellGreen);
 				Assert.Equal(0, r.sellWhite);
 				run.Do("click bnSetting");
@@ -190,7 +190,7 @@ namespace Tests
 		[Fact]
 		public void TheStatisticsShowTheFightsSoFar()
 		{
-			using (GameRun run = Enter("bt46"))
+			using (GameRun run = Enter("bt10"))
 			{
 				run.Do("click bnFight");
 				Until(run, "战斗完毕,获得胜利!");
@@ -203,9 +203,9 @@ namespace Tests
 		[Fact]
 		public void AFullFireGaugeTriggersABattleEvent()
 		{
-			using (GameRun run = Enter("bt47"))
+			using (GameRun run = Enter("bt11"))
 			{
-				Role r = RoleOf(run, "bt47");
+				Role r = RoleOf(run, "bt11");
 				run.Do("click bnFight");
 				for (int fight = 0; fight < 2; fight++)
 				{

@@ -22,7 +22,7 @@ namespace Tests
 		[Fact]
 		public void AWorldLineIsListedAndAnEmptyOrGuildlessLineIsRefused()
 		{
-			using (GameRun run = GameRun.InMainCity("chat93", "说话人"))
+			using (GameRun run = GameRun.InMainCity("chat1", "说话人"))
 			{
 				run.Do("click bnChat", "click bnSend");
 				Assert.Contains("请输入内容", run.screen);
@@ -42,7 +42,7 @@ namespace Tests
 		[Fact]
 		public void TheRecentChattersListTheSpeakers()
 		{
-			using (GameRun run = GameRun.InMainCity("chat94", "听众"))
+			using (GameRun run = GameRun.InMainCity("chat2", "听众"))
 			{
 				run.server.say(run.server.newRole("路人甲", 2, 2, 1), 0, "有人组队吗");
 				run.Do("click bnChat", "click spListBG");
@@ -57,7 +57,7 @@ namespace Tests
 		[Fact]
 		public void ASystemMessageScrollsInTheMarquee()
 		{
-			using (GameRun run = GameRun.InMainCity("chat95", "看公告"))
+			using (GameRun run = GameRun.InMainCity("chat3", "看公告"))
 			{
 				run.server.systemMessage("服务器将于今晚维护");
 				run.Do("frames 10");
@@ -70,7 +70,7 @@ namespace Tests
 		[Fact]
 		public void BuyingInTheMallTakesTheGoldAndFillsTheBag()
 		{
-			using (GameRun run = GameRun.InMainCity("shop96", "买家"))
+			using (GameRun run = GameRun.InMainCity("shop1", "买家"))
 			{
 				Role role = BattleTests.RoleOf(run);
 				int stones = run.server.count(role, 500001);
@@ -93,7 +93,7 @@ namespace Tests
 		[Fact]
 		public void TheFirstRefreshIsFreeTheNextCostsGold()
 		{
-			using (GameRun run = GameRun.InMainCity("shop97", "刷新者"))
+			using (GameRun run = GameRun.InMainCity("shop2", "刷新者"))
 			{
 				run.Do("click bnShop", "click Buy", "click bnOK");
 				Assert.Contains("label lblXiaohao: 免费1次", run.screen);
@@ -111,7 +111,7 @@ namespace Tests
 		[Fact]
 		public void UntickingDontAskAgainKeepsAskingBeforeSpendingGold()
 		{
-			using (GameRun run = GameRun.InMainCity("shop98", "反悔者"))
+			using (GameRun run = GameRun.InMainCity("shop3", "反悔者"))
 			{
 				run.Do("click bnShop", "click Buy", "click ExpendGoldTipWindow(Clone)/Toggle", "click ExpendGoldTipWindow(Clone)/Toggle", "click bnOK");
 				Assert.Contains("label txtYuanBao: 4980", run.screen);

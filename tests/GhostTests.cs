@@ -10,9 +10,9 @@ namespace Tests
 		[Fact]
 		public void TheGhostWindowListsTheSeededGhosts()
 		{
-			using (GameRun run = GameRun.InMainCity("ghost31"))
+			using (GameRun run = GameRun.InMainCity("ghost2"))
 			{
-				Role r = BattleTests.RoleOf(run, "ghost31");
+				Role r = BattleTests.RoleOf(run, "ghost2");
 				run.Do("click bnPets");
 				Assert.Contains("元神数量：" + r.pets.Count + "/120", run.screen);
 				foreach (var p in r.pets) Assert.Contains("Lv" + p.Level + " [", run.screen);
@@ -24,9 +24,9 @@ namespace Tests
 		[Fact]
 		public void GhostsAreDecomposedOneAtATimeOrInABatchForSoulJade()
 		{
-			using (GameRun run = GameRun.InMainCity("ghost32"))
+			using (GameRun run = GameRun.InMainCity("ghost3"))
 			{
-				Role r = BattleTests.RoleOf(run, "ghost32");
+				Role r = BattleTests.RoleOf(run, "ghost3");
 				int soul = r.petSoul;
 				run.Do("click bnPets");
 				Assert.Contains("获得50魂玉", BattleTests.Toast(run, "click item#2/bnSell"));
@@ -42,9 +42,9 @@ namespace Tests
 		[Fact]
 		public void TheAltarSummonsFreeOnceThenForYuanBao()
 		{
-			using (GameRun run = GameRun.InMainCity("ghost33"))
+			using (GameRun run = GameRun.InMainCity("ghost4"))
 			{
-				Role r = BattleTests.RoleOf(run, "ghost33");
+				Role r = BattleTests.RoleOf(run, "ghost4");
 				int gold = r.yuanBao;
 				run.Do("click bnSkills");
 				Assert.Contains("label txtOneCost: 免费召唤", run.screen);
@@ -62,9 +62,9 @@ namespace Tests
 		[Fact]
 		public void AGhostIsComposedFromEnoughFragmentsOnly()
 		{
-			using (GameRun run = GameRun.InMainCity("ghost34"))
+			using (GameRun run = GameRun.InMainCity("ghost5"))
 			{
-				Role r = BattleTests.RoleOf(run, "ghost34");
+				Role r = BattleTests.RoleOf(run, "ghost5");
 				run.Do("click bnPets", "click bnExchange");
 				Assert.Contains("[00FF00]数量:10/10[-]", run.screen);
 				run.Do("click item/bnExchange", "frames 100");
@@ -84,16 +84,16 @@ namespace Tests
 			server.Start(0, 0);
 			try
 			{
-				using (GameRun run = GameRun.InMainCity("ghost35", null, server))
+				using (GameRun run = GameRun.InMainCity("ghost6", null, server))
 				{
 					run.Do("click bnPets", "click bnExchange", "click item/bnDrops");
 					Assert.Contains("银杏山谷的BOSS牛魔王", run.screen);
 					Assert.Contains("label txtUnPass: 未通关", run.screen);
 				}
-				server.roleByName("ghost35角色").gameMaxLevel = 5000102;
+				server.roleByName("ghost6角色").gameMaxLevel = 5000102;
 				using (GameRun run = new GameRun(server))
 				{
-					run.Login("ghost35");
+					run.Login("ghost6");
 					run.Do("frames 10", "click bnPets", "click bnExchange", "click item/bnDrops");
 					Assert.DoesNotContain("未通关", run.screen);
 					run.Do("click item/bnFight", "frames 10");
@@ -108,9 +108,9 @@ namespace Tests
 		[Fact]
 		public void TheSoulJadeShopSellsForSoulJadeAndRefusesWhenShort()
 		{
-			using (GameRun run = GameRun.InMainCity("ghost36"))
+			using (GameRun run = GameRun.InMainCity("ghost7"))
 			{
-				Role r = BattleTests.RoleOf(run, "ghost36");
+				Role r = BattleTests.RoleOf(run, "ghost7");
 				int soul = r.petSoul;
 				run.Do("click bnPets", "click bnShop", "frames 10");
 				Assert.Contains("[47e51c]骷髅精灵碎片[-]", run.screen);
@@ -128,9 +128,9 @@ namespace Tests
 		[Fact]
 		public void TheSoulJadeShopsFreeRefreshIsUsedWithoutAskingForSoulJade()
 		{
-			using (GameRun run = GameRun.InMainCity("ghost3a"))
+			using (GameRun run = GameRun.InMainCity("ghost1"))
 			{
-				Role r = BattleTests.RoleOf(run, "ghost3a");
+				Role r = BattleTests.RoleOf(run, "ghost1");
 				int soul = r.petSoul;
 				run.Do("click bnPets", "click bnShop", "frames 10");
 				Assert.Contains("label txtFreeTime: 免费刷新次数:1", run.screen);
@@ -145,9 +145,9 @@ namespace Tests
 		[Fact]
 		public void AGhostsRankIsRaisedForSilverAndStones()
 		{
-			using (GameRun run = GameRun.InMainCity("ghost37"))
+			using (GameRun run = GameRun.InMainCity("ghost8"))
 			{
-				Role r = BattleTests.RoleOf(run, "ghost37");
+				Role r = BattleTests.RoleOf(run, "ghost8");
 				run.Do("click bnPets", "click item/bnUpgrade");
 				int coin = r.coin, stones = run.server.count(r, 500004);
 				Assert.Contains("label txtCurrent: 当前品阶：0", run.screen);
@@ -163,7 +163,7 @@ namespace Tests
 		[Fact]
 		public void TheGodBeastWindowShowsTheFourBeastsAndTheShenHunStage()
 		{
-			using (GameRun run = GameRun.InMainCity("ghost38"))
+			using (GameRun run = GameRun.InMainCity("ghost9"))
 			{
 				run.Do("click bnGodMonster", "frames 10");
 				Assert.Contains("GodMonsterWindow", run.screen);
@@ -175,9 +175,9 @@ namespace Tests
 		[Fact]
 		public void FeedingGemsRaisesTheBeastsLevel()
 		{
-			using (GameRun run = GameRun.InMainCity("ghost39"))
+			using (GameRun run = GameRun.InMainCity("ghost10"))
 			{
-				Role r = BattleTests.RoleOf(run, "ghost39");
+				Role r = BattleTests.RoleOf(run, "ghost10");
 				run.Do("click bnGodMonster", "frames 10", "click beast0/icon");
 				Assert.Contains("请选择宝石，进行吞噬进阶！", BattleTests.Toast(run, "click tuishi"));
 				run.Do("click shuaixuan");

@@ -22,7 +22,7 @@ namespace Tests
 		[Fact]
 		public void WithoutAGuildThePanelOffersToJoinOrCreate()
 		{
-			using (GameRun run = GameRun.InMainCity("guild66"))
+			using (GameRun run = GameRun.InMainCity("guild1"))
 			{
 				run.Do("click bnSociaty");
 				Assert.Contains("SociatyWindow", run.screen);
@@ -35,7 +35,7 @@ namespace Tests
 		[Fact]
 		public void FindingAGuildByIdAndApplyingShowsTheRequest()
 		{
-			using (GameRun run = GameRun.InMainCity("guild67"))
+			using (GameRun run = GameRun.InMainCity("guild2"))
 			{
 				Guild seeded = run.server.guilds[0];
 				run.Do("click bnSociaty", "click bnJoinSocity");
@@ -44,7 +44,7 @@ namespace Tests
 				Assert.Contains("请输入一个合法的ID", run.screen);
 				run.Do("type inputSearch " + seeded.id, "click bnSearch", "click c1/bnJoin", "frames 3");
 				Assert.Contains("申请公会成功", run.screen);
-				Assert.Contains(BattleTests.RoleOf(run, "guild67"), seeded.requests);
+				Assert.Contains(BattleTests.RoleOf(run, "guild2"), seeded.requests);
 				run.Do("click bnJoinSocity");
 				Assert.Contains("已申请", run.screen);
 			}
@@ -53,7 +53,7 @@ namespace Tests
 		[Fact]
 		public void CreatingAGuildCostsYuanbaoAndShowsItsPanel()
 		{
-			using (GameRun run = _inOwnGuild("guild68", "星辰阁"))
+			using (GameRun run = _inOwnGuild("guild3", "星辰阁"))
 			{
 				Assert.Contains("txtName: 星辰阁", run.screen);
 				Assert.Contains("txtMembers: 1/25", run.screen);
@@ -66,11 +66,11 @@ namespace Tests
 		[Fact]
 		public void ANameAlreadyTakenOrTooLittleYuanbaoIsRefused()
 		{
-			using (GameRun run = GameRun.InMainCity("guild68b"))
+			using (GameRun run = GameRun.InMainCity("guild4"))
 			{
 				run.Do("click bnSociaty", "click bnCreateSocity", "type inputName 龙腾天下", "click bnCreate", "frames 3");
 				Assert.Contains("该血盟名称已存在", run.screen);
-				BattleTests.RoleOf(run, "guild68b").yuanBao = 100;
+				BattleTests.RoleOf(run, "guild4").yuanBao = 100;
 				run.Do("click bnCreateSocity", "type inputName 新盟", "click bnCreate", "frames 3");
 				Assert.Contains("元宝不足", run.screen);
 				Assert.Contains("你还没有加入血盟", run.screen);
@@ -80,7 +80,7 @@ namespace Tests
 		[Fact]
 		public void SigningInRaisesContributionOncePerDay()
 		{
-			using (GameRun run = _inOwnGuild("guild69", "签到盟"))
+			using (GameRun run = _inOwnGuild("guild5", "签到盟"))
 			{
 				run.Do("click bnSignIn", "frames 3");
 				Assert.Contains("签到成功", run.screen);
@@ -93,10 +93,10 @@ namespace Tests
 		[Fact]
 		public void TheMasterAloneDissolvesTheGuildOnLeaving()
 		{
-			using (GameRun run = _inOwnGuild("guild70", "散伙盟"))
+			using (GameRun run = _inOwnGuild("guild6", "散伙盟"))
 			{
 				run.Do("click bnMembers");
-				Assert.Contains("lv" + BattleTests.RoleOf(run, "guild70").level + " " + BattleTests.RoleOf(run, "guild70").nickName, run.screen);
+				Assert.Contains("lv" + BattleTests.RoleOf(run, "guild6").level + " " + BattleTests.RoleOf(run, "guild6").nickName, run.screen);
 				run.Do("click bnExitSociety");
 				Assert.Contains("您确定要解散血盟吗？", run.screen);
 				run.Do("click MsgBoxUI(Clone)/bnOK", "frames 3");
@@ -108,10 +108,10 @@ namespace Tests
 		[Fact]
 		public void TheMasterMayNotLeaveMembersBehindButMayKickThem()
 		{
-			using (GameRun run = _inOwnGuild("guild70b", "踢人盟"))
+			using (GameRun run = _inOwnGuild("guild7", "踢人盟"))
 			{
 				Role other = run.server.newRole("路人甲", 1, 1, 1);
-				Assert.Null(run.server.applyGuild(other, BattleTests.RoleOf(run, "guild70b").guild.id));
+				Assert.Null(run.server.applyGuild(other, BattleTests.RoleOf(run, "guild7").guild.id));
 				run.Do("frames 30", "click bnRequestList", "click tongyi", "frames 3", "click bnCloseWindow", "click bnMembers");
 				Assert.Contains("路人甲", run.screen);
 				run.Do("click bnExitSociety");
@@ -125,35 +125,35 @@ namespace Tests
 		[Fact]
 		public void AnOfficerAcceptsARequestAndTheApplicantJoins()
 		{
-			using (GameRun run = _inOwnGuild("guild71", "收人盟"))
+			using (GameRun run = _inOwnGuild("guild8", "收人盟"))
 			{
 				Role other = run.server.newRole("路人乙", 1, 1, 1);
-				run.server.applyGuild(other, BattleTests.RoleOf(run, "guild71").guild.id);
+				run.server.applyGuild(other, BattleTests.RoleOf(run, "guild8").guild.id);
 				run.Do("frames 30");
 				Assert.Contains("sprite new:", run.screen);
 				run.Do("click bnRequestList");
 				Assert.Contains("LV." + other.level + " 路人乙", run.screen);
 				run.Do("click tongyi", "frames 3");
 				Assert.Contains("txtMembers: 2/25", run.screen);
-				Assert.Equal(BattleTests.RoleOf(run, "guild71").guild, other.guild);
+				Assert.Equal(BattleTests.RoleOf(run, "guild8").guild, other.guild);
 			}
 		}
 
 		[Fact]
 		public void TheMasterSavesTheNoticeAndIntroduction()
 		{
-			using (GameRun run = _inOwnGuild("guild72", "公告盟"))
+			using (GameRun run = _inOwnGuild("guild9", "公告盟"))
 			{
 				run.Do("click txtNotice", "type gonggao 今晚八点宴会", "type jianjie 欢迎加入", "click baocun", "frames 3");
 				Assert.Contains("txtNotice: 今晚八点宴会", run.screen);
-				Assert.Equal("欢迎加入", BattleTests.RoleOf(run, "guild72").guild.intro);
+				Assert.Equal("欢迎加入", BattleTests.RoleOf(run, "guild9").guild.intro);
 			}
 		}
 
 		[Fact]
 		public void TheRankingListsTheGuildsByLevel()
 		{
-			using (GameRun run = _inOwnGuild("guild73", "排行盟"))
+			using (GameRun run = _inOwnGuild("guild10", "排行盟"))
 			{
 				run.Do("click bnRank");
 				Assert.Contains("SociatyListView", run.screen);
@@ -165,7 +165,7 @@ namespace Tests
 		[Fact]
 		public void OpeningAFeastCostsYuanbaoAndOthersJoinIt()
 		{
-			using (GameRun run = _inOwnGuild("guild74", "宴会盟"))
+			using (GameRun run = _inOwnGuild("guild11", "宴会盟"))
 			{
 				run.Do("click bnPart", "click shehua");
 				Assert.Contains("VIP等级不够,需要VIP4", run.screen);
@@ -181,11 +181,11 @@ namespace Tests
 		[Fact]
 		public void WeeklyTasksCountSignInsAndPayContributionWhenDone()
 		{
-			using (GameRun run = _inOwnGuild("guild75", "任务盟"))
+			using (GameRun run = _inOwnGuild("guild12", "任务盟"))
 			{
 				run.Do("click bnSignIn", "frames 3");
-				Assert.Equal(1, BattleTests.RoleOf(run, "guild75").weekSigns);
-				BattleTests.RoleOf(run, "guild75").weekSigns = 5;
+				Assert.Equal(1, BattleTests.RoleOf(run, "guild12").weekSigns);
+				BattleTests.RoleOf(run, "guild12").weekSigns = 5;
 				run.Do("click bnWeekTasks");
 				Assert.Contains("血盟签到：本周签到5次", run.screen);
 				Assert.Contains("进度\\n5/5", run.screen);
@@ -199,9 +199,9 @@ namespace Tests
 		[Fact]
 		public void TheGuildShopSellsForContribution()
 		{
-			using (GameRun run = _inOwnGuild("guild76", "商店盟"))
+			using (GameRun run = _inOwnGuild("guild13", "商店盟"))
 			{
-				Role r = BattleTests.RoleOf(run, "guild76");
+				Role r = BattleTests.RoleOf(run, "guild13");
 				r.guildContribute = 100;
 				run.Do("click bnSignIn", "frames 3", "click bnShop");
 				Assert.Contains("StoreWindow", run.screen);

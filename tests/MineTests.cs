@@ -19,7 +19,7 @@ namespace Tests
 		[Fact]
 		public void TheMineWindowShowsTheOpenMineAndTheNextLockedOne()
 		{
-			using (GameRun run = GameRun.InMainCity("mine78"))
+			using (GameRun run = GameRun.InMainCity("mine1"))
 			{
 				run.Do("click bnDigMine");
 				Assert.Contains("LV.1  0/100", run.screen);
@@ -33,20 +33,20 @@ namespace Tests
 		[Fact]
 		public void HiringAMinerRaisesTheCountUpToTheVipLimit()
 		{
-			using (GameRun run = _withMiner("mine79"))
+			using (GameRun run = _withMiner("mine2"))
 			{
 				Assert.Contains("招募成功", run.screen);
 				Assert.Contains("空闲矿工：[-]1/1", run.screen);
 				run.Do("click zhaomu", "frames 3");
 				Assert.Contains("矿工招募数已经用完，请提升VIP等级", run.screen);
-				Assert.Equal(1, BattleTests.RoleOf(run, "mine79").miners);
+				Assert.Equal(1, BattleTests.RoleOf(run, "mine2").miners);
 			}
 		}
 
 		[Fact]
 		public void StartingAMineForAChosenTimeShowsItsTimer()
 		{
-			using (GameRun run = _withMiner("mine80"))
+			using (GameRun run = _withMiner("mine3"))
 			{
 				run.Do("click bn_start");
 				Assert.Contains("采矿[EE8900]2小时0分钟[-]\\n获得[00ff00]铜矿[-]12", run.screen);
@@ -54,14 +54,14 @@ namespace Tests
 				Assert.Matches(@"开采时间\[-\]\\n(01:5\d:\d\d|02:00:00)", run.screen);
 				Assert.Contains("label mButtonName: 加速", run.screen);
 				Assert.Contains("空闲矿工：[-]0/1", run.screen);
-				Assert.Equal(2, BattleTests.RoleOf(run, "mine80").mines[0].MineTimeType);
+				Assert.Equal(2, BattleTests.RoleOf(run, "mine3").mines[0].MineTimeType);
 			}
 		}
 
 		[Fact]
 		public void SpeedingUpCostsYuanbaoAndFinishesTheMine()
 		{
-			using (GameRun run = _withMiner("mine81"))
+			using (GameRun run = _withMiner("mine4"))
 			{
 				run.Do("click bn_start", "click t1/bnStart", "frames 3", "click bn_jiasu");
 				Assert.Contains("你确定要消耗[ff9812]1元宝[-]来加速采矿吗?", run.screen);
@@ -76,19 +76,19 @@ namespace Tests
 		[Fact]
 		public void HarvestingADoneMinePaysOutAndFreesTheMiner()
 		{
-			using (GameRun run = _withMiner("mine82"))
+			using (GameRun run = _withMiner("mine5"))
 			{
 				run.Do("click bn_start", "click t1/bnStart", "frames 3");
-				BattleTests.RoleOf(run, "mine82").mines[0].MineTime -= 3600;
+				BattleTests.RoleOf(run, "mine5").mines[0].MineTime -= 3600;
 				run.Do("click putong", "frames 3", "click bn_shouhuo", "frames 3");
 				Assert.Contains("ExplodeMineAwardWindow", run.screen);
 				Assert.Contains("采矿收获", run.screen);
 				Assert.Contains("铜矿石  x5", run.screen);
 				Assert.Contains("LV.1  10/100", run.screen);
 				Assert.Contains("空闲矿工：[-]1/1", run.screen);
-				Assert.True(run.server.count(BattleTests.RoleOf(run, "mine82"), 500020) >= 5);
+				Assert.True(run.server.count(BattleTests.RoleOf(run, "mine5"), 500020) >= 5);
 				run.Do("click sure", "click bn_start", "click t2/bnStart", "frames 3");
-				BattleTests.RoleOf(run, "mine82").mines[0].MineTime -= 7200;
+				BattleTests.RoleOf(run, "mine5").mines[0].MineTime -= 7200;
 				run.Do("click putong", "frames 3", "click bn_shouhuo", "frames 3");
 				Assert.Contains("铜矿石  x12", run.screen);
 				Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(run.screen, "sprite mAwardItem").Count);
@@ -98,23 +98,23 @@ namespace Tests
 		[Fact]
 		public void HarvestingBeforeTheTimeIsRefusedByTheServer()
 		{
-			using (GameRun run = _withMiner("mine82b"))
+			using (GameRun run = _withMiner("mine6"))
 			{
 				run.Do("click bn_start", "click t1/bnStart", "frames 3");
-				BattleTests.RoleOf(run, "mine82b").mines[0].MineTime -= 3600;
+				BattleTests.RoleOf(run, "mine6").mines[0].MineTime -= 3600;
 				run.Do("click putong", "frames 3");
-				BattleTests.RoleOf(run, "mine82b").mines[0].MineTime += 3600;
+				BattleTests.RoleOf(run, "mine6").mines[0].MineTime += 3600;
 				run.Do("click bn_shouhuo", "frames 3");
 				Assert.Contains("矿还没有开采完成，请稍后再来", run.screen);
 				Assert.DoesNotContain("ExplodeMineAwardWindow", run.screen);
-				Assert.Equal(0, run.server.count(BattleTests.RoleOf(run, "mine82b"), 500020));
+				Assert.Equal(0, run.server.count(BattleTests.RoleOf(run, "mine6"), 500020));
 			}
 		}
 
 		[Fact]
 		public void ABombFromTheBagBlastsOutAnAward()
 		{
-			using (GameRun run = GameRun.InMainCity("mine83"))
+			using (GameRun run = GameRun.InMainCity("mine7"))
 			{
 				run.Do("click bnDigMine", "click baopo", "frames 3");
 				Assert.Contains("label mName: 大炸弹\n  label mCout: x0", run.screen);
@@ -124,8 +124,8 @@ namespace Tests
 				run.Do("click mbaopoList/item#1/mIcon", "frames 30");
 				Assert.Contains("ExplodeMineAwardWindow", run.screen);
 				Assert.Contains("爆矿收货", run.screen);
-				Assert.Equal(2, run.server.count(BattleTests.RoleOf(run, "mine83"), 500007));
-				Role r = BattleTests.RoleOf(run, "mine83");
+				Assert.Equal(2, run.server.count(BattleTests.RoleOf(run, "mine7"), 500007));
+				Role r = BattleTests.RoleOf(run, "mine7");
 				int[] ores = { 500020, 500021, 500022 }, had = System.Array.ConvertAll(ores, id => run.server.count(r, id));
 				run.Do("click sure", "click DigMineWindow/bnCloseWindow", "click bnDigMine", "click baopo", "frames 3", "click mbaopoList/item#1/mIcon", "frames 30");
 				int got = 0;

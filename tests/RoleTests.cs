@@ -19,9 +19,9 @@ namespace Tests
 		[Fact]
 		public void TheRoleWindowShowsTheRolesStatsAndEmptySlots()
 		{
-			using (GameRun run = GameRun.InMainCity("role20"))
+			using (GameRun run = GameRun.InMainCity("role2"))
 			{
-				Role r = BattleTests.RoleOf(run, "role20");
+				Role r = BattleTests.RoleOf(run, "role2");
 				run.Do("click bnRole");
 				Assert.Contains("RoleWindow", run.screen);
 				Assert.Contains("label txtLv: LV." + r.level, run.screen);
@@ -36,9 +36,9 @@ namespace Tests
 		[Fact]
 		public void WearingAHelmetFromTheBagRaisesTheMagicDefence()
 		{
-			using (GameRun run = _enter("role21"))
+			using (GameRun run = _enter("role3"))
 			{
-				Role r = BattleTests.RoleOf(run, "role21");
+				Role r = BattleTests.RoleOf(run, "role3");
 				int def = run.server.stats(r, 0).McAttackDefMin, add = Server.num(run.server.record("CEquipment", 101002), "baseMagicDefense");
 				run.Do("click bnRole", "click equip#2");
 				Assert.Contains("[ffffff]青铜头盔[-]", run.screen);
@@ -55,9 +55,9 @@ namespace Tests
 		[Fact]
 		public void ATakenOffPieceGoesBackToTheBag()
 		{
-			using (GameRun run = _enter("role22"))
+			using (GameRun run = _enter("role4"))
 			{
-				Role r = BattleTests.RoleOf(run, "role22");
+				Role r = BattleTests.RoleOf(run, "role4");
 				int def = run.server.stats(r, 0).McAttackDefMin;
 				run.Do("click bnRole", "click equip#2", "click item/bnUse", "frames 10", "click equip#2");
 				Assert.Contains("EquipmentInfoWindow", run.screen);
@@ -72,7 +72,7 @@ namespace Tests
 		[Fact]
 		public void TheDetailsShowTheRankTableAndSkills()
 		{
-			using (GameRun run = GameRun.InMainCity("role23"))
+			using (GameRun run = GameRun.InMainCity("role5"))
 			{
 				run.Do("click bnRole", "click bnDetails");
 				Assert.Contains("RoleInfoWindow", run.screen);
@@ -85,7 +85,7 @@ namespace Tests
 		[Fact]
 		public void AGhostIsDeployedButASecondOfItsKindIsRefused()
 		{
-			using (GameRun run = _enter("role24"))
+			using (GameRun run = _enter("role6"))
 			{
 				run.Do("click bnRole", "click role1/addFlag");
 				Assert.Contains("RoleSelectedGhostWindow", run.screen);
@@ -93,19 +93,19 @@ namespace Tests
 				Assert.Contains("sprite icon: pet1001", run.screen);
 				run.Do("click role2/addFlag");
 				Assert.Equal(1, Regex.Matches(BattleTests.Toast(run, "click item#1/bnAttack"), "同类型的元神已经上阵！").Count);
-				Assert.Equal(1, BattleTests.RoleOf(run, "role24").pets.Count(p => p.FightFlg == 1));
+				Assert.Equal(1, BattleTests.RoleOf(run, "role6").pets.Count(p => p.FightFlg == 1));
 				run.Do("click item#2/bnAttack", "frames 10");
 				Assert.Contains("sprite icon: pet1002", run.screen);
-				Assert.Equal(2, BattleTests.RoleOf(run, "role24").pets.Count(p => p.FightFlg == 1));
+				Assert.Equal(2, BattleTests.RoleOf(run, "role6").pets.Count(p => p.FightFlg == 1));
 			}
 		}
 
 		[Fact]
 		public void AFighterMovedInTheFormationStaysThereAfterReopening()
 		{
-			using (GameRun run = _enter("role25"))
+			using (GameRun run = _enter("role7"))
 			{
-				Role r = BattleTests.RoleOf(run, "role25");
+				Role r = BattleTests.RoleOf(run, "role7");
 				run.Do("click bnRole", "click bnDeploy", "frames 10");
 				string count = Regex.Match(run.screen, "label txtFightCount: 上阵人数：1/.*").Value;
 				Assert.NotEmpty(count);
@@ -120,11 +120,11 @@ namespace Tests
 		[Fact]
 		public void TwoGhostsAddedInTheFormationTakeTheTwoFreeSlots()
 		{
-			using (GameRun run = _enter("role2a", r => { r.pets[2].FightFlg = 1; r.pets[2].FightIndex = 2; r.pets.Add(new game.service.data.StructPetFightFlg { PetId = ++r.lastPetId, PetTemletId = 1003, Level = r.level, Quailty = 3 }); }))
+			using (GameRun run = _enter("role1", r => { r.pets[2].FightFlg = 1; r.pets[2].FightIndex = 2; r.pets.Add(new game.service.data.StructPetFightFlg { PetId = ++r.lastPetId, PetTemletId = 1003, Level = r.level, Quailty = 3 }); }))
 			{
 				run.Do("click bnRole", "click bnDeploy", "frames 10", "click pos3", "click item/bnAttack", "click pos4", "click item#3/bnAttack");
 				run.Do("click RoleFightMatrixWindow(Clone)/bnCloseWindow", "frames 10");
-				Role r = BattleTests.RoleOf(run, "role2a");
+				Role r = BattleTests.RoleOf(run, "role1");
 				Assert.Equal("1,2,3", string.Join(",", r.pets.Where(p => p.FightFlg == 1).Select(p => p.FightIndex).OrderBy(i => i)));
 			}
 		}
@@ -132,7 +132,7 @@ namespace Tests
 		[Fact]
 		public void TheSoulButtonsShowTheNextQiangHunAndShenHunStages()
 		{
-			using (GameRun run = GameRun.InMainCity("role26"))
+			using (GameRun run = GameRun.InMainCity("role8"))
 			{
 				run.Do("click bnRole", "click bnQiangHun");
 				Assert.Contains("[ff0000]全身装备强化等级达到3[-][ffd200]\\n生命+300\\n攻击+30[-]", run.screen);
@@ -144,9 +144,9 @@ namespace Tests
 		[Fact]
 		public void TrainingTheWingAddsExpAndTakesTheCombs()
 		{
-			using (GameRun run = _enter("role27", r => r.level = 32))
+			using (GameRun run = _enter("role9", r => r.level = 32))
 			{
-				Role r = BattleTests.RoleOf(run, "role27");
+				Role r = BattleTests.RoleOf(run, "role9");
 				System.Collections.Hashtable t = run.server.record("CWingTemplete", r.wingLevel);
 				int exp = r.wingExp, feed = Server.num(t, "itemExp"), combs = run.server.count(r, 500002);
 				string level = "label txtWingExp: Lv." + r.wingLevel + "  ", max = "/" + Server.num(t, "wingExp");
@@ -163,9 +163,9 @@ namespace Tests
 		[Fact]
 		public void AWingSkinIsPutOnAndTakenOff()
 		{
-			using (GameRun run = _enter("role28", r => r.level = 32))
+			using (GameRun run = _enter("role10", r => r.level = 32))
 			{
-				Role r = BattleTests.RoleOf(run, "role28");
+				Role r = BattleTests.RoleOf(run, "role10");
 				run.Do("click bnRole", "click bnWing", "frames 10", "click bnList");
 				Assert.Contains("翅膀20级解锁", run.screen);
 				run.Do("click item", "frames 10", "click WingListWindow(Clone)/bnCloseWindow");
@@ -180,10 +180,10 @@ namespace Tests
 		[Fact]
 		public void ARageSkillOfTheRankIsChosen()
 		{
-			using (GameRun run = GameRun.InMainCity("role29"))
+			using (GameRun run = GameRun.InMainCity("role11"))
 			{
 				run.Do("click bnRole", "click bnDetails", "click bnUse3", "frames 10");
-				Assert.Equal(1103, BattleTests.RoleOf(run, "role29").rageSkill);
+				Assert.Equal(1103, BattleTests.RoleOf(run, "role11").rageSkill);
 				Assert.Equal(1, run.screen.Split(new[] { "label qita: 使用中" }, System.StringSplitOptions.None).Length - 1);
 			}
 		}

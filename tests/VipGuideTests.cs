@@ -10,7 +10,7 @@ namespace Tests
 		[Fact]
 		public void TheVipWindowBrowsesTheLevelsAndTopUpStaysClosed()
 		{
-			using (GameRun run = GameRun.InMainCity("vip98", "贵宾"))
+			using (GameRun run = GameRun.InMainCity("vip1", "贵宾"))
 			{
 				run.Do("click bnAddvip");
 				Assert.Contains("label txtTitleLevel: VIP0特权", run.screen);
@@ -35,7 +35,7 @@ namespace Tests
 			server.Start(0, 0);
 			try
 			{
-				using (GameRun run = GameRun.InMainCity("guide103", "新手", server))
+				using (GameRun run = GameRun.InMainCity("guide1", "新手", server))
 				{
 					run.Do("click bnFight");
 					Assert.Contains("label txtContent: 点击鬼火，召唤元神助战", run.screen);
@@ -45,14 +45,14 @@ namespace Tests
 				}
 				using (GameRun run = new GameRun(server))
 				{
-					run.Login("guide103");
+					run.Login("guide1");
 					BattleTests.Until(run, "label txtContent: 点击战斗，返回挂机");
 					_follow(run, 9, 27);
 					Assert.Contains("RoleFightMatrixWindow", run.screen);
 					Assert.DoesNotContain("引导中", run.screen);
 					Assert.Equal("False", run.Model("game.modules.guide.model.GuideModel", "isGuiding"));
 				}
-				using (GameRun run = GameRun.InMainCity("skip103", "跳过者", server))
+				using (GameRun run = GameRun.InMainCity("skip1", "跳过者", server))
 				{
 					run.Do("click bnFight", "click skipGuide");
 					Assert.Equal(999999, server.roleByName("跳过者").helpId);
@@ -85,7 +85,7 @@ namespace Tests
 		[Fact]
 		public void ThePaymentStandInAnswersUnpaidUnlessTheTestPays()
 		{
-			using (GameRun run = GameRun.InMainCity("pay105", "付款人"))
+			using (GameRun run = GameRun.InMainCity("pay1", "付款人"))
 			{
 				GameCalls calls = run.In<GameCalls>();
 				calls.pay(false, 6f);
@@ -115,14 +115,14 @@ namespace Tests
 			{
 				using (GameRun run = _onDevice(prefs, server))
 				{
-					run.Login("set100");
+					run.Login("set1");
 					run.Do("type CreateRoleWindow/txtName 设置者", "click BnStart", "click bnSetting");
 					Assert.Contains("label lblBgmOn: 音乐开", run.screen);
 					run.Do("click sndBGM", "click cityTypeNight", "click bnSave");
 				}
 				using (GameRun run = _onDevice(prefs, server))
 				{
-					run.Login("set100");
+					run.Login("set1");
 					run.Do("click bnSetting");
 					Assert.DoesNotContain("音乐开", run.screen);
 					Assert.Contains("label lblSeOn: 音效开", run.screen);
@@ -139,7 +139,7 @@ namespace Tests
 		[Fact]
 		public void TheNoticeOpensFromTheSettings()
 		{
-			using (GameRun run = GameRun.InMainCity("notice101", "读者"))
+			using (GameRun run = GameRun.InMainCity("notice1", "读者"))
 			{
 				run.Do("click bnSetting", "click bnNotice");
 				Assert.Contains("label txtSysContent: 欢迎来到龙腾世界", run.screen);
@@ -151,7 +151,7 @@ namespace Tests
 		[Fact]
 		public void TheShopsHelpButtonShowsItsText()
 		{
-			using (GameRun run = GameRun.InMainCity("help102", "求助者"))
+			using (GameRun run = GameRun.InMainCity("help1", "求助者"))
 			{
 				run.Do("click bnShop", "click bnHelp");
 				Assert.Contains("label txtDesc: 商城说明：商品每日定时刷新", run.screen);

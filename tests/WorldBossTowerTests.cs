@@ -21,70 +21,70 @@ namespace Tests
 		[Fact]
 		public void JoiningTheWorldBossShowsItsHpFallingAsTheFightsPlay()
 		{
-			using (GameRun run = Enter("wb48"))
+			using (GameRun run = Enter("wb1"))
 			{
 				_join(run);
 				UntilServer(run, () => run.server.worldBoss.hp < run.server.worldBoss.maxHp);
 				Until(run, "txtHp: " + run.server.worldBoss.hp + "/20050");
-				Assert.True(RoleOf(run, "wb48").bossHurt > 0);
+				Assert.True(RoleOf(run, "wb1").bossHurt > 0);
 			}
 		}
 
 		[Fact]
 		public void CheeringIsRefusedBelowVip2()
 		{
-			using (GameRun run = Enter("wb49"))
+			using (GameRun run = Enter("wb2"))
 			{
 				_join(run);
 				Assert.Contains("鼓舞：0%攻击", run.screen);
 				Assert.Contains("需要至少VIP2", Toast(run, "click bnBuff"));
-				Assert.Equal(5000, RoleOf(run, "wb49").yuanBao);
-				Assert.Equal(0, RoleOf(run, "wb49").bossCheers);
+				Assert.Equal(5000, RoleOf(run, "wb2").yuanBao);
+				Assert.Equal(0, RoleOf(run, "wb2").bossCheers);
 			}
 		}
 
 		[Fact]
 		public void CheeringPastTheLimitIsRefused()
 		{
-			using (GameRun run = Enter("wb49b", r => { r.vipLevel = 2; r.bossCheers = 10; }))
+			using (GameRun run = Enter("wb3", r => { r.vipLevel = 2; r.bossCheers = 10; }))
 			{
 				_join(run);
 				Assert.Contains("鼓舞：100%攻击", run.screen);
 				Assert.Contains("鼓舞值已满", Toast(run, "click bnBuff"));
-				Assert.Equal(5000, RoleOf(run, "wb49b").yuanBao);
+				Assert.Equal(5000, RoleOf(run, "wb3").yuanBao);
 			}
 		}
 
 		[Fact]
 		public void ReviveIsRefusedBelowVip2()
 		{
-			using (GameRun run = Enter("wb50"))
+			using (GameRun run = Enter("wb4"))
 			{
 				_join(run);
 				Until(run, "恢复中,还有");
 				Assert.Contains("[ff0000]需要VIP2，请提升VIP等级[-]", Toast(run, "click bnRelive"));
-				Assert.Equal(5000, RoleOf(run, "wb50").yuanBao);
+				Assert.Equal(5000, RoleOf(run, "wb4").yuanBao);
 			}
 		}
 
 		[Fact]
 		public void TheRankingShowsTheRolesDamage()
 		{
-			using (GameRun run = Enter("wb51"))
+			using (GameRun run = Enter("wb5"))
 			{
 				_join(run);
-				UntilServer(run, () => RoleOf(run, "wb51").bossHurt > 0);
+				UntilServer(run, () => RoleOf(run, "wb5").bossHurt > 0);
 				run.Do("click bnRanklist", "frames 30");
 				Assert.Contains("paiming: 排行：1", run.screen);
-				Assert.Contains("zhandouli: 伤害：" + RoleOf(run, "wb51").bossHurt, run.screen);
-				Assert.Contains("name: LV" + RoleOf(run, "wb51").level + " wb51", run.screen);
+				Assert.Contains("zhandouli: 伤害：" + RoleOf(run, "wb5").bossHurt, run.screen);
+				Assert.Contains("name: LV" + RoleOf(run, "wb5").level + " wb5", run.screen);
 			}
 		}
 
 		[Fact]
 		public void TheRewardTableListsTheDamageRewards()
 		{
-			using (GameRun run = Enter("wb52"))
+			using (GameRun run = Enter("wb6"))
 			{
 				run.Do("click bnWorldBoss", "click bnReward");
 				Assert.Contains("txtTitle: 伤害奖励", run.screen);
@@ -98,9 +98,9 @@ namespace Tests
 		[Fact]
 		public void LeavingTheWorldBossReturnsToIdleBattlesAndItCanBeJoinedAgain()
 		{
-			using (GameRun run = Enter("wb53", r => r.bossCheers = 3))
+			using (GameRun run = Enter("wb7", r => r.bossCheers = 3))
 			{
-				Role r = RoleOf(run, "wb53");
+				Role r = RoleOf(run, "wb7");
 				_join(run);
 				run.Do("click bnQuit");
 				Assert.Contains("退出世界BOSS将清除所有祝福", run.screen);
@@ -118,9 +118,9 @@ namespace Tests
 		[Fact]
 		public void ClimbingATowerFloorAdvancesTheFloorAndAutoClimbGoesOn()
 		{
-			using (GameRun run = Enter("ht54", r => r.level = 35))
+			using (GameRun run = Enter("ht1", r => r.level = 35))
 			{
-				Role r = RoleOf(run, "ht54");
+				Role r = RoleOf(run, "ht1");
 				run.Do("click bnOperation");
 				Assert.Contains("当前位置：1层 历史记录：1层", run.screen);
 				run.Do("click bnStart");
@@ -138,23 +138,23 @@ namespace Tests
 		[Fact]
 		public void SweepingClimbsToTheHighestFloorWithAReport()
 		{
-			using (GameRun run = Enter("ht55", r => { r.level = 35; r.towerMaxLayer = 4; }))
+			using (GameRun run = Enter("ht2", r => { r.level = 35; r.towerMaxLayer = 4; }))
 			{
 				run.Do("click bnOperation");
 				Assert.Contains("可快速战斗至第4层", run.screen);
 				run.Do("click bnFastFight");
 				Assert.Contains("在地图中战斗了[ff0000]3[-]次", run.screen);
 				Assert.Contains("当前位置：4层 历史记录：4层", run.screen);
-				Assert.Equal(60, RoleOf(run, "ht55").towerCoin);
+				Assert.Equal(60, RoleOf(run, "ht2").towerCoin);
 			}
 		}
 
 		[Fact]
 		public void ClaimingGivesTheAccumulatedRewardOnce()
 		{
-			using (GameRun run = Enter("ht56", r => { r.level = 35; r.towerLayer = r.towerMaxLayer = 3; }))
+			using (GameRun run = Enter("ht3", r => { r.level = 35; r.towerLayer = r.towerMaxLayer = 3; }))
 			{
-				Role r = RoleOf(run, "ht56");
+				Role r = RoleOf(run, "ht3");
 				run.Do("click bnOperation");
 				Assert.Contains("累积奖励", run.screen);
 				int coin = r.coin, exp = r.exp, items = run.server.count(r, Server.TOWER_REWARD_ITEM);
@@ -171,7 +171,7 @@ namespace Tests
 		[Fact]
 		public void ResettingReturnsToTheFirstFloor()
 		{
-			using (GameRun run = Enter("ht57", r => { r.level = 35; r.towerLayer = r.towerMaxLayer = 3; }))
+			using (GameRun run = Enter("ht4", r => { r.level = 35; r.towerLayer = r.towerMaxLayer = 3; }))
 			{
 				run.Do("click bnOperation");
 				Assert.Contains("今天免费重置次数:1", run.screen);
@@ -180,20 +180,20 @@ namespace Tests
 				Assert.Contains("重置完成", Toast(run, "click MsgBoxUI/bnOK"));
 				Assert.Contains("当前位置：1层 历史记录：3层", run.screen);
 				Assert.Contains("剩余2次，本次消耗150元宝", run.screen);
-				Assert.Equal(5000, RoleOf(run, "ht57").yuanBao);
+				Assert.Equal(5000, RoleOf(run, "ht4").yuanBao);
 			}
 		}
 
 		[Fact]
 		public void TheRankingListsRolesByHighestFloor()
 		{
-			using (GameRun run = Enter("ht58", r => r.level = 35))
+			using (GameRun run = Enter("ht5", r => r.level = 35))
 			{
 				lock (run.server) { Role king = run.server.newRole("塔王", 3, 2, 1); king.level = 40; king.towerMaxLayer = 7; }
 				run.Do("click bnOperation", "click bnRank");
 				Assert.Contains("txtName: [00ddfc]Lv.40[-]  塔王", run.screen);
 				Assert.Contains("txtFloor: 7", run.screen);
-				Assert.Contains("txtName: [00ddfc]Lv.35[-]  ht58", run.screen);
+				Assert.Contains("txtName: [00ddfc]Lv.35[-]  ht5", run.screen);
 			}
 		}
 	}
