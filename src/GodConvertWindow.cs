@@ -104,7 +104,7 @@ public class GodConvertWindow : WWindow
 
             for (int i = 0; i < mLootInfolist.Count; i++)
             {
-                CEquipmentVO mCEquipment = (CEquipmentVO)mCEquipmentDBModel.getCEquipmentVO(mLootInfolist[i].ItemId);
+                CEquipmentVO mCEquipment = mCEquipmentDBModel.getCEquipmentVO(mLootInfolist[i].ItemId);
                 //判断道具存不存在
                 if (mCEquipment != null)
                 {
@@ -149,7 +149,7 @@ public class GodConvertWindow : WWindow
 
             for (int i = 0; i < mLootInfolist.Count; i++)
             {
-                CEquipmentVO mCEquipment = (CEquipmentVO)mCEquipmentDBModel.getCEquipmentVO(mLootInfolist[i].ItemId);
+                CEquipmentVO mCEquipment = mCEquipmentDBModel.getCEquipmentVO(mLootInfolist[i].ItemId);
                 //判断道具存不存在
                 if (mCEquipment != null)
                 {

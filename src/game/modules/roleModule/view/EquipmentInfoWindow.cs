@@ -31,7 +31,7 @@ namespace game.modules.roleModule.view
         protected override void Start()
         {
             base.Start();
-            mMainModel = (MainModel)mvcCharge.fetchModel<MainModel>();
+            mMainModel = mvcCharge.fetchModel<MainModel>();
         }
 
         public override void show(object param = null)

@@ -80,7 +80,7 @@ namespace game.modules.roleModule.view
             if (info.type == 1)
             {
                 CUserCyDBModel pDBModel = mvcCharge.fetchModel<CUserCyDBModel>();
-                _userCyVo = (CUserCyVO)pDBModel.getCUserCyVO(info.Profession * 10000 + info.CyLevel);
+                _userCyVo = pDBModel.getCUserCyVO(info.Profession * 10000 + info.CyLevel);
                 spIcon.spriteName = _mainModel.getRoleIcon(info.Profession, info.sex);
                 star = 5;
             }
@@ -190,7 +190,7 @@ namespace game.modules.roleModule.view
                 CUserCyVO jueseVo;
                 for (int i = 1; i < 12; i++)
                 {
-                    jueseVo = (CUserCyVO)pDBModel.getCUserCyVO(info.Profession * 10000 + i);
+                    jueseVo = pDBModel.getCUserCyVO(info.Profession * 10000 + i);
                     if (info.CyLevel < i)
                     {
                         txt += string.Format("[aaaaaa]{0}品：{1}[-]\n", i, jueseVo.upgradeDescription);
@@ -205,11 +205,11 @@ namespace game.modules.roleModule.view
             else
             {
                 CPetCyDBModel petCyModel = mvcCharge.fetchModel<CPetCyDBModel>();
-                CPetCyVO petCyVo = (CPetCyVO)petCyModel.getCPetCyVO(info.petTemplateId * 100 + info.CyLevel);
+                CPetCyVO petCyVo = petCyModel.getCPetCyVO(info.petTemplateId * 100 + info.CyLevel);
                 int maxLevel = petCyVo.maxLevel;
                 for (int i = 1; i < maxLevel + 1; i++)
                     {
-                    petCyVo = (CPetCyVO)petCyModel.getCPetCyVO(info.petTemplateId * 100 + i);
+                    petCyVo = petCyModel.getCPetCyVO(info.petTemplateId * 100 + i);
                 
                     if (info.CyLevel < i)
                     {
@@ -231,7 +231,7 @@ namespace game.modules.roleModule.view
             if (info.type == 1)
             {
                 int curSkill = info.roleSkillId;
-                skillVo = (CSkillVO)skillModel.getCSkillVO(_userCyVo.normalSkill);
+                skillVo = skillModel.getCSkillVO(_userCyVo.normalSkill);
                 string txt = string.Empty;
                 if (skillVo != null)
                 {
@@ -239,7 +239,7 @@ namespace game.modules.roleModule.view
                     txt += skillVo.description;
                     getChildComponentByName<UILabel>("list/skill1/Des").text = txt;
                 }
-                skillVo = (CSkillVO)skillModel.getCSkillVO(_userCyVo.spSkill1);
+                skillVo = skillModel.getCSkillVO(_userCyVo.spSkill1);
                 if (skillVo != null)
                 {
                     if (skillVo.id == curSkill)
@@ -261,7 +261,7 @@ namespace game.modules.roleModule.view
                     getChildByName("list/skill2/qita").visible = false;
                     getChildByName("list/skill2/bnUse2").visible = false;
                 }
-                skillVo = (CSkillVO)skillModel.getCSkillVO(_userCyVo.spSkill2);
+                skillVo = skillModel.getCSkillVO(_userCyVo.spSkill2);
                 if (skillVo != null)
                 {
                     if (skillVo.id == curSkill)
@@ -284,7 +284,7 @@ namespace game.modules.roleModule.view
                     getChildByName("list/skill3/qita").visible = true;
                     getChildByName("list/skill3/bnUse3").visible = false;
                 }
-                skillVo = (CSkillVO)skillModel.getCSkillVO(_userCyVo.spSkill3);
+                skillVo = skillModel.getCSkillVO(_userCyVo.spSkill3);
                 if (skillVo != null)
                 {
                     if (skillVo.id == curSkill)
@@ -311,8 +311,8 @@ namespace game.modules.roleModule.view
             else
             {
                 CPetCyDBModel petCyModel = mvcCharge.fetchModel<CPetCyDBModel>();
-                CPetCyVO petCyVo = (CPetCyVO)petCyModel.getCPetCyVO(info.petTemplateId * 100 + info.CyLevel);
-                skillVo = (CSkillVO)skillModel.getCSkillVO(petCyVo.normalSkill);
+                CPetCyVO petCyVo = petCyModel.getCPetCyVO(info.petTemplateId * 100 + info.CyLevel);
+                skillVo = skillModel.getCSkillVO(petCyVo.normalSkill);
                 string txt = string.Empty;
                 if (skillVo != null)
                 {
@@ -320,7 +320,7 @@ namespace game.modules.roleModule.view
                     txt += skillVo.description;
                     getChildComponentByName<UILabel>("list/skill1/Des").text = txt;
                 }
-                skillVo = (CSkillVO)skillModel.getCSkillVO(petCyVo.spSkill);
+                skillVo = skillModel.getCSkillVO(petCyVo.spSkill);
                 if (skillVo != null)
                 {
                     txt = "[00ccfc]" + skillVo.skillName + "(怒)：[-]";

@@ -62,7 +62,7 @@ namespace game.modules.roleModule.view
         protected override void _updateUI(object objParam)
         {
             base._updateUI(objParam);
-            em = (EquipModel)mvcCharge.fetchModel<EquipModel>();
+            em = mvcCharge.fetchModel<EquipModel>();
             CEquipmentVO cequip;
             if (objParam is BagItemVO)
             {
