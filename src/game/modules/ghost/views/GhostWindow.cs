@@ -3,6 +3,7 @@ using teltabex.assistants.ui;
 using teltabex.assistants.ui.comps;
 using teltabex.mvc;
 using teltabex.display;
+using game.modules.mainModule.consts;
 using game.modules.mainModule.model;
 using game.modules.roleModule.model;
 using game.modules.ghost.views.comps;
@@ -69,7 +70,7 @@ namespace game.modules.ghost.views
                 this.sendCommand<OpenWindowCommand>(new WindowVO("GhostExchangeWindow", null));
 				break;					
             case "bnSell":
-				int flag = mvcCharge.fetchModel<MainModel>().checkFunctionIsOpen(20);	
+				int flag = mvcCharge.fetchModel<MainModel>().checkFunctionIsOpen(FunctionType.GHOST_DECOMP);	
 				if(flag>0){
 					PopUpTextManager.getInstance().add("[FF2F2F]开放等级：" + flag + "级[-]");	
 					return ;
@@ -77,7 +78,7 @@ namespace game.modules.ghost.views
 				this.sendCommand<OpenWindowCommand>(new WindowVO("GhostDecomposeWindow", null));
 				break;			
 			case "bnShop":
-				int flag1 = mvcCharge.fetchModel<MainModel>().checkFunctionIsOpen(21);	
+				int flag1 = mvcCharge.fetchModel<MainModel>().checkFunctionIsOpen(FunctionType.GHOST_SHOP);	
 				if(flag1>0){
 					PopUpTextManager.getInstance().add("[FF2F2F]开放等级：" + flag1 + "级[-]");	
 					return ;

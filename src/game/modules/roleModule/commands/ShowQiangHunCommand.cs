@@ -1,3 +1,4 @@
+using game.modules.mainModule.consts;
 using game.modules.mainModule.model;
 using game.modules.roleModule.model.vo;
 using game.modules.roleModule.view;
@@ -15,7 +16,7 @@ namespace game.modules.roleModule.commands
         public override void execute(object param)
         {
             var model = mvcCharge.fetchModel<MainModel>();
-            int unlockLevel = model.checkFunctionIsOpen(26);
+            int unlockLevel = model.checkFunctionIsOpen(FunctionType.QIANG_HUN);
             if (unlockLevel > 0)
             {
                 PopUpTextManager.getInstance().add("[FF2F2F]开放等级："+unlockLevel+"级[-]");

@@ -3,6 +3,7 @@ using game.common.utils;
 using game.modules.bag.model.vo;
 using game.modules.config.models.dbvo;
 using game.modules.equip.model;
+using game.modules.mainModule.consts;
 using game.modules.mainModule.model;
 using game.modules.roleModule.commands;
 using game.modules.roleModule.model;
@@ -241,9 +242,9 @@ namespace game.modules.roleModule.view
                     break;
                 case "Button_Qianghua":
                     //装备强化
-                    if (mMainModel.checkFunctionIsOpen(7) > 0)
+                    if (mMainModel.checkFunctionIsOpen(FunctionType.EQUIP_STRENGTH) > 0)
                     {
-                        PopUpTextManager.getInstance().add("[FF2F2F]开放等级：" + mMainModel.checkFunctionIsOpen(7) + "级[-]");
+                        PopUpTextManager.getInstance().add("[FF2F2F]开放等级：" + mMainModel.checkFunctionIsOpen(FunctionType.EQUIP_STRENGTH) + "级[-]");
                     }
                     else
                     {
@@ -253,9 +254,9 @@ namespace game.modules.roleModule.view
                     break;
                 case "Button_Xilian":
                     //装备洗炼祝福
-                    if (mMainModel.checkFunctionIsOpen(8) > 0)
+                    if (mMainModel.checkFunctionIsOpen(FunctionType.EQUIP_ZHUFU) > 0)
                     {
-                        PopUpTextManager.getInstance().add("[FF2F2F]开放等级：" + mMainModel.checkFunctionIsOpen(8) + "级[-]");
+                        PopUpTextManager.getInstance().add("[FF2F2F]开放等级：" + mMainModel.checkFunctionIsOpen(FunctionType.EQUIP_ZHUFU) + "级[-]");
                     }
                     else
                     {

@@ -16,6 +16,7 @@ namespace game.modules.roleModule.view
 	using teltabex.assistants.ui;
 	using game.modules.roleModule.model;
 	using game.modules.bag.model;
+	using game.modules.mainModule.consts;
 	using game.modules.mainModule.model;
 	
 	
@@ -92,12 +93,12 @@ namespace game.modules.roleModule.view
 
 			switch (objTarget.name) {
 			case "bnWing":
-				if (mMainModel.checkFunctionIsOpen(18) <= 0)
+				if (mMainModel.checkFunctionIsOpen(FunctionType.ROLE_WING) <= 0)
 				{
 					WindowVO winpara = new WindowVO ("WingWindow", null);
 					this.sendCommand<OpenWindowCommand>(winpara);
 				}else{
-					PopUpTextManager.getInstance().add("[FF2F2F]开放等级：" + mMainModel.checkFunctionIsOpen(18) + "级[-]");
+					PopUpTextManager.getInstance().add("[FF2F2F]开放等级：" + mMainModel.checkFunctionIsOpen(FunctionType.ROLE_WING) + "级[-]");
 				}
 				break;
 			case "bnReplace":

@@ -4,6 +4,7 @@ namespace game.modules.ghost.views.comps
     using game.common.utils;
     using game.modules.config.models;
     using game.modules.config.models.dbvo;
+    using game.modules.mainModule.consts;
     using game.modules.mainModule.model;
     using game.modules.roleModule.model;
     using game.service.data;
@@ -61,7 +62,7 @@ namespace game.modules.ghost.views.comps
             {
                 case "bnUpgrade":
                 {
-                    int num = mvcCharge.fetchModel<MainModel>().checkFunctionIsOpen(0x13);
+                    int num = mvcCharge.fetchModel<MainModel>().checkFunctionIsOpen(FunctionType.GHOST_CY);
                     if (num > 0)
                     {
                         PopUpTextManager.getInstance().add("[FF2F2F]开放等级：" + num + "级[-]");
@@ -78,7 +79,7 @@ namespace game.modules.ghost.views.comps
 
                 case "bnSell":
                 {
-                    int num = mvcCharge.fetchModel<MainModel>().checkFunctionIsOpen(20);
+                    int num = mvcCharge.fetchModel<MainModel>().checkFunctionIsOpen(FunctionType.GHOST_DECOMP);
                     if (num > 0)
                     {
                         PopUpTextManager.getInstance().add("[FF2F2F]开放等级：" + num + "级[-]");
