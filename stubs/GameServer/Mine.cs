@@ -120,6 +120,7 @@ namespace GameServer
 				addGold(s, r, -cost);
 				r.mineClearTimes--;
 				m.MineTime -= _mineLeft(m);
+				m.MineHarvest = 1;
 				res.Result = "TRUE";
 				res.ExpendGold = cost;
 			}
