@@ -25,7 +25,7 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             WWW[] done;
-            lock (requests) { done = requests.Where(w => w.ready).ToArray(); requests.RemoveAll(w => w.ready); }
+            lock (requests) { done = requests.Where(w => w.ready).ToArray(); requests.RemoveAll(w => done.Contains(w)); }
             foreach (var w in done) w.Publish();
             var live = new List<Component>();
             for (bool again = true; again; )    // objects made in a Start start too before any Update, as in Unity
